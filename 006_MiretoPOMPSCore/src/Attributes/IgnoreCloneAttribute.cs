@@ -1,0 +1,13 @@
+using System;
+
+namespace Mireto.POM.PSCore.Attributes
+{
+    /// <summary>
+    /// Represents an attribute used to ignore members 
+    /// when ICloneable interface is implemented.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Event)]
+    public class IgnoreCloneAttribute : Attribute
+    {
+    } // IgnoreCloneAttribute class
+}

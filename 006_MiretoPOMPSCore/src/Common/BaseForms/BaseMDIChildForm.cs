@@ -1,0 +1,69 @@
+using System.Windows.Forms;
+using Mireto.POM.PSCore.Interfaces;
+
+namespace Mireto.POM.PSCore.Common.BaseForms
+{
+    public partial class BaseMDIChildForm : BaseCommonForm, IViewerWindow, IMdiChildWindow
+    {
+        public BaseMDIChildForm()
+        {
+            InitializeComponent();
+            IsViewerVindow = false;
+        }
+
+        #region IViewerWindow Members
+
+        public bool IsViewerVindow { get; private set; }
+
+        object IViewerWindow.Tag
+        {
+            get { return Tag; }
+            set { Tag = value; }
+        }
+
+        public virtual void ShowAsViewer(Form form)
+        {
+            IsViewerVindow = true;
+            // Layout is restored before Show so the saved settings apply before the window first
+            // appears. The matching save runs on FormClosed, and only for viewer windows.
+            RestoreParameters();
+            // Owner fallback: the given form if its handle exists, else the main window if its
+            // handle exists, else no owner.
+            if (form == null || !form.IsHandleCreated)
+            {
+                var i = CoreMainForm.Instance;
+                if (i != null && i.IsHandleCreated)
+                {
+                    Show(i);
+                }
+                else
+                {
+                    Show();
+                }
+            }
+            else
+            {
+                Show(form);
+            }
+            Activate();
+        }
+
+        public void ShowAsChild(Form form)
+        {
+            // Setting MdiParent before Show makes it open inside the workspace; IsViewerVindow
+            // stays false, so layout is not saved.
+            MdiParent = form;
+            Show();
+        }
+
+        #endregion
+
+        private void BaseMDIChildForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (IsViewerVindow)
+            {
+                SaveParameters();
+            }
+        }
+    }
+}
