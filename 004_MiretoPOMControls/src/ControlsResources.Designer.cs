@@ -1,4 +1,4 @@
-namespace Mireto.POM.Controls {
+namespace Mireto.DP.Controls {
     using System;
     
     
@@ -29,7 +29,7 @@ namespace Mireto.POM.Controls {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Mireto.POM.Controls.ControlsResources", typeof(ControlsResources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Mireto.DP.Controls.ControlsResources", typeof(ControlsResources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

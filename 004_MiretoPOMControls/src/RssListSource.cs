@@ -5,14 +5,14 @@ using System.IO;
 using System.Net;
 using System.Xml;
 using System.Xml.Linq;
-using Mireto.POM.PSCore;
+using Mireto.DP.PSCore;
 using System.Text;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Web;
 
-namespace Mireto.POM.Controls
+namespace Mireto.DP.Controls
 {
     /// <summary>
     /// RSS Source for load RSS feed and create DataView

@@ -1,6 +1,6 @@
 using System;
 
-namespace Mireto.POM.PSCore
+namespace Mireto.DP.PSCore
 {
     ///<summary>Represents about script form info.</summary>
     public class AboutScriptInfo

@@ -4,13 +4,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
-using Mireto.POM.PSCore.Properties;
+using Mireto.DP.PSCore.Properties;
 using System.Windows.Forms;
 using System.Management;
-using Mireto.POM.PSCore.Extenders;
+using Mireto.DP.PSCore.Extenders;
 using System.Globalization;
 
-namespace Mireto.POM.PSCore
+namespace Mireto.DP.PSCore
 {
     /// <summary>Represents an application setting.</summary>
     public class ApplicationSettings

@@ -1,7 +1,7 @@
 using System;
-using Mireto.POM.PSCore.Localization;
+using Mireto.DP.PSCore.Localization;
 
-namespace Mireto.POM.PSCore
+namespace Mireto.DP.PSCore
 {
     /// <summary>
     /// Represents a bytes formatter. 

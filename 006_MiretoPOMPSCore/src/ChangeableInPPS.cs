@@ -1,8 +1,8 @@
 using System;
 using System.ComponentModel;
-using Mireto.POM.PSCore.Attributes;
+using Mireto.DP.PSCore.Attributes;
 
-namespace Mireto.POM.PSCore
+namespace Mireto.DP.PSCore
 {
     /// <summary>
     /// Represents params that can be changed in PPS form by user.

@@ -1,9 +1,9 @@
 using System;
 using System.IO;
 using System.Text;
-using Mireto.POM.PSCore.Helpers;
+using Mireto.DP.PSCore.Helpers;
 
-namespace Mireto.POM.PSCore
+namespace Mireto.DP.PSCore
 {
     public static class Logger
     {

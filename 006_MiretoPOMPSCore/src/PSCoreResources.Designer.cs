@@ -8,7 +8,7 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 
-namespace Mireto.POM.PSCore {
+namespace Mireto.DP.PSCore {
     using System;
     
     
@@ -39,7 +39,7 @@ namespace Mireto.POM.PSCore {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Mireto.POM.PSCore.PSCoreResources", typeof(PSCoreResources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Mireto.DP.PSCore.PSCoreResources", typeof(PSCoreResources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

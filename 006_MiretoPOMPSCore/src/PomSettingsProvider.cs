@@ -5,9 +5,9 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml.Schema;
-using Mireto.POM.PSCore.Helpers;
+using Mireto.DP.PSCore.Helpers;
 
-namespace Mireto.POM.PSCore
+namespace Mireto.DP.PSCore
 {
     /// <summary>
     /// Keeps user settings as configItem elements in a per-user XML file named after the

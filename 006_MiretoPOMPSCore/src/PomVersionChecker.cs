@@ -4,12 +4,12 @@ using System.Net;
 using System.Xml;
 using System.Xml.Linq;
 
-namespace Mireto.POM.PSCore
+namespace Mireto.DP.PSCore
 {
     /// <summary>
     /// Looks up the newest published version of the licensed edition from an online XML file.
     /// </summary>
-    public class PomVersionChecker
+    public class DpVersionChecker
     {
         /// <summary>
         /// Milliseconds: the response must start within 5 seconds.
@@ -22,7 +22,7 @@ namespace Mireto.POM.PSCore
 
         readonly Uri m_Uri;
 
-        public PomVersionChecker()
+        public DpVersionChecker()
         {
             m_Uri = new Uri("http://www.vendor-updates.example/files/autovercheck.xml");
         }
@@ -84,7 +84,7 @@ namespace Mireto.POM.PSCore
                 foreach (var programName in programNames)
                 {
                     // Exact, case-sensitive match; the first matching entry decides.
-                    if (programName.Value == CorePomPrivileges.Privileges.LicenseTypeText)
+                    if (programName.Value == CoreDpPrivileges.Privileges.LicenseTypeText)
                     {
                         // Takes the first Program_CurrentVersion sibling after the matching name,
                         // so each name must come before its own version.

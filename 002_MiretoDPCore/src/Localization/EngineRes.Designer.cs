@@ -118,6 +118,12 @@ namespace Mireto.DP.Core.Localization {
             }
         }
         
+        internal static string BigInput {
+            get {
+                return ResourceManager.GetString("BigInput", resourceCulture);
+            }
+        }
+        
         internal static string BookmarkNotFound {
             get {
                 return ResourceManager.GetString("BookmarkNotFound", resourceCulture);
@@ -421,6 +427,12 @@ namespace Mireto.DP.Core.Localization {
         internal static string IncorrectParameter {
             get {
                 return ResourceManager.GetString("IncorrectParameter", resourceCulture);
+            }
+        }
+        
+        internal static string InputFileIsLargeQ {
+            get {
+                return ResourceManager.GetString("InputFileIsLargeQ", resourceCulture);
             }
         }
         

@@ -1,4 +1,4 @@
-namespace Mireto.POM.Controls.Controls
+namespace Mireto.DP.Controls.Controls
 {
     partial class BookmarkWindowView
     {

@@ -7,16 +7,16 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using Microsoft.Win32;
-using Mireto.POM.PSCore;
-using Mireto.POM.PSCore.Common;
+using Mireto.DP.PSCore;
+using Mireto.DP.PSCore.Common;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
-using Mireto.POM.PSCore.Common.BaseControls;
-using Mireto.POM.PSCore.Common.EventArguments;
-using Mireto.POM.PSCore.Data.BookmarksData;
-using Mireto.POM.PSCore.DataAccess.BookmarksDataAccess;
+using Mireto.DP.PSCore.Common.BaseControls;
+using Mireto.DP.PSCore.Common.EventArguments;
+using Mireto.DP.PSCore.Data.BookmarksData;
+using Mireto.DP.PSCore.DataAccess.BookmarksDataAccess;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using System.Media;
-namespace Mireto.POM.Controls.Controls
+namespace Mireto.DP.Controls.Controls
 {
     public partial class BookmarkWindowView : BaseUserControl
     {

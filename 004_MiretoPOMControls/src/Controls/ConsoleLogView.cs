@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Mireto.POM.PSCore.Common.BaseControls;
+using Mireto.DP.PSCore.Common.BaseControls;
 
-namespace Mireto.POM.Controls.Controls
+namespace Mireto.DP.Controls.Controls
 {
 	/// <summary>
 	/// Console log for debugging purpose

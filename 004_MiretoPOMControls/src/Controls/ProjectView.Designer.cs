@@ -1,8 +1,8 @@
 using System;
-using Mireto.POM.PSCore;
-using Mireto.POM.PSCore.Helpers;
+using Mireto.DP.PSCore;
+using Mireto.DP.PSCore.Helpers;
 
-namespace Mireto.POM.Controls.Controls
+namespace Mireto.DP.Controls.Controls
 {
 	partial class ProjectView
 	{
@@ -39,16 +39,16 @@ namespace Mireto.POM.Controls.Controls
 			this.chkAutoOpen = new Syncfusion.Windows.Forms.Tools.CheckBoxAdv();
 			this.pnlContent = new System.Windows.Forms.Panel();
 			this.tlpContent = new System.Windows.Forms.TableLayoutPanel();
-			this.xcbcScriptFile = new Mireto.POM.Controls.Controls.XComboBoxControl();
+			this.xcbcScriptFile = new Mireto.DP.Controls.Controls.XComboBoxControl();
 			this.lblScript = new System.Windows.Forms.Label();
 			this.lblInputFile = new System.Windows.Forms.Label();
 			this.lblOutputFile = new System.Windows.Forms.Label();
 			this.lblSupportFile = new System.Windows.Forms.Label();
 			this.lblLogFile = new System.Windows.Forms.Label();
-			this.xcbcOutputFile = new Mireto.POM.Controls.Controls.XComboBoxControl();
-			this.xcbcInputFile = new Mireto.POM.Controls.Controls.XComboBoxControl();
-			this.xcbcSupportFile = new Mireto.POM.Controls.Controls.XComboBoxControl();
-			this.xcbcLogFile = new Mireto.POM.Controls.Controls.XComboBoxControl();
+			this.xcbcOutputFile = new Mireto.DP.Controls.Controls.XComboBoxControl();
+			this.xcbcInputFile = new Mireto.DP.Controls.Controls.XComboBoxControl();
+			this.xcbcSupportFile = new Mireto.DP.Controls.Controls.XComboBoxControl();
+			this.xcbcLogFile = new Mireto.DP.Controls.Controls.XComboBoxControl();
 			this.baStart = new Syncfusion.Windows.Forms.ButtonAdv();
 			this.tlpCommandButtons = new System.Windows.Forms.TableLayoutPanel();
 			this.baPaths = new Syncfusion.Windows.Forms.ButtonAdv();
@@ -403,7 +403,7 @@ namespace Mireto.POM.Controls.Controls
 		private System.Windows.Forms.TableLayoutPanel tlpOptions;
 		private Syncfusion.Windows.Forms.ButtonAdv baCancel;
 		private Syncfusion.Windows.Forms.ButtonAdv baHelp;
-		private Mireto.POM.PSCore.Interfaces.IPomIdeMainForm mainForm;
+		private Mireto.DP.PSCore.Interfaces.IMainForm mainForm;
 		private System.Windows.Forms.ToolTip toolTip;
 		private System.Windows.Forms.TableLayoutPanel tlpCommandButtons;
 		private XComboBoxControl xcbcScriptFile;

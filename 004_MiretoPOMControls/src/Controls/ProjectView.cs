@@ -1,12 +1,12 @@
-using Mireto.POM.Controls.EventArguments;
-using Mireto.POM.Core.Infrastructure;
-using Mireto.POM.Core.Helpers.AlwaysUnits;
-using Mireto.POM.PSCore;
-using Mireto.POM.PSCore.Common.BaseControls;
-using Mireto.POM.PSCore.Common.BaseForms;
-using Mireto.POM.PSCore.Common.EventArguments;
-using Mireto.POM.PSCore.Helpers;
-using Mireto.POM.PSCore.Interfaces;
+using Mireto.DP.Controls.EventArguments;
+using Mireto.DP.Core.Infrastructure;
+using Mireto.DP.Core.Helpers.AlwaysUnits;
+using Mireto.DP.PSCore;
+using Mireto.DP.PSCore.Common.BaseControls;
+using Mireto.DP.PSCore.Common.BaseForms;
+using Mireto.DP.PSCore.Common.EventArguments;
+using Mireto.DP.PSCore.Helpers;
+using Mireto.DP.PSCore.Interfaces;
 using Syncfusion.Windows.Forms.Tools;
 using System;
 using System.Collections.Generic;
@@ -14,9 +14,9 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Mireto.POM.Controls.Models;
+using Mireto.DP.Controls.Models;
 
-namespace Mireto.POM.Controls.Controls
+namespace Mireto.DP.Controls.Controls
 {
 	/// <summary> Project User Control that shows when several Process Files are included in a Project File. </summary>
 	public partial class ProjectView : BaseUserControl
@@ -42,15 +42,15 @@ namespace Mireto.POM.Controls.Controls
 				return;
 
 			xcbcScriptFile.ViewFile += XComboBox_ViewFile;
-			xcbcScriptFile.FilterString = Mireto.POM.PSCore.Localization.FileTypes.Script;
+			xcbcScriptFile.FilterString = Mireto.DP.PSCore.Localization.FileTypes.Script;
 			xcbcInputFile.ViewFile += XComboBox_ViewFile;
-			xcbcInputFile.FilterString = Mireto.POM.PSCore.Localization.FileTypes.InputFiles;
+			xcbcInputFile.FilterString = Mireto.DP.PSCore.Localization.FileTypes.InputFiles;
 			xcbcOutputFile.ViewFile += XComboBox_ViewFile;
-			xcbcOutputFile.FilterString = Mireto.POM.PSCore.Localization.FileTypes.OutputFiles;
+			xcbcOutputFile.FilterString = Mireto.DP.PSCore.Localization.FileTypes.OutputFiles;
 			xcbcSupportFile.ViewFile += XComboBox_ViewFile;
-			xcbcSupportFile.FilterString = Mireto.POM.PSCore.Localization.FileTypes.SupportFile;
+			xcbcSupportFile.FilterString = Mireto.DP.PSCore.Localization.FileTypes.SupportFile;
 			xcbcLogFile.ViewFile += XComboBox_ViewFile;
-			xcbcLogFile.FilterString = Mireto.POM.PSCore.Localization.FileTypes.LogFile;
+			xcbcLogFile.FilterString = Mireto.DP.PSCore.Localization.FileTypes.LogFile;
 
 			// -1 marks the options panel height as not yet recorded.
 			m_pnlOptionsHeight = -1;
@@ -83,8 +83,8 @@ namespace Mireto.POM.Controls.Controls
 			get { return baCancel; }
 		}
 
-		/// <summary> IPomIdeMainForm property. </summary>
-		public IPomIdeMainForm MainForm
+		/// <summary> IMainForm property. </summary>
+		public IMainForm MainForm
 		{
 			get
 			{

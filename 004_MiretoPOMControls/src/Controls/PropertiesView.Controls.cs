@@ -1,4 +1,4 @@
-namespace Mireto.POM.Controls.Controls
+namespace Mireto.DP.Controls.Controls
 {
     using System;
     using System.Collections.Generic;
@@ -6,8 +6,8 @@ namespace Mireto.POM.Controls.Controls
     using System.Drawing;
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
-    using Mireto.POM.PSCore.Common.BaseControls;
-    using Mireto.POM.PSCore.Common.EventArguments;
+    using Mireto.DP.PSCore.Common.BaseControls;
+    using Mireto.DP.PSCore.Common.EventArguments;
     using Syncfusion.Windows.Forms;
     using Syncfusion.Windows.Forms.Tools.XPMenus;
 

@@ -6,29 +6,29 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
-using Mireto.POM.Controls.Enums;
-using Mireto.POM.Controls.EventArguments;
-using Mireto.POM.Controls.Extensions;
-using Mireto.POM.Controls.Localization;
-using Mireto.POM.Controls.TagObjects;
-using Mireto.POM.Core.Common.EventArguments;
-using Mireto.POM.PSCore;
-using Mireto.POM.PSCore.Common.EventArguments;
-using Mireto.POM.PSCore.Extenders;
-using Mireto.POM.PSCore.Helpers;
-using Mireto.POM.PSCore.Interfaces;
-using Mireto.POM.PSCore.Localization;
+using Mireto.DP.Controls.Enums;
+using Mireto.DP.Controls.EventArguments;
+using Mireto.DP.Controls.Extensions;
+using Mireto.DP.Controls.Localization;
+using Mireto.DP.Controls.TagObjects;
+using Mireto.DP.Core.Common.EventArguments;
+using Mireto.DP.PSCore;
+using Mireto.DP.PSCore.Common.EventArguments;
+using Mireto.DP.PSCore.Extenders;
+using Mireto.DP.PSCore.Helpers;
+using Mireto.DP.PSCore.Interfaces;
+using Mireto.DP.PSCore.Localization;
 
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 
 using BarItem = Syncfusion.Windows.Forms.Tools.XPMenus.BarItem;
 
-namespace Mireto.POM.Controls.Controls {
+namespace Mireto.DP.Controls.Controls {
     public partial class SolutionExplorerView : PSCore.Common.BaseControls.BaseUserControl, IShowError, ISolutionExplorer {
         #region Member Variables
 
-        private IPomIdeMainForm mainForm;
+        private IMainForm mainForm;
         private EventHandler NodeTextBox_GotFocus;
 
         #endregion Member Variables
@@ -59,7 +59,7 @@ namespace Mireto.POM.Controls.Controls {
 
         #region Public Properties
 
-        public IPomIdeMainForm MainForm {
+        public IMainForm MainForm {
             get {
                 return mainForm;
             }

@@ -1,4 +1,4 @@
-namespace Mireto.POM.Controls.Controls
+namespace Mireto.DP.Controls.Controls
 {
     using System;
     using System.Collections.Generic;
@@ -6,9 +6,9 @@ namespace Mireto.POM.Controls.Controls
     using System.Data;
     using System.Drawing;
     using System.Windows.Forms;
-    using Mireto.POM.PSCore.Common.BaseControls;
-    using Mireto.POM.Core.Infrastructure.ScriptUnits;
-    using Mireto.POM.PSCore.Data;
+    using Mireto.DP.PSCore.Common.BaseControls;
+    using Mireto.DP.Core.Infrastructure.ScriptUnits;
+    using Mireto.DP.PSCore.Data;
 
     public class WatchWindowView : BaseUserControl
     {
@@ -36,7 +36,7 @@ namespace Mireto.POM.Controls.Controls
             this.colIS_SPECIAL_VAR = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.colFill = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.bsWatch = new System.Windows.Forms.BindingSource(this.components);
-            this.watchData = new Mireto.POM.PSCore.Data.WatchData();
+            this.watchData = new Mireto.DP.PSCore.Data.WatchData();
             ((System.ComponentModel.ISupportInitialize)(this.dgvWatch)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.bsWatch)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.watchData)).BeginInit();
@@ -171,7 +171,7 @@ namespace Mireto.POM.Controls.Controls
             if (this.dgvWatch.Rows.Count > rowIndex)
             {
                 DataGridViewRow r = this.dgvWatch.Rows[rowIndex];
-                TValue value2 = Mireto.POM.Core.Infrastructure.ScriptUnits.Script.FindNamedVariable(Convert.ToString(r.Cells["colNAME"].Value));
+                TValue value2 = Mireto.DP.Core.Infrastructure.ScriptUnits.Script.FindNamedVariable(Convert.ToString(r.Cells["colNAME"].Value));
                 if (value2 != null)
                 {
                     r.Cells["colVALUE"].Value = value2.DataPtr;

@@ -7,16 +7,16 @@ using System.Linq;
 using System.Diagnostics;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools;
-using Mireto.POM.Controls.EventArguments;
-using Mireto.POM.Controls.Localization;
-using Mireto.POM.PSCore;
-using Mireto.POM.PSCore.Common.BaseControls;
-using Mireto.POM.PSCore.Common.BaseForms;
-using Mireto.POM.PSCore.Helpers;
-using Mireto.POM.PSCore.Extenders;
-using Mireto.POM.Core.Helpers.AlwaysUnits;
+using Mireto.DP.Controls.EventArguments;
+using Mireto.DP.Controls.Localization;
+using Mireto.DP.PSCore;
+using Mireto.DP.PSCore.Common.BaseControls;
+using Mireto.DP.PSCore.Common.BaseForms;
+using Mireto.DP.PSCore.Helpers;
+using Mireto.DP.PSCore.Extenders;
+using Mireto.DP.Core.Helpers.AlwaysUnits;
 
-namespace Mireto.POM.Controls.Controls
+namespace Mireto.DP.Controls.Controls
 {
     /// <summary>
     /// Defines GUI of Control for work with file paths - text-box and three buttons to work with the text.

@@ -1,4 +1,4 @@
-namespace Mireto.POM.Controls.Enums
+namespace Mireto.DP.Controls.Enums
 {
     /// <summary>
     /// Define type of tree node.

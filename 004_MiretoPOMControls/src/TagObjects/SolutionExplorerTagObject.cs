@@ -1,6 +1,6 @@
-using Mireto.POM.Controls.Enums;
+using Mireto.DP.Controls.Enums;
 
-namespace Mireto.POM.Controls.TagObjects
+namespace Mireto.DP.Controls.TagObjects
 {
     /// <summary>
     /// A single tag object for all solution explorer nodes.

@@ -1,7 +1,7 @@
-using Mireto.POM.PSCore;
-using Mireto.POM.PSCore.CommandLine;
+using Mireto.DP.PSCore;
+using Mireto.DP.PSCore.CommandLine;
 
-namespace Mireto.POM.Core.ExecutionControl
+namespace Mireto.DP.Core.ExecutionControl
 {
     /// <summary>
     /// Overload resolution on the argument type picks the presenter, so callers get an

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 
-namespace Mireto.POM.PSCore.Attributes
+namespace Mireto.DP.PSCore.Attributes
 {
     /// <summary>
     /// Represents assembly short company attribute.

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Resources;
 
-namespace Mireto.POM.PSCore.Attributes
+namespace Mireto.DP.PSCore.Attributes
 {
     /// <summary>
     /// Represents a localized display name attribute for member or event.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Mireto.POM.PSCore.Attributes
+namespace Mireto.DP.PSCore.Attributes
 {
     /// <summary>
     /// Represents an attribute used to ignore members 

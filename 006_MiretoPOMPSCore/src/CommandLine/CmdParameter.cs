@@ -1,7 +1,7 @@
 using System;
 using System.Xml.Serialization;
 
-namespace Mireto.POM.PSCore.CommandLine
+namespace Mireto.DP.PSCore.CommandLine
 {
     /// <summary>
     /// Represents a command line parameter that must be used to change project properties.

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using Mireto.POM.PSCore.Common;
-using Mireto.POM.PSCore.Interfaces;
+using Mireto.DP.PSCore.Common;
+using Mireto.DP.PSCore.Interfaces;
 
-namespace Mireto.POM.PSCore.CommandLine
+namespace Mireto.DP.PSCore.CommandLine
 {
     /// <summary>
     /// Represents the set of parameters of each project that 

@@ -1,12 +1,12 @@
 using System;
 using System.Windows.Forms;
-using Mireto.POM.PSCore.Exceptions;
-using Mireto.POM.PSCore.Forms;
-using Mireto.POM.PSCore.Interfaces;
+using Mireto.DP.PSCore.Exceptions;
+using Mireto.DP.PSCore.Forms;
+using Mireto.DP.PSCore.Interfaces;
 
 
 
-namespace Mireto.POM.PSCore.Extenders
+namespace Mireto.DP.PSCore.Extenders
 {
     /// <summary>
     /// Defines a method for displaying application system errors

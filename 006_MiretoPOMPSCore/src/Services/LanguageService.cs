@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using Mireto.POM.PSCore.Extenders;
-using Mireto.POM.PSCore.Services.DataObjects;
+using Mireto.DP.PSCore.Extenders;
+using Mireto.DP.PSCore.Services.DataObjects;
 
-namespace Mireto.POM.PSCore.Services
+namespace Mireto.DP.PSCore.Services
 {
     /// <summary>
     /// Lists the interface languages to offer and tells whether the UI runs in the entry assembly's

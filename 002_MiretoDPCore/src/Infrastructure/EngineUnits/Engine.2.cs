@@ -3,23 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.Extenders;
-using Mireto.DP.Core.Infrastructure.StructureUnits;
 using Mireto.DP.PSCore.Common.EventArguments;
-using Mireto.DP.PSCore.CoreDpPrivileges;
+using static Mireto.DP.PSCore.CoreDpPrivileges;
 using System.Text.RegularExpressions;
 using Mireto.DP.Core.Infrastructure.EngineUnits.Enums.Commands;
 using Mireto.DP.Core.Infrastructure.EngineUnits.Enums;
-using Mireto.DP.Core.Infrastructure.EngineUnits.Commands.DefineUnits;
-using Mireto.DP.PSCore.CoreMain;
-using Mireto.DP.PSCore.Infrastructure.ProjectUnits;
-using Mireto.DP.Core.Helpers.BackgroundingUnits;
 using Mireto.DP.Core.Helpers.AlwaysUnits;
-using Mireto.Core.Common.InputOutput;
-using Mireto.Core.Common;
 using Mireto.DP.Core.Localization;
 using Mireto.DP.PSCore.Helpers;
-using Mireto.DP.Core.ConstantsUnits;
-using Mireto.DP.PSCore.Wrappers;
 using System.Security.Policy;
 using System.Text;
 
@@ -745,8 +736,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 						client.BaseAddress = srcUri.AbsoluteUri;
 						client.DownloadFileCompleted += new System.ComponentModel.AsyncCompletedEventHandler(client_DownloadFileCompleted);
 						client.DownloadProgressChanged += new System.Net.DownloadProgressChangedEventHandler(client_DownloadProgressChanged);
-						if (DisplayDownloadProgress != null) 
-							DisplayDownloadProgress.Invoke(client, new DownloadProgressEventArgs(srcUri, 0, 0));
+						if (m_downloadProgressChanged != null) 
+							m_downloadProgressChanged.Invoke(client, new DownloadProgressEventArgs(srcUri, 0, 0));
 						
 						// The Disposed handler cancels a download that is still running once the
 						// client leaves the using block.
@@ -817,8 +808,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 				// Progress is passed on only when DownloadProgressEventArgs.NeedRaising allows it.
 				if (!DownloadProgressEventArgs.NeedRaising) 
 					return;
-				if (DisplayDownloadProgress != null) 
-					DisplayDownloadProgress.Invoke(sender, args);
+				if (m_downloadProgressChanged != null) 
+					m_downloadProgressChanged.Invoke(sender, args);
 			}
 		}
 		
@@ -827,14 +818,14 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 			// The inner exception is kept when there is one, since it holds the real cause.
 			if (e.Error != null) m_downloadException = e.Error.InnerException ?? e.Error;
 			var request = sender as System.Net.WebClient;
-			if (DisplayDownloadProgress != null && request != null) 
-				DisplayDownloadProgress.Invoke(sender, new DownloadProgressEventArgs(new Uri(request.BaseAddress), long.MinValue, 100));
+			if (m_downloadProgressChanged != null && request != null) 
+				m_downloadProgressChanged.Invoke(sender, new DownloadProgressEventArgs(new Uri(request.BaseAddress), long.MinValue, 100));
 			waitDownloadHandle.Set();
 		}
 		
 		private static void OnEngineAbortAll(object sender, EventArgs e)
 		    {
-		                if (EngineAbortAll != null) EngineAbortAll.Invoke(sender, e);
+		                if (m_abortAll != null) m_abortAll.Invoke(sender, e);
 		    }
 		
 		

@@ -8,7 +8,6 @@ using Mireto.DP.Core.Helpers.AlwaysUnits;
 using Mireto.DP.Core.Infrastructure.EngineUnits.Enums;
 using Mireto.DP.Core.Infrastructure.EngineUnits.Enums.Commands;
 using Mireto.DP.Core.Infrastructure.ScriptUnits;
-using Mireto.DP.Core.Infrastructure.ScriptUnits.ClassUnits;
 using Mireto.DP.Core.Localization;
 
 public partial class Engine {

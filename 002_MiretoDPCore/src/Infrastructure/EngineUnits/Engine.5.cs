@@ -12,7 +12,6 @@ using Mireto.DP.Core.Infrastructure.EngineUnits.Enums.Commands;
 using Mireto.DP.Core.Localization;
 using Mireto.DP.Core.Infrastructure.EngineUnits.Exceptions;
 using Mireto.DP.Core.Infrastructure.ScriptUnits;
-using Mireto.DP.Core.Helpers.Exceptions;
 
 namespace Mireto.DP.Core.Infrastructure.EngineUnits
 {
@@ -293,7 +292,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             }
 
             // Handled at U_WaterPower.
-            throw new ENextFile();
+            throw new ENextRecord();
         }
 
         /// <summary>

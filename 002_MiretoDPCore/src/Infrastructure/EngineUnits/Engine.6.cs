@@ -2,7 +2,6 @@
   using System.Collections;
   using Mireto.DP.Core.Infrastructure.ScriptUnits;
   using Mireto.DP.Core.Helpers.AlwaysUnits;
-  using Mireto.DP.Core.Helpers.Structures;
   using Mireto.DP.Core.Localization;
   using Mireto.DP.Core.Helpers;
   using Mireto.DP.Core.Infrastructure.EngineUnits.Enums;

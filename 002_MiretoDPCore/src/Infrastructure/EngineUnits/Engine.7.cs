@@ -1057,7 +1057,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
         public static void ShowNote(string note)
         {
             // Listeners are notified before ShowNoteMsg is updated.
-            if (ci != null) ci(null, new MessageEventArgs(note));
+            if (m_showNoteMessage != null) m_showNoteMessage(null, new MessageEventArgs(note));
             ShowNoteMsg = note;
         }
 

@@ -834,10 +834,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = Int32.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
         public static void Val(string strVal, ref double outVal, int ifError)
@@ -845,10 +846,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = double.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
         public static void Val(string strVal, ref decimal outVal, int ifError)
@@ -856,10 +858,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = decimal.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
         public static void Val(string strVal, ref UInt16 outVal, int ifError)
@@ -867,10 +870,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = UInt16.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
         public static void Val(string strVal, ref Int64 outVal, int ifError)
@@ -878,10 +882,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = Int64.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
         public static void Val(string strVal, ref byte outVal, int ifError)
@@ -889,10 +894,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = byte.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
         public static void Val(string strVal, ref sbyte outVal, int ifError)
@@ -900,10 +906,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = sbyte.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
         public static void Val(string strVal, ref Int16 outVal, int ifError)
@@ -911,10 +918,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = Int16.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
         public static void Val(string strVal, ref UInt32 outVal, int ifError)
@@ -922,10 +930,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = UInt32.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
         static public void Val(string strVal, ref float outVal, int ifError)
@@ -933,10 +942,11 @@ if (Ty_C == 'T') Engine.CmdCrash(TEngineError.EE_NotSupported, EngineRes.TypeR10
             try
             {
                 outVal = Single.Parse(strVal);
+                Always.ValRetCode = 0;
             }
             catch
             {
-
+                Always.ValRetCode = 1;
             }
         }
 

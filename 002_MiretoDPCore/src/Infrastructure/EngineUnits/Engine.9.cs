@@ -118,7 +118,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 			new TEngineErrorInfo(TEngineError.EE_ReadForHitEOF, EngineRes.Parsing, EngineRes.UnexpectedEOF, 120),
 			new TEngineErrorInfo(TEngineError.EE_LookupDataNotFound, EngineRes.Parsing, EngineRes.LookupDataNotFound, 130),
 			new TEngineErrorInfo(TEngineError.EE_BadParm, EngineRes.Parameter, EngineRes.IncorrectParameter, 140),
-			new TEngineErrorInfo(TEngineError.EE_Script, EngineRes.Script, Common.ScriptError, 145),
+			new TEngineErrorInfo(TEngineError.EE_Script, EngineRes.Script, Localization.Common.ScriptError, 145),
 			new TEngineErrorInfo(TEngineError.EE_BookmarkNotFound, EngineRes.Coding, EngineRes.BookmarkNotFound, 150),
 			new TEngineErrorInfo(TEngineError.EE_CmdOutOfContext, EngineRes.Coding, EngineRes.CommandOutOfContext, 160),
 			new TEngineErrorInfo(TEngineError.EE_MaxDataSize, EngineRes.ParsingEngineConstraints, EngineRes.DataBufferExceeded, 170),

@@ -505,6 +505,11 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             return fitparm;
         }
 
+        public static void Crash(TEngineError errorlevel, string explanation)
+        {
+            Crash(errorlevel, explanation, "");
+        }
+
         public static void Crash(TEngineError errorlevel, string explanation, string details)
         {
             Crash(errorlevel, explanation, details, null);
@@ -525,7 +530,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             throw e;
         }
 
-        public static void CmdCrash(TEngineError errorlevel, string msg, object[] parms)
+        public static void CmdCrash(TEngineError errorlevel, string msg, params object[] parms)
         {
             CmdCrash(errorlevel, msg, parms, null);
         }
@@ -785,7 +790,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     }
 
                     // An unmatched word crashes with the list of allowed words.
-                    if (wordlist_M.IndexOf(search) == -1)
+                    if (wordlist_M.IndexOf(search) == 0)
                     {
                         Crash(TEngineError.EE_BadParm, string.Format(EngineRes.UnrecognizedWord, w.Trim(), ParseCommands[(int)ParseCmd].Name + given), string.Format(EngineRes.AvailableOptionsAre, word_list));
                     }

@@ -17,9 +17,7 @@ using Mireto.DP.Core.Infrastructure.EngineUnits.Enums;
 using Mireto.DP.Core.Infrastructure.EngineUnits.Enums.Commands;
 using Mireto.DP.Core.Infrastructure.EngineUnits.Exceptions;
 using Mireto.DP.Core.Localization;
-using Mireto.DP.PSCore.CoreDpPrivileges;
-using Mireto.DP.PSCore.GeneralUnits;
-using Mireto.DP.PSCore.SolutionUnits;
+using static Mireto.DP.PSCore.CoreDpPrivileges;
 using Strings = Mireto.DP.Core.Helpers.Strings;
 
 namespace Mireto.DP.Core.Infrastructure.ScriptUnits
@@ -826,6 +824,8 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 					BlockLevel--;
 					break;
 				}
+				case TParseCmd.pcmdConfig: case TParseCmd.pcmdFileDone: case TParseCmd.pcmdFileInit:
+				case TParseCmd.pcmdTaskDone: case TParseCmd.pcmdTaskInit: case TParseCmd.pcmdProcedure:
 				case TParseCmd.pcmdBegin:
 				{
 					if (BlockLevel == Script.MaxBlockLevel)

@@ -1,7 +1,7 @@
-using Mireto.POM.Core.Infrastructure.ScryptUnits;
+using Mireto.DP.Core.Infrastructure.ScryptUnits;
 using System;
 
-namespace Mireto.POM.Core.Common.EventArguments
+namespace Mireto.DP.Core.Common.EventArguments
 {
     /// <summary>
     /// Event data for a scramble notification; the file name is fixed once built, while the

@@ -1,4 +1,4 @@
-namespace Mireto.POM.PSCore.Common.BaseForms
+namespace Mireto.DP.PSCore.Common.BaseForms
 {
     partial class BaseMDIChildForm
     {

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
-using Mireto.POM.PSCore.Interfaces;
+using Mireto.DP.PSCore.Interfaces;
 
-namespace Mireto.POM.PSCore.Common.BaseForms
+namespace Mireto.DP.PSCore.Common.BaseForms
 {
     public partial class BaseMDIChildForm : BaseCommonForm, IViewerWindow, IMdiChildWindow
     {

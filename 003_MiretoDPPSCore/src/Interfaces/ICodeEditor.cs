@@ -1,0 +1,9 @@
+namespace Mireto.DP.PSCore.Interfaces
+{
+    /// <summary>
+    /// Marks a code editor window.
+    /// </summary>
+    public interface ICodeEditor
+    {
+    }
+}

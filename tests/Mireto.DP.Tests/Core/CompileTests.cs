@@ -1,0 +1,35 @@
+using System.IO;
+using Mireto.DP.Core.Helpers.AlwaysUnits;
+using Mireto.DP.Core.Infrastructure;
+using Mireto.DP.Core.Infrastructure.EngineUnits;
+using Mireto.DP.Core.Infrastructure.ScriptUnits;
+using Xunit;
+
+namespace Mireto.DP.Tests.Core
+{
+    public class CompileTests
+    {
+        [Fact]
+        public void CompilesAGoodScriptAndReportsASyntaxErrorWithItsLine()
+        {
+            ProgramDomain.Run(() =>
+            {
+                string dir = TestFiles.NewFolder();
+                Always.InitAlways();
+                Engine.initialization();
+                Customize.Specifications();
+                CrashAndStop.AutoClose = 'A';
+                Engine.EngineInfo.ErrMsgFname = Path.Combine(dir, "report.txt");
+
+                string good = TestFiles.Write(dir, "good.dps", "; copies each record\r\nOutput $Data\r\nOutEnd '$CRLF'\r\n");
+                Assert.True(Script.CompilePossibleScript(good));
+
+                string bad = TestFiles.Write(dir, "bad.dps", "; broken\r\nOutput $Data\r\nOutput 'unclosed\r\n");
+                Assert.False(Script.CompilePossibleScript(bad));
+                string report = File.ReadAllText(Engine.EngineInfo.ErrMsgFname);
+                Assert.Contains("Script line 3", report);
+                Assert.Contains("Error Details", report);
+            });
+        }
+    }
+}
