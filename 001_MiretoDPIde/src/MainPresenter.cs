@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using Mireto.DP.Core.Helpers.AlwaysUnits;
 using Mireto.DP.Core.Infrastructure;
-using Mireto.DP.Core.Infrastructure.EngineUnits.Engine;
+using static Mireto.DP.Core.Infrastructure.EngineUnits.Engine;
 using Mireto.DP.Ide.Forms;
 using Mireto.DP.Ide.Protection;
 using Mireto.DP.Ide.Protection.EditionControlSystem;

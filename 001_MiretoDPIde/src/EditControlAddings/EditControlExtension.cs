@@ -22,7 +22,6 @@ using Syncfusion.Windows.Forms.Edit.Constants;
 using Syncfusion.Windows.Forms.Edit.Enums;
 using Syncfusion.Windows.Forms.Edit.Interfaces;
 using Syncfusion.Windows.Forms.Tools;
-using Mireto.DP.PSCore.ApplicationSettings;
 
 namespace Mireto.DP.Ide.EditControlAddings
 {

@@ -14,13 +14,7 @@ using Mireto.DP.Core.Common;
 using Mireto.DP.Core.Common.EventArguments;
 using Mireto.DP.Core.Infrastructure;
 using Mireto.DP.Core.Infrastructure.EngineUnits;
-using Mireto.DP.Ide.Common;
-using Mireto.DP.Ide.Data;
-using Mireto.DP.Ide.Forms.Dialogs;
-using Mireto.DP.Ide.Helpers;
 using Mireto.DP.Ide.Localization;
-using Mireto.DP.Ide.Presenter;
-using Mireto.DP.Ide.Views;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.Common;
 using Mireto.DP.PSCore.Common.EventArguments;
@@ -254,6 +248,7 @@ namespace Mireto.DP.Ide.Forms
 
                 solutionExplorerView.MainForm = this;
                 MdiChildActivate += OnMdiChildActivate;
+                OpenStartPage();
 
                 // The image index points into the docking manager's image list, so changing that
                 // list can change the close button's icon.

@@ -10,49 +10,27 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Mireto.DP.Controls;
 using Mireto.DP.Controls.Controls;
-using Mireto.DP.Controls.ContextMenus;
 using Mireto.DP.Controls.EventArguments;
-using Mireto.DP.Controls.EventArguments.PropertyPageAreaEventArgs;
-using Mireto.DP.Controls.Helpers;
-using Mireto.DP.Controls.UI.Controls.DBViewSettings;
 using Mireto.DP.Core.Common.EventArguments;
-using Mireto.DP.Core.Protection;
 using Mireto.DP.Ide;
-using Mireto.DP.Ide.Common.Data;
-using Mireto.DP.Ide.Data.ScriptTemplatesData;
 using Mireto.DP.Ide.Forms;
-using Mireto.DP.Ide.Forms.Interfaces;
-using Mireto.DP.Ide.Forms.Printer;
 using Mireto.DP.Ide.Protection;
-using Mireto.DP.Ide.Helpers;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.Common;
 using Mireto.DP.PSCore.Common.BaseForms;
 using Mireto.DP.PSCore.Common.EventArguments;
-using Mireto.DP.PSCore.CommonData;
-using Mireto.DP.PSCore.CommonData.ProjectData;
 using Mireto.DP.PSCore.Data;
-using Mireto.DP.PSCore.Data.BookmarksData;
-using Mireto.DP.PSCore.Dp.EmbeddedCodeProvider;
-using Mireto.DP.PSCore.Dp.EmbeddedCodeProvider.Common;
 using Mireto.DP.PSCore.Extenders;
 using Mireto.DP.PSCore.Helpers;
-using Mireto.DP.PSCore.Helpers.ApplicationSettingsHelper;
-using Mireto.DP.PSCore.Helpers.FileWalker;
-using Mireto.DP.PSCore.Helpers.RecentFiles;
-using Mireto.DP.PSCore.Helpers.SolutionExplorerHelper;
 using Mireto.DP.PSCore.Interfaces;
 using Mireto.DP.PSCore.Services;
 using Syncfusion.Windows.Forms;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
-using Syncfusion.Windows.Forms.Tools.XPMenus.Helpers;
-using DataGridViewCellClickEventArgs = Mireto.DP.Controls.EventArguments.DataGridViewCellClickEventArgs;
 using DialogResult = System.Windows.Forms.DialogResult;
 using ListViewItem = System.Windows.Forms.ListViewItem;
 using VisualStyle = Syncfusion.Windows.Forms.VisualStyle;
 using System.Linq;
 using System.Drawing.Printing;
-using BaseModels=Mireto.DP.PSCore.CommonData.BaseModels;
 
 namespace Mireto.DP.Ide.Forms
 {
@@ -192,6 +170,7 @@ namespace Mireto.DP.Ide.Forms
                     AddExistingProject();
                     break;
                 case ProjectAddingTasks.AddFromExisting:
+                case ProjectAddingTasks.AddCopy:
                     CopyExistingProject();
                     break;
             }

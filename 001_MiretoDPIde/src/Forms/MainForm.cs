@@ -1,33 +1,23 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
 using System.Threading;
 using System.ComponentModel;
 using System.Windows.Forms;
 
 using Mireto.DP.Core.Common;
 using Mireto.DP.Core.Common.EventArguments;
-using Mireto.DP.Core.Common.SolutionClasses;
-using Mireto.DP.Core.ComponentFactory;
-using Mireto.DP.BusWrapper.FactoryClasses;
-using Mireto.DP.Core.Interfaces;
-using Mireto.DP.Ide.Classes;
-using Mireto.DP.Ide.Classes.EventArgumentClasses;
+using Mireto.DP.Core.ExecutionControl;
+using Mireto.DP.Core.Infrastructure.EngineUnits;
+using Mireto.DP.Ide.Localization;
+using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.CommandLine;
+using Mireto.DP.PSCore.Helpers;
+using Mireto.DP.PSCore.Localization;
 using Mireto.DP.PSCore.Common.BaseForms;
 using Mireto.DP.PSCore.Interfaces;
-using Mireto.DP.Preferences.Common.Access;
 using Mireto.DP.Controls.Controls;
-using Mireto.DP.Settings.Classes;
-using Mireto.DP.Settings.Classes.FormSettings;
-using Mireto.DP.Settings.Classes.FormSettings.Bookmarks;
-using Mireto.DP.Settings.Classes.FormSettings.Project;
-using Mireto.DP.Settings.Classes.FormSettings.Properties;
-using Mireto.DP.Settings.Classes.FormSettings.Solution;
-using Mireto.DP.Settings.Classes.FormSettings.SolutionExplorer;
-using Mireto.DP.Settings.Classes.FormSettings.Watches;
-using Mireto.DP.Settings.Classes.Ide;
-using Mireto.DP.SymPacket.Classes;
-using Mireto.DP.UtilityClasses;
-using Mireto.DP.Preferences.Enums;
-using Mireto.DP.Core.Enums;
 using Syncfusion.Windows.Forms.Edit;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
@@ -185,6 +175,324 @@ namespace Mireto.DP.Ide.Forms {
 		private Thread m_processingThread;
 		private HighlightLinesEventArgs m_highlightArgs;
 		private TabControlAdv tabControl;
+
+		private readonly StringCollection m_recentFiles = new StringCollection();
+		private readonly StringCollection m_recentProjects = new StringCollection();
+		/// <summary>Serializes the project options dialog between the runs that ask for it.</summary>
+		private readonly object m_optionsLocker = new object();
+		private string m_theme;
+
+		#region Construction and instance
+
+		public MainForm() {
+			InitializeComponent();
+			tabbedMDIManager.AttachToMdiContainer(this);
+
+			SolutionFile.InstanceCreated += SolutionFile_InstanceCreated;
+			SolutionFile.InstanceClosed += SolutionFile_InstanceClosed;
+			SolutionFile.UpdateSolutionExplorer += SolutionFile_UpdateSolutionExplorer;
+			SolutionFile.UpdateBookmarksWindow += SolutionFile_UpdateBookmarksWindow;
+			SolutionFile.UpdateWatchWindow += SolutionFile_UpdateWatchWindow;
+			SolutionFile.AddToRecentList += SolutionFile_AddToRecentList;
+			ProjectFile.ScriptFileCreation += ProjectFile_ScriptFileCreation;
+			Disposed += MainForm_Disposed;
+
+			// No solution is open yet: the solution commands start as after a close.
+			SolutionFile_InstanceClosed(null, EventArgs.Empty);
+			loadFromSerializer();
+			RestoreParameters();
+		}
+
+		/// <summary>
+		/// The main window, created on first use; a closed (disposed) one is replaced by a new one.
+		/// </summary>
+		public static MainForm Instance {
+			get {
+				if (m_instance == null || m_instance.IsDisposed)
+					m_instance = new MainForm();
+				return m_instance;
+			}
+		}
+
+		/// <summary>Detaches a disposed main window from the program-wide events and from Core.</summary>
+		private void MainForm_Disposed(object sender, EventArgs e) {
+			SolutionFile.InstanceCreated -= SolutionFile_InstanceCreated;
+			SolutionFile.InstanceClosed -= SolutionFile_InstanceClosed;
+			SolutionFile.UpdateSolutionExplorer -= SolutionFile_UpdateSolutionExplorer;
+			SolutionFile.UpdateBookmarksWindow -= SolutionFile_UpdateBookmarksWindow;
+			SolutionFile.UpdateWatchWindow -= SolutionFile_UpdateWatchWindow;
+			SolutionFile.AddToRecentList -= SolutionFile_AddToRecentList;
+			ProjectFile.ScriptFileCreation -= ProjectFile_ScriptFileCreation;
+			if (CoreMainForm.Instance == this)
+				CoreMainForm.Instance = null;
+		}
+
+		private bool IsDeployable {
+			get { return ApplicationSettings.IsDeployable; }
+		}
+
+		/// <summary>True while a solution or an editor is open: Save All has something to save.</summary>
+		private bool IsEditing {
+			get { return SaveAll_BarItem.Enabled; }
+			set { SaveAll_BarItem.Enabled = value; }
+		}
+
+		/// <summary>
+		/// The look kept in the settings: "VS2005", "Office2003" or "Office2007". Sets the visual
+		/// style of the form, its bars and its docked windows.
+		/// </summary>
+		private string Theme {
+			get { return m_theme; }
+			set {
+				m_theme = value;
+				VisualStyle = value == "Office2003" ? Syncfusion.Windows.Forms.VisualStyle.Office2003
+					: value == "Office2007" ? Syncfusion.Windows.Forms.VisualStyle.Office2007
+					: Syncfusion.Windows.Forms.VisualStyle.Default;
+				DP_MainFrameBarManager.Style = VisualStyle;
+				DP_DockingManager.VisualStyle = VisualStyle;
+			}
+		}
+
+		/// <summary>Applies the look saved in the settings and checks its menu item.</summary>
+		private void RefreshConfigurableItems() {
+			ColorScheme = ApplicationSettings.Settings.CurrentColorScheme;
+			DP_MainFrameBarManager.Office2007Theme = ColorScheme;
+			Theme = ApplicationSettings.Settings.CurrentTheme;
+			SetThemeButtonChecked();
+		}
+
+		/// <summary>Opens the start page as the first document, listing the recent solutions.</summary>
+		private void OpenStartPage() {
+			startPageForm = new StartPage();
+			startPageForm.LoadRecentFiles(m_recentProjects);
+			startPageForm.ShowAsChild(this);
+		}
+
+		#endregion
+
+		#region Running
+
+		/// <summary>Runs without the debugger (see <see cref="Run(bool)"/>).</summary>
+		public void Run() {
+			Run(false);
+		}
+
+		/// <summary>
+		/// Runs on a processing thread: the command line's solution when the program was started
+		/// with one, else the project selected in the solution explorer, else the whole open
+		/// solution. The run reports back through the handlers attached here. May be called from
+		/// any thread.
+		/// </summary>
+		public void Run(bool debug) {
+			if (InvokeRequired) {
+				Invoke(new MethodInvoker(() => Run(debug)));
+				return;
+			}
+
+			IExecutionPresenter presenter;
+			if (m_commandLineParams != null) {
+				var commandLinePresenter = (CommandLineExecutionPresenter) ExecutionPresenterFactory.Create(m_commandLineParams);
+				commandLinePresenter.HelpRequest += DPIde_MainForm_HelpRequest;
+				commandLinePresenter.EndSuccessful += DPIde_MainForm_EndSuccessful;
+				commandLinePresenter.ShowError += executionPresenter_ShowError;
+				presenter = commandLinePresenter;
+			}
+			else if (SolutionFile.Instance == null) {
+				ShowError(MainFormRes.No_Open_Solution);
+				return;
+			}
+			else {
+				var project = solutionExplorerView.CurrentSelectedItem as ProjectFile;
+				presenter = project != null
+					? ExecutionPresenterFactory.Create(project)
+					: ExecutionPresenterFactory.Create(SolutionFile.Instance);
+			}
+
+			presenter.DebugEnabled = debug;
+			presenter.ProgressBarValueChanging += DPIde_MainForm_ProgressBarValueChanging;
+			presenter.MessageRaised += DPIde_MainForm_MessageRaised;
+			presenter.DebugStepOver += DPIde_MainForm_DebugStepOver;
+			presenter.FileProcessed += DPIde_MainForm_FileProcessed;
+			presenter.ShowError += DPIde_MainForm_ShowError;
+			presenter.ExecutionCompleted += DPIde_MainForm_ExecutionCompleted;
+			presenter.CustomizeOptions += DPIde_MainForm_CustomizeOptions;
+			presenter.BeforeRun += DPIde_MainForm_BeforeRun;
+			presenter.ProcessingFinished += DPIde_MainForm_ProcessingFinished;
+			presenter.DownloadProgressChanged += DPIde_MainForm_DownloadProgressChanged;
+			presenter.HighlightLines += DPIde_MainForm_HighlightLines;
+
+			// Lines highlighted by an earlier run are not highlighted again after this one.
+			m_highlightArgs = null;
+			m_processingThread = presenter.ProcessingThread;
+			presenter.Run();
+		}
+
+		/// <summary>
+		/// Asks the engine to stop the running project; a run halted in the debugger is let go so
+		/// that it sees the request. May be called from any thread.
+		/// </summary>
+		public void StopRunning() {
+			Engine.EngineCancelled = true;
+			DebuggerEventArgs debuggerEventArgs = m_debuggerEventArgs;
+			if (debuggerEventArgs != null)
+				debuggerEventArgs.ReleaseLocker();
+		}
+
+		/// <summary>Stops the run; with <paramref name="exitApplication"/> the program ends too.</summary>
+		public void StopRunning(bool exitApplication) {
+			StopRunning();
+			if (exitApplication)
+				MainPresenter.KillCurrentProcess();
+		}
+
+		#endregion
+
+		#region Documents
+
+		/// <summary>The kind of a file from its extension: solution, script or data.</summary>
+		private static CodeType GetCodeType(string fileName) {
+			string extension = Path.GetExtension(fileName);
+			if (string.Equals(extension, FileTypes.SolutionExt, StringComparison.OrdinalIgnoreCase))
+				return CodeType.SolutionFile;
+			if (string.Equals(extension, FileTypes.ScriptExt, StringComparison.OrdinalIgnoreCase))
+				return CodeType.Code;
+			return CodeType.Data;
+		}
+
+		/// <summary>The open window (editor) that shows the file, or null.</summary>
+		private Form CheckFormPresentInChildWindow(string fileName) {
+			return MdiChildren.OfType<CodeEditorBase>().FirstOrDefault(editor => editor.DPEditControl.FileName == fileName);
+		}
+
+		private CodeEditorBase FindChildForm(string fileName) {
+			return CheckFormPresentInChildWindow(fileName) as CodeEditorBase;
+		}
+
+		/// <summary>
+		/// Brings the file's editor forward; when none is open and <paramref name="open"/> is set,
+		/// opens one. Null when there is no editor.
+		/// </summary>
+		private CodeEditorBase ActivateChildForm(string fileName, bool open, CodeType codeType = CodeType.Code) {
+			CodeEditorBase editor = FindChildForm(fileName);
+			if (editor != null)
+				editor.Activate();
+			else if (open)
+				editor = openFileInCodeEditor(fileName, codeType) as CodeEditorBase;
+			return editor;
+		}
+
+		private Form openFileInCodeEditor(string fileName) {
+			return openFileInCodeEditor(fileName, GetCodeType(fileName));
+		}
+
+		/// <summary>
+		/// Shows the file in an editor tab (the open one if there is one) and puts it on the recent
+		/// files list. Null when the user declined to open a too large file.
+		/// </summary>
+		private Form openFileInCodeEditor(string fileName, CodeType codeType) {
+			Form form = CheckFormPresentInChildWindow(fileName);
+			if (form == null) {
+				CodeEditorBase editor = CodeEditorBase.Create(codeType, fileName);
+				if (editor == null)
+					return null;
+				editor.ShowAsChild(this);
+				addToRecentFiles(fileName);
+				form = editor;
+			}
+			form.Activate();
+			return form;
+		}
+
+		/// <summary>
+		/// Opens a solution file as the solution, any other file in an editor. Unknown: the kind
+		/// follows the extension. False when nothing was opened.
+		/// </summary>
+		private bool OpenDocument(string fileName, CodeType codeType) {
+			if (codeType == CodeType.Unknown)
+				codeType = GetCodeType(fileName);
+			if (codeType == CodeType.SolutionFile)
+				return SolutionFile.Open(fileName);
+			return openFileInCodeEditor(fileName, codeType) != null;
+		}
+
+		public void OpenFile(string fileName, CodeType codeType) {
+			OpenDocument(fileName, codeType);
+		}
+
+		public void OpenFile(string fileName) {
+			OpenDocument(fileName, CodeType.Unknown);
+		}
+
+		/// <summary>
+		/// Lets the user choose a file with the filter and opens it (see <see cref="OpenFile(string, CodeType)"/>).
+		/// True when a file was opened.
+		/// </summary>
+		public bool openFileDialog(string filter, CodeType codeType) {
+			string fileName = FileSystemHelper.OpenFileDialog(filter, SolutionFile.GetSearchPath());
+			return !string.IsNullOrEmpty(fileName) && OpenDocument(fileName, codeType);
+		}
+
+		#endregion
+
+		#region Solutions and projects
+
+		/// <summary>
+		/// Asks where to save a new solution, opens it empty, then offers to add a first project.
+		/// </summary>
+		public void NewSolution() {
+			string fileName = FileSystemHelper.SaveFileDialog(FileTypes.Solution, null, true, MainFormRes.Create_New_Solution_Window_Title);
+			if (string.IsNullOrEmpty(fileName) || !SolutionFile.New(fileName))
+				return;
+			using (var offerForm = new OfferCreateProjectDialogForm(SolutionFile.Instance)) {
+				if (offerForm.ShowDialog(this) == DialogResult.OK)
+					AddProjectToSolution(offerForm.GetResult());
+			}
+		}
+
+		/// <summary>The open solution; shows that none is open and returns null otherwise.</summary>
+		private SolutionFile GetOpenSolution() {
+			if (SolutionFile.Instance == null)
+				ShowError(MainFormRes.No_Open_Solution);
+			return SolutionFile.Instance;
+		}
+
+		/// <summary>Asks for the name of a new project file in the solution's folder and adds the project.</summary>
+		private void AddNewProject() {
+			SolutionFile solution = GetOpenSolution();
+			if (solution == null)
+				return;
+			string fileName = FileSystemHelper.SaveFileDialog(FileTypes.Project,
+				Path.Combine(solution.SolutionDir, IdeResources.DefaultProjectName + FileTypes.ProjectExt), false,
+				MainFormRes.Create_New_Project_Window_Title);
+			if (!string.IsNullOrEmpty(fileName))
+				solution.AddNewProject(fileName);
+		}
+
+		private void AddExistingProject() {
+			SolutionFile solution = GetOpenSolution();
+			if (solution == null)
+				return;
+			string fileName = FileSystemHelper.OpenFileDialog(FileTypes.Project, null, false, MainFormRes.Open_Add_Existing_Project_Window_Title);
+			if (!string.IsNullOrEmpty(fileName))
+				solution.AddExistingProject(fileName);
+		}
+
+		/// <summary>Asks for a project to copy, then for the copy's file name, and adds the copy.</summary>
+		private void CopyExistingProject() {
+			SolutionFile solution = GetOpenSolution();
+			if (solution == null)
+				return;
+			string sourceFileName = FileSystemHelper.OpenFileDialog(FileTypes.Project, null, false, MainFormRes.Open_Add_Copy_of_Project_Window_Title);
+			if (string.IsNullOrEmpty(sourceFileName))
+				return;
+			string fileName = FileSystemHelper.SaveFileDialog(FileTypes.Project,
+				Path.Combine(solution.SolutionDir, Path.GetFileName(sourceFileName)), false,
+				MainFormRes.Create_New_Project_Window_Title);
+			if (!string.IsNullOrEmpty(fileName))
+				solution.AddCopyOfProject(sourceFileName, fileName);
+		}
+
+		#endregion
 
 		#region Methods
 

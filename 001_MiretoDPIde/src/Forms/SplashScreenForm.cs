@@ -1,7 +1,6 @@
 using System;
 using Mireto.DP.Core.Infrastructure.EngineUnits;
 using Mireto.DP.Ide.Protection;
-using Mireto.DP.Ide.Protection.LicenseTypes;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.Common.BaseForms;
 
@@ -12,9 +11,10 @@ namespace Mireto.DP.Ide.Forms
         public SplashScreenForm()
         {
             InitializeComponent();
-            // Types ordered before Ent_Academic show a day count. Null clears the label, and the
-            // TextChanged handler then hides both day labels.
-            lblDaysRemeaningValue.Text = DpPrivileges.Instance.LicenseType < LicenseType.Ent_Academic ? DpPrivileges.Instance.DaysRemeaning.ToString() : null; 
+            // Editions below Business have features on evaluation and show its remaining days.
+            // Null (no evaluation running) clears the label, and the TextChanged handler then
+            // hides both day labels.
+            lblDaysRemeaningValue.Text = DpPrivileges.Instance.LicenseType < DpLicenseType.Business ? DpPrivileges.Instance.DaysRemeaning.ToString() : null;
             lblLicenseTypeValue.Text = DpPrivileges.Instance.LicenseTypeDisplayText;
             
             lblVersionValue.Text = Engine.EngineInfo.ProgramVersion;

@@ -141,8 +141,11 @@ namespace Mireto.DP.Ide.Protection
 			{
 			get
 				{
+				// Business and Enterprise have binary commands by edition; the editions below
+				// have them while the evaluation runs.
+				if (LicenseType < DpLicenseType.Business)
 					m_binaryCommandsEnabled = ProtectionSystem.Instance.FeaturesEveluationSystem.BinaryCommandsEnabled;
-					return m_binaryCommandsEnabled;
+				return m_binaryCommandsEnabled;
 				}
 			}
 
@@ -217,7 +220,11 @@ namespace Mireto.DP.Ide.Protection
 		public void BUSRegister(string key)
 			{
 			bool isKeyValid = Beg.OkayUnlockCode(key, "PG");
-			if (!isKeyValid) this.ShowError("BUS key is invalid");
+			if (!isKeyValid)
+				{
+				this.ShowError("BUS key is invalid");
+				return;
+				}
 
 			var bus = ProtectionSystem.Instance.BasicUnlockingSystem;
 			var savedBusKey = bus.Config.BusKey;
@@ -248,7 +255,11 @@ namespace Mireto.DP.Ide.Protection
 		public void FreeRegister(string key)
 			{
 			bool isKeyValid = Beg.OkayFreeUnlockCode(key);
-			if (!isKeyValid) this.ShowError(ProtectionResources.Free_registration_key_is_invalid);
+			if (!isKeyValid)
+				{
+				this.ShowError(ProtectionResources.Free_registration_key_is_invalid);
+				return;
+				}
 
 			var fus = ProtectionSystem.Instance.FreeUnlockingSystem;
 			var savedFusKey = fus.Config.FusKey;

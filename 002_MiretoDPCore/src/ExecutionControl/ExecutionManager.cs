@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Mireto.DP.Core.Common.EventArguments;
 using Mireto.DP.Core.Forms;
 using Mireto.DP.Core.Helpers.AlwaysUnits;
@@ -10,6 +11,7 @@ using Mireto.DP.Core.Infrastructure.EngineUnits.Enums;
 using Mireto.DP.Core.Infrastructure.EngineUnits.Enums.Commands;
 using Mireto.DP.Core.Infrastructure.EngineUnits.Exceptions;
 using Mireto.DP.Core.Infrastructure.ScriptUnits;
+using Mireto.DP.Core.Localization;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.Common.EventArguments;
 using Mireto.DP.PSCore.Extenders;
@@ -92,6 +94,10 @@ namespace Mireto.DP.Core.ExecutionControl
 				if (Validate())
 					RunProject();
 			}
+			catch (Exception e) when (!(e is EParseStop) && !(e is ThreadAbortException))
+			{
+				OnShowError(new ShowErrorEventArgs(e));
+			}
 			finally
 			{
 				Engine.DownloadProgressChanged -= Engine_DownloadProgressChanged;
@@ -156,7 +162,7 @@ namespace Mireto.DP.Core.ExecutionControl
 			try
 			{
 				RaiseMessage(string.Format(CoreResources.Start_Script, scriptFile));
-				if (!Script.CompilePossibleScript(scriptFile))
+				if (!Compile(scriptFile))
 				{
 					RaiseMessage(string.Format(CoreResources.Stopped_Script_Error, Script.ActualSFN));
 					return;
@@ -199,6 +205,24 @@ namespace Mireto.DP.Core.ExecutionControl
 					Engine.CloseEngine();
 				Script.CloseScript();
 				EnginePlus.CloseEnginePlus();
+			}
+		}
+
+		/// <summary>
+		/// Compiles the script; a script that cannot be read (one encrypted under another key, for
+		/// one) is reported through CrashAndStop as a compile error.
+		/// </summary>
+		private static bool Compile(string scriptFile)
+		{
+			try
+			{
+				return Script.CompilePossibleScript(scriptFile);
+			}
+			catch (Exception e) when (!(e is EParseStop) && !(e is ThreadAbortException))
+			{
+				Engine.EngineError = TEngineError.EE_CompileError;
+				CrashAndStop.HandleStop(new EParse(string.Format(ScriptRes.Could_not_open_script_file, scriptFile) + "\r\n\r\n" + e.Message), true);
+				return false;
 			}
 		}
 

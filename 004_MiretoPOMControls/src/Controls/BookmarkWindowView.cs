@@ -12,8 +12,7 @@ using Mireto.DP.PSCore.Common;
 using Syncfusion.Windows.Forms.Tools.MultiColumnTreeView;
 using Mireto.DP.PSCore.Common.BaseControls;
 using Mireto.DP.PSCore.Common.EventArguments;
-using Mireto.DP.PSCore.Data.BookmarksData;
-using Mireto.DP.PSCore.DataAccess.BookmarksDataAccess;
+using Mireto.DP.PSCore.Data;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using System.Media;
 namespace Mireto.DP.Controls.Controls
@@ -59,10 +58,10 @@ namespace Mireto.DP.Controls.Controls
 
         private void biCreateFolder_Click(object sender, EventArgs e)
         {
-            BookmarksDataTable dt = CurrentDataTable as BookmarksDataTable;
+            BookmarksData.BookmarksDataTable dt = CurrentDataTable as BookmarksData.BookmarksDataTable;
             if (dt != null)
             {
-                BookmarksRow newRow = dt.NewBookmarksRow();
+                BookmarksData.BookmarksRow newRow = dt.NewBookmarksRow();
                 // New folders always start at the top level, with TYPE "G" marking them as
                 // folders.
                 newRow.PARENT_ID = -1;
@@ -85,14 +84,14 @@ namespace Mireto.DP.Controls.Controls
         #region Tree View events
         private void mctvTreeView_NodeEditorValidated(object sender, TreeNodeAdvEditEventArgs e)
         {
-            // The filter has the form "ID=5", built from the node's ID cell, and the edited name
-            // is copied to the matching rows.
+            // The filter has the form "ID=5", built from the node's ID cell. The edit changed the
+            // node's text; it is copied to the NAME cell and to the matching rows.
             DataRow[] Rows = CurrentDataTable.Select(string.Format("{0}={1}", IDColumn, e.Node[GetColumnIndexByValue(IDColumn)].Text));
             if (Rows != null)
             {
                 foreach (DataRow row in Rows)
                 {
-                    row["NAME"] = e.Node[GetColumnIndexByValue("NAME")].Text;
+                    row["NAME"] = e.Node[GetColumnIndexByValue("NAME")].Text = e.Node.Text;
                 }
             }
         }       
@@ -123,11 +122,12 @@ namespace Mireto.DP.Controls.Controls
             if (destNode != null)
             {
                 DataRow[] Rows = CurrentDataTable.Select(string.Format("{0}={1}", IDColumn, nodeToMove[GetColumnIndexByValue(IDColumn)].Text));
-                Rows[0][ParentIDColumn] = destNode[GetColumnIndexByValue(IDColumn)].Text;
-                // A drop on an entry that is not a folder ("G") puts the node after it, and a drop
-                // on a folder puts it inside. The row's parent ID is set to the drop target's ID
-                // in both cases.
-                if (!destNode[GetColumnIndexByValue("TYPE")].Text.Equals("G"))
+                // A drop on an entry that is not a folder ("G") puts the node after it, under the
+                // same parent, and a drop on a folder puts it inside, under the folder.
+                bool intoFolder = destNode[GetColumnIndexByValue("TYPE")].Text.Equals("G");
+                Rows[0][ParentIDColumn] = nodeToMove[GetColumnIndexByValue(ParentIDColumn)].Text =
+                    destNode[GetColumnIndexByValue(intoFolder ? IDColumn : ParentIDColumn)].Text;
+                if (!intoFolder)
                 {
                     nodeToMove.Move(destNode, NodePositions.After);
                 }

@@ -103,7 +103,7 @@ namespace Mireto.DP.Controls.Controls {
                             result = CurrentProject;
                             break;
                         case NodeType.File:
-                            var fileName = node.GetTagObject().FileName;
+                            var fileName = node.HelpText;
                             if(File.Exists(fileName))
                                 result = new FileInfo(fileName);
                             break;
@@ -157,8 +157,8 @@ namespace Mireto.DP.Controls.Controls {
                 string ItemName = FileSystemHelper.PathCombine(projectFile.ProjectDir, e.Label);
                 // A node whose parent is the solution node is a project, so its full name gets the
                 // project extension. Every other node is a file inside a project.
-                CodeType codeType = parentNode.GetTagObject().NodeType.Equals(NodeType.Solution) ? CodeType.SolutionFile : CodeType.ProjectFile;
-                ItemName += (codeType == CodeType.SolutionFile) ? FileTypes.ProjectExt : string.Empty;
+                CodeType codeType = parentNode.GetTagObject().NodeType.Equals(NodeType.Solution) ? CodeType.Project : CodeType.ProjectFile;
+                ItemName += (codeType == CodeType.Project) ? FileTypes.ProjectExt : string.Empty;
 
                 //Rename file with ext manager.
                 var renameEvent = new ItemRenamingEventArgs(FileSystemHelper.PathCombine(projectFile.ProjectDir, oldName), ItemName, codeType);
@@ -273,8 +273,8 @@ namespace Mireto.DP.Controls.Controls {
                    textBox.GotFocus -= NodeTextBox_GotFocus;
                };
 
-            // This compares the tag object itself with an enum value and not its NodeType.
-            if(e.Node.GetTagObject().Equals(NodeType.Project))
+            // A project keeps its shown name in the box.
+            if(e.Node.GetTagObject().NodeType.Equals(NodeType.Project))
                 return;
             e.TextBox.GotFocus += NodeTextBox_GotFocus;
         }
@@ -493,15 +493,15 @@ namespace Mireto.DP.Controls.Controls {
         }
 
         private void AddCopyOfExistingProject_Click(object sender, EventArgs e) {
-            RaiseAddPrijectToSolution(ProjectAddingTasks.AddCopyOfExistingProject);
+            RaiseAddPrijectToSolution(ProjectAddingTasks.AddFromExisting);
         }
 
         private void AddNewProject_Click(object sender, EventArgs e) {
-            RaiseAddPrijectToSolution(ProjectAddingTasks.AddNewProject);
+            RaiseAddPrijectToSolution(ProjectAddingTasks.AddNew);
         }
 
         private void AddExistingProject_Click(object sender, EventArgs e) {
-            RaiseAddPrijectToSolution(ProjectAddingTasks.AddExistingProject);
+            RaiseAddPrijectToSolution(ProjectAddingTasks.AddExisting);
         }
 
         private void RaiseAddPrijectToSolution(ProjectAddingTasks task) {
@@ -831,8 +831,8 @@ namespace Mireto.DP.Controls.Controls {
         #region SolutionExplorerTree [Nodes] Handling
         /// <summary>
         /// Removes the file's entry by value, so if a list holds the same name twice, the first
-        /// match goes. The tree node is then removed without a reload. A project is removed from
-        /// the model only. The tree keeps its node until the next Reload.
+        /// match goes. The tree node is then removed without a reload. A removed project reloads
+        /// the tree, as project nodes map to SolutionFile.Projects by index.
         /// </summary>
         private void RemoveNode(TreeNodeAdv node) {
             if(node == null || node.Parent == null) return;
@@ -869,8 +869,10 @@ namespace Mireto.DP.Controls.Controls {
                     break;
                 default:
                     if(node.GetTagObject().NodeType.Equals(NodeType.Project)) {
-                        if(SolutionFile.Instance != null)
+                        if(SolutionFile.Instance != null) {
                             SolutionFile.Instance.Projects.Remove(currentProject);
+                            Reload();
+                        }
                     }
                     break;
             }
@@ -1346,10 +1348,9 @@ namespace Mireto.DP.Controls.Controls {
         }
 
         /// <summary>
-        /// Lets the user pick a different file for a node and writes it into the matching list. In
-        /// the log folder, the entry is found by the shown text. In every other folder, it is found
-        /// by the stored relative name, so IndexOf returns -1 there if the two differ. When
-        /// isSearching is true, open-type dialogs start at the node's current path.
+        /// Lets the user pick a different file for a node and writes it into the matching list,
+        /// where the entry is found by its stored relative name. When isSearching is true,
+        /// open-type dialogs start at the node's current path.
         /// </summary>
         private string ChooseFile(TreeNodeAdv node, bool isSearching) {
             var projectFile = CurrentProject;
@@ -1359,7 +1360,7 @@ namespace Mireto.DP.Controls.Controls {
                 case NodeType.LogFolder:
                     seletectdFileName = saveFileDialog(FileTypes.LogFile, FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text));
                     if(!string.IsNullOrEmpty(seletectdFileName)) {
-                        projectFile.LogFiles[projectFile.LogFiles.IndexOf(node.Text)] = projectFile.GetCorrectFileName(seletectdFileName);
+                        projectFile.LogFiles[projectFile.LogFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(seletectdFileName);
                     }
                     break;
                 case NodeType.ScriptFolder:

@@ -200,6 +200,24 @@ namespace Mireto.DP.Controls.Controls
         [DefaultValue(CodeType.PowerShell)]
         [Browsable(true)]
         public CodeType CodeType { get; set; }
+        /// <summary>
+        /// Disabling blocks editing but leaves the control itself enabled (see
+        /// XComboBoxControl_EnabledChanged), so a later enable raises no EnabledChanged; editing is
+        /// turned back on here.
+        /// </summary>
+        public new bool Enabled
+        {
+            get
+            {
+                return base.Enabled;
+            }
+            set
+            {
+                base.Enabled = value;
+                if (value)
+                    baClear.Enabled = baBrowse.Enabled = cbaContent.Enabled = true;
+            }
+        }
         #endregion
 
         #region Events

@@ -539,6 +539,7 @@ namespace Mireto.DP.Core.Helpers.AlwaysUnits
                     if (FileSystemHelper.IsPathRooted(fpp))
                     {
                         string[] f1a = Directory.GetFiles(fpp, fps);
+                        Array.Sort(f1a, StringComparer.OrdinalIgnoreCase);
                         foreach (var fn in f1a)
                         {
                             string s = fn;
@@ -556,6 +557,7 @@ namespace Mireto.DP.Core.Helpers.AlwaysUnits
 
 
                             string[] f2a = Directory.GetFiles(fd, fps);
+                            Array.Sort(f2a, StringComparer.OrdinalIgnoreCase);
                             foreach (var fn in f2a)
                             {
                                 string s = fn;

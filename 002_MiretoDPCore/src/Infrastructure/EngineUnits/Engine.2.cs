@@ -638,7 +638,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 		        OutF = new System.IO.FileInfo(ActualOFN);
 		        try
 		        {
-		            swOutF = new System.IO.StreamWriter(OutF.FullName, AppendingOutput, CurrentEncoding);
+		            // Output goes byte by byte to the base stream, so the writer itself must add no
+		            // byte-order mark.
+		            swOutF = new System.IO.StreamWriter(OutF.FullName, AppendingOutput, new UTF8Encoding(false));
 		        }
 		        catch (Exception e)
 		        {

@@ -616,9 +616,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     {
                         InternalCall(true);
                         // Done writes the record built so far and ends its line; Stop starts a new
-                        // record without writing. OutCSVRec is not cleared here, so the first
-                        // field of the next record replaces it (see the first-field handling
-                        // below).
+                        // record without writing. OutCSVRec is not cleared here: the first field
+                        // of the next record replaces it (see the first-field handling below).
                         OutEnd(OutCSVRec);
                         InternalCall(false);
                     }
@@ -684,11 +683,12 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                         InternalCall(false);
                     }
 
-                    // The first field of a record gets no leading separator.
+                    // The first field of a record starts it afresh, with no leading separator.
                     if (OutCSVFirst)
                     {
                         OutCSVFirst = false;
                         tmpx = string.Empty;
+                        OutCSVRec = string.Empty;
                     }
                     else
                     {

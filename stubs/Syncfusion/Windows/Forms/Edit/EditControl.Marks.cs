@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
-using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using Syncfusion.Windows.Forms.Edit.Interfaces;
@@ -307,12 +306,9 @@ namespace Syncfusion.Windows.Forms.Edit
                 var cell = new Rectangle(glyphLeft, top, GLYPH_WIDTH, Math.Max(lineHeight, GLYPH_WIDTH));
                 if (BookmarkAt(line + 1) != null)
                 {
-                    using (var path = new GraphicsPath())
-                    {
-                        path.AddRectangle(new Rectangle(cell.Left + 2, cell.Top + 2, 11, lineHeight - 4));
-                        g.FillPath(Brushes.SteelBlue, path);
-                        g.DrawPath(Pens.Navy, path);
-                    }
+                    var glyph = new Rectangle(cell.Left + 2, cell.Top + 2, 11, lineHeight - 4);
+                    g.FillRectangle(Brushes.SteelBlue, glyph);
+                    g.DrawRectangle(Pens.Navy, glyph);
                 }
                 foreach (var bookmark in m_customBookmarks.Where(b => b.Line == line + 1 && b.Painter != null))
                     bookmark.Painter(this, new BookmarkPaintEventArgs(g, cell));
