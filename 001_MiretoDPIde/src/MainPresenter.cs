@@ -122,7 +122,11 @@ namespace Mireto.DP.Ide
             }
         }
 
-        private void ReportingNewVersion(PSCore.Properties.Settings settings)
+        /// <summary>
+        /// Shows the notice when the server names a newer version than the last one used. Also
+        /// run by the Help menu's "check for new version" item (MainForm).
+        /// </summary>
+        internal static void ReportingNewVersion(PSCore.Properties.Settings settings)
         {
             DpVersionChecker versionChecker = new DpVersionChecker();
             string latestVersion = versionChecker.GetLatestVersion();

@@ -24,7 +24,7 @@ namespace Mireto.DP.PSCore
 
         public DpVersionChecker()
         {
-            m_Uri = new Uri("http://www.vendor-updates.example/files/autovercheck.xml");
+            m_Uri = new Uri(ApplicationSettings.Settings.VersionCheckAddress);
         }
 
         /// <summary>

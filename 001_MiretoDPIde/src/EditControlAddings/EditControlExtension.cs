@@ -18,7 +18,6 @@ using Mireto.DP.Ide.Forms;
 using Mireto.DP.Ide.Localization;
 using Mireto.DP.Ide.Protection;
 using Syncfusion.Windows.Forms.Edit;
-using Syncfusion.Windows.Forms.Edit.Constants;
 using Syncfusion.Windows.Forms.Edit.Enums;
 using Syncfusion.Windows.Forms.Edit.Interfaces;
 using Syncfusion.Windows.Forms.Tools;

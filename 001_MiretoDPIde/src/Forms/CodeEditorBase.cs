@@ -31,7 +31,6 @@ using Syncfusion.Windows.Forms.Edit.Dialogs;
 using Syncfusion.Windows.Forms.Edit.Enums;
 using Syncfusion.Windows.Forms.Edit.Implementation.Config;
 using Syncfusion.Windows.Forms.Edit.Implementation.Enums;
-using Syncfusion.Windows.Forms.Edit.Implementation.IO;
 using Syncfusion.Windows.Forms.Edit.Implementation.Parser;
 using Syncfusion.Windows.Forms.Edit.Interfaces;
 using Syncfusion.Windows.Forms.Edit.Utils;
@@ -597,6 +596,31 @@ namespace Mireto.DP.Ide.Forms
         public void Save()
         {
             SaveAs(DPEditControl.FileName);
+        }
+
+        /// <summary>
+        /// Saves the text as <paramref name="fileName"/>; null, or a new text, asks for the name
+        /// first. Trailing spaces are trimmed when the editor's setting says so, and the editor's
+        /// settings for the file are kept. Cancelling the dialog saves nothing.
+        /// </summary>
+        public void SaveAs(string fileName)
+        {
+            if (fileName == null || IsNew)
+            {
+                fileName = FileSystemHelper.SaveFileDialog(m_filterString, DPEditControl.DisplayedFileName);
+                if (string.IsNullOrEmpty(fileName))
+                    return;
+            }
+            if (DPEditControl.GetCustomSettings().TrimSpacesOnSave)
+            {
+                string trimmed = Regex.Replace(DPEditControl.Text, @"[ \t]+(?=\r?$)", string.Empty, RegexOptions.Multiline);
+                if (trimmed != DPEditControl.Text)
+                    DPEditControl.Text = trimmed;
+            }
+            DPEditControl.SaveFile(fileName);
+            DPEditControl.SaveSettings();
+            m_loadedText = DPEditControl.Text;
+            RefreshCaption();
         }
         #endregion
 

@@ -449,5 +449,10 @@ namespace Mireto.DP.Ide.Forms
                 item.Checked = language.IsSelected; 
             }
         }
+
+        private void biCheckForNewVersion_Click(object sender, EventArgs e)
+        {
+            MainPresenter.ReportingNewVersion(ApplicationSettings.Settings);
+        }
     }
 }

@@ -727,7 +727,7 @@ namespace Mireto.DP.Ide.Forms
             // rlsWiki
             // 
             this.rlsWiki.ItemNodeName = "{http://www.w3.org/2005/Atom}entry";
-            this.rlsWiki.Uri = "http://wiki.example/index.php?title=Special:WikiFeeds/atom/newestarticles";
+            this.rlsWiki.Uri = ApplicationSettings.Settings.WikiFeedAddress;
             this.rlsWiki.ListInitialized += new System.EventHandler(this.WikiList_Initialized);
             // 
             // gbcDate
@@ -834,7 +834,7 @@ namespace Mireto.DP.Ide.Forms
             // rlsDPFm
             // 
             this.rlsDPFm.ItemNodeName = "item";
-            this.rlsDPFm.Uri = "http://forum.example/default.aspx?g=rsstopic&pg=topics&f=3";
+            this.rlsDPFm.Uri = ApplicationSettings.Settings.ForumFeedAddress;
             this.rlsDPFm.ListInitialized += new System.EventHandler(this.DPFmList_Initialized);
             // 
             // gbcUpdated

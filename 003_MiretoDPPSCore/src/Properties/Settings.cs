@@ -105,6 +105,33 @@ namespace Mireto.DP.PSCore.Properties
             set { this["LoadReferenceTab"] = value; }
         }
 
+        /// <summary>Address of the XML file that names the newest version of each edition (read by DpVersionChecker).</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("http://www.vendor-updates.example/files/autovercheck.xml")]
+        public string VersionCheckAddress
+        {
+            get { return (string) this["VersionCheckAddress"]; }
+            set { this["VersionCheckAddress"] = value; }
+        }
+
+        /// <summary>Atom feed of the newest wiki articles, shown on the start page.</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("http://wiki.example/index.php?title=Special:WikiFeeds/atom/newestarticles")]
+        public string WikiFeedAddress
+        {
+            get { return (string) this["WikiFeedAddress"]; }
+            set { this["WikiFeedAddress"] = value; }
+        }
+
+        /// <summary>RSS feed of the forum's topics, shown on the start page.</summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("http://forum.example/default.aspx?g=rsstopic&pg=topics&f=3")]
+        public string ForumFeedAddress
+        {
+            get { return (string) this["ForumFeedAddress"]; }
+            set { this["ForumFeedAddress"] = value; }
+        }
+
         /// <summary>Version of the program that last ran (a System.Version string); empty before the first run.</summary>
         [UserScopedSetting]
         [DefaultSettingValue("")]

@@ -658,7 +658,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 		{
 			string cliptext = System.Windows.Forms.Clipboard.ContainsText() ? System.Windows.Forms.Clipboard.GetText() : "";    
 			
-			filename = ClipboardInpfile;
+			filename = Always.PathOrMyDir(ClipboardInpfile);
 			System.IO.FileInfo fileInfo = new System.IO.FileInfo(filename);
 		    try
 		    {
@@ -1041,7 +1041,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 		/// </summary>
 		public static void CloseEngine_write_clipboard()
 		{
-			InpF = new System.IO.FileInfo(ClipboardOutfile);
+			InpF = new System.IO.FileInfo(PathOrDOD(ClipboardOutfile));
 		    System.IO.StreamReader clipInFile;
 		    try
 		    {
@@ -1072,7 +1072,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 	
 			clipInFile.Close();    
 		    System.Windows.Forms.Clipboard.Clear();    
-		    System.Windows.Forms.Clipboard.SetText(CharArray2Str(ref Data));    
+		    System.Windows.Forms.Clipboard.SetText(CharArray2Str(ref Data, 1).TrimEnd('\0'));    
 		}
 		
 		public static void CloseEngine()

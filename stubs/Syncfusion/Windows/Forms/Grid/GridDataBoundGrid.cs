@@ -135,13 +135,26 @@ namespace Syncfusion.Windows.Forms.Grid
         }
     }
 
-    public class GridDataBoundGrid : DataGridView
+    public class GridDataBoundGrid : DataGridView, ISupportInitialize
     {
         private readonly GridBoundColumnsCollection m_boundColumns = new GridBoundColumnsCollection();
         private readonly GridBaseStylesMap m_baseStylesMap = new GridBaseStylesMap();
         private readonly GridModel m_model;
         private readonly GridProperties m_properties;
         private object m_dataSource;
+        private bool m_initializing;
+
+        /// <summary>Between BeginInit and EndInit (the designer's code) nothing is bound; EndInit binds the data source.</summary>
+        void ISupportInitialize.BeginInit()
+        {
+            m_initializing = true;
+        }
+
+        void ISupportInitialize.EndInit()
+        {
+            m_initializing = false;
+            Rebind();
+        }
 
         public GridDataBoundGrid()
         {
@@ -293,6 +306,8 @@ namespace Syncfusion.Windows.Forms.Grid
         /// <summary>Binds the data source's current list again, so a rebuilt list shows.</summary>
         internal void Rebind()
         {
+            if (m_initializing)
+                return;
             EnsureColumns();
             var listSource = m_dataSource as IListSource;
             base.DataSource = null;

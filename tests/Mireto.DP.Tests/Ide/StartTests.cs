@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Mireto.DP.Controls.Controls;
+using Mireto.DP.Ide;
+using Mireto.DP.Ide.Forms;
+using Mireto.DP.Ide.Protection;
+using Xunit;
+
+namespace Mireto.DP.Tests.Ide
+{
+    public class StartTests
+    {
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Descendants(child))
+                    yield return grandChild;
+            }
+        }
+
+        /// <summary>Shown, or on a tab of a shown tab control (tabbed views show one at a time).</summary>
+        private static bool IsShown(Control view)
+        {
+            var page = view.Parent == null ? null : view.Parent.Parent as TabPage;
+            return view.Visible && view.Width > 0 && view.Height > 0
+                || page != null && page.Parent != null && page.Parent.Visible;
+        }
+
+        [Fact]
+        public void BehindTheGateTheStartShowsTheMainWindowWithMenusViewsAndStartPage()
+        {
+            ProgramDomain.Run(() =>
+            {
+                DpPrivileges.Instance.LicenseType = DpLicenseType.Basic;
+
+                string caption = null;
+                string[] menus = null;
+                int toolBars = 0;
+                bool[] views = null;
+                bool startPage = false;
+                var timer = new Timer { Interval = 500 };
+                timer.Tick += (sender, e) =>
+                {
+                    Form form = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
+                    if (form == null || !form.Visible)
+                        return;
+                    timer.Stop();
+                    caption = form.Text;
+                    menus = form.MainMenuStrip.Items.Cast<ToolStripItem>().Select(item => item.Text.Replace("&", "")).ToArray();
+                    toolBars = form.Controls.OfType<ToolStrip>().Count(strip => !(strip is MenuStrip) && strip.Visible && strip.Items.Count > 0);
+                    List<Control> all = Descendants(form).ToList();
+                    views = new[]
+                    {
+                        all.OfType<SolutionExplorerView>().Any(IsShown), all.OfType<PropertiesView>().Any(IsShown),
+                        all.OfType<BookmarkWindowView>().Any(IsShown), all.OfType<WatchWindowView>().Any(IsShown),
+                        all.OfType<ConsoleLogView>().Any(IsShown)
+                    };
+                    startPage = form.MdiChildren.OfType<StartPage>().Any(page => page.Visible);
+                    form.Close();
+                };
+                timer.Start();
+                new MainPresenter().Run();
+
+                Assert.Contains("Basic", caption);
+                Assert.Equal(new[] { "File", "Edit", "View", "Build", "Debug", "Tools", "Window", "Help" }, menus);
+                Assert.Equal(2, toolBars);
+                Assert.Equal(new[] { true, true, true, true, true }, views);
+                Assert.True(startPage);
+            });
+        }
+    }
+}
