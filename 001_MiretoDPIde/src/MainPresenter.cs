@@ -52,6 +52,8 @@ namespace Mireto.DP.Ide
             InitializePrivileges();
             IntialazeInfrastructure();
             SettingsOperations();
+            // Started with arguments, the window runs the command line's solution once it shows.
+            MainForm.Instance.Shown += (sender, e) => MainForm.Instance.RunCommandLine(Environment.GetCommandLineArgs());
             Application.Run((Form)MainForm.Instance);
         }
 
@@ -191,11 +193,8 @@ namespace Mireto.DP.Ide
                     {
                         if (frm.ShowDialog() == DialogResult.OK)
                         {
-                            string key = frm.GetResult().Key;
-                            if (!string.IsNullOrEmpty(key))
-                            {
-                                privileges.FreeRegister(key);
-                            }
+                            // An empty key is refused like a wrong one.
+                            privileges.FreeRegister(frm.GetResult().Key ?? string.Empty);
                         }
                     }
                 }

@@ -69,7 +69,7 @@ namespace Mireto.DP.Core
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to This command is not supported from Script.
+        ///   Looks up a localized string similar to Command-line mode is not supported by this edition of DP.
         /// </summary>
         public static string CommandLine_Not_Supported {
             get {

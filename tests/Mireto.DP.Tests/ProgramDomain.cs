@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using System.Resources;
+using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.Attributes;
 using Xunit;
 
@@ -32,13 +33,25 @@ namespace Mireto.DP.Tests
         public static void Run(CrossAppDomainDelegate body)
         {
             if (s_domain == null)
-            {
-                s_domain = AppDomain.CreateDomain("Program", null, AppDomain.CurrentDomain.SetupInformation);
-                s_domain.ExecuteAssembly(typeof(ProgramDomain).Assembly.Location);
-            }
-            s_domain.SetData(ERROR, null);
-            s_domain.DoCallBack(new Body(body).Invoke);
-            var error = (string)s_domain.GetData(ERROR);
+                s_domain = NewDomain();
+            Run(s_domain, body);
+        }
+
+        private static AppDomain NewDomain()
+        {
+            AppDomain domain = AppDomain.CreateDomain("Program", null, AppDomain.CurrentDomain.SetupInformation);
+            domain.ExecuteAssembly(typeof(ProgramDomain).Assembly.Location);
+            // The program tells a deployable by an exe named unlike its assembly; the test host
+            // is such an exe, but not a deployable.
+            domain.DoCallBack(() => ApplicationSettings.IsDeployable = false);
+            return domain;
+        }
+
+        private static void Run(AppDomain domain, CrossAppDomainDelegate body)
+        {
+            domain.SetData(ERROR, null);
+            domain.DoCallBack(new Body(body).Invoke);
+            var error = (string)domain.GetData(ERROR);
             if (error != null)
                 throw new Xunit.Sdk.XunitException(error);
         }

@@ -494,8 +494,8 @@ namespace Mireto.DP.Ide.EditControlAddings
         }
         public static void ApplyConfiguration(this EditControl DPEditControl, CodeType codeType)
         {
-            // Only CSV and Pars4Script files get a named configuration. Every other type gets no
-            // language highlighting.
+            // Scripts (Code and Pars4Script files) and CSV files get a named configuration. Every
+            // other type gets no language highlighting.
             switch (codeType)
             {
                 case CodeType.JavaScript:
@@ -507,6 +507,7 @@ namespace Mireto.DP.Ide.EditControlAddings
                 case CodeType.CsvFile:
                     DPEditControl.ApplyConfiguration("CSV");
                     break;
+                case CodeType.Code:
                 case CodeType.Pars4ScriptFile:
                     DPEditControl.ApplyConfiguration("Parse4Script");
                     break;

@@ -528,6 +528,7 @@ namespace Mireto.DP.Ide.Forms
             this.ClearAllBookmarks_BarItem.CustomTextFont = new Font("Microsoft Sans Serif", 7.071428F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
             this.ClearAllBookmarks_BarItem.ID = "ClearAllBookmarks";
             resources.ApplyResources(this.ClearAllBookmarks_BarItem, "ClearAllBookmarks_BarItem");
+            this.ClearAllBookmarks_BarItem.Click += new System.EventHandler(this.OnBarItemClick);
             // 
             // pbiDebug
             // 

@@ -318,6 +318,9 @@ namespace Mireto.DP.Ide.Forms
                                 new BookmarksChangedEventArgs(DPEditControl.Bookmarks, null, DataRowState.Deleted));
                         }
                         break;
+                    case "ClearAllBookmarks":
+                        MainForm.Instance.ClearAllBookmarks();
+                        break;
                     case "ToggleBookmark":
                         DPEditControl.BookmarkToggle();
                         if (BookmarksChanged != null)
@@ -399,6 +402,15 @@ namespace Mireto.DP.Ide.Forms
                 Logger.Write(ex);
                 MessageBox.Show(ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Runs the editor's own command with that ID, as its menu item does (the main window's
+        /// Edit menu acts on the active editor through it).
+        /// </summary>
+        public void RunCommand(string id)
+        {
+            OnBarItemClick(new BarItem { ID = id }, EventArgs.Empty);
         }
 
         void DPEditControl_MenuPopup(object sender, EventArgs e)
@@ -748,10 +760,15 @@ namespace Mireto.DP.Ide.Forms
 
         public void HighlightLines(HighlightLinesEventArgs args)
         {
-            if (!IsDebuggerable || args == null || args.Regex == null)
+            if (!IsDebuggerable || args == null)
             {
                 return;
             }
+            // The lines the caller listed (the line a script stopped at) are marked as well.
+            foreach (int line in args.HighlightedLines)
+                DPEditControl.SetLineBackColor(line, false, formatRedBorder);
+            if (args.Regex == null)
+                return;
 
             // The suffix is a character class that excludes '(', ')', CR and LF. A match runs from
             // the pattern to just before the next parenthesis or line end, and needs at least one

@@ -14,6 +14,8 @@ using Mireto.DP.Core.Common;
 using Mireto.DP.Core.Common.EventArguments;
 using Mireto.DP.Core.Infrastructure;
 using Mireto.DP.Core.Infrastructure.EngineUnits;
+using Mireto.DP.Core.Infrastructure.EngineUnits.Exceptions;
+using Mireto.DP.Core.Infrastructure.ScriptUnits;
 using Mireto.DP.Ide.Localization;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.Common;
@@ -51,15 +53,12 @@ namespace Mireto.DP.Ide.Forms
                 .Cast<BookmarksData.BookmarksRow>()
                 .Where(bookmark => bookmark.FILE_LOCATION == filepath).ToList();
 
-            int removed = 0;
             int existingCount = existingBookmarks.Count;
             for (int i = 0; i < existingCount; i++)
             {
-                // existingBookmarks is a snapshot list, so removing a row from the table leaves it
-                // unchanged. Subtracting the removed count from the index then skips entries: with
-                // rows at lines 3, 5 and 8, removing the line-3 row at i=0 makes i=1 read index 0
-                // again, so the last row is never checked.
-                BookmarksData.BookmarksRow bookmarkRow = existingBookmarks[i - removed];
+                // existingBookmarks is a snapshot list: removing a row from the table leaves it
+                // unchanged, so each index reads the next row.
+                BookmarksData.BookmarksRow bookmarkRow = existingBookmarks[i];
 
                 bool isStayed = false;
                 foreach (Bookmark  bookmark in bookmarks)
@@ -73,7 +72,6 @@ namespace Mireto.DP.Ide.Forms
 
                 if (!isStayed)
                 {
-                    removed++;
                     SolutionFile.Instance.BookmarksDS.Bookmarks.RemoveBookmarksRow(bookmarkRow);
                 }
             }
@@ -264,9 +262,19 @@ namespace Mireto.DP.Ide.Forms
 
         private void OnMdiChildActivate(object sender, EventArgs e)
         {
-            if (ActiveMdiChild == null)
+            // Mono raises MdiChildActivate again from Activate of the active child: that nested
+            // call is skipped.
+            if (ActiveMdiChild == null || m_activatingMdiChild)
                 return;
-            ActiveMdiChild.Activate();
+            m_activatingMdiChild = true;
+            try
+            {
+                ActiveMdiChild.Activate();
+            }
+            finally
+            {
+                m_activatingMdiChild = false;
+            }
 
             foreach (BarItem barItem in windowParentBarItem.Items)
             {
@@ -396,6 +404,10 @@ namespace Mireto.DP.Ide.Forms
                 return;
             ((Form) args.NewControl).Closed += mdiChildForm_Closed;
             ((Form) args.NewControl).Activated += mdiChildForm_Activated;
+            if (args.NewControl is CodeEditorBase)
+                ((CodeEditorBase) args.NewControl).BookmarksChanged += codeEditor_BookmarksChanged;
+            if (args.NewControl is CodeEditorBase)
+                ((CodeEditorBase) args.NewControl).WatchAdding += codeEditor_WatchAdding;
         }
 
         void mdiChildForm_Activated(object sender, EventArgs e)
@@ -609,6 +621,8 @@ namespace Mireto.DP.Ide.Forms
 
         private void DPIde_MainForm_ProcessingFinished(object sender, EventArgs e)
         {
+            // The run is over (its thread only ends): a new one may start.
+            m_processingThread = null;
             MethodInvoker method;
             if (m_commandLineParams != null)
             {
@@ -666,6 +680,8 @@ namespace Mireto.DP.Ide.Forms
         {
             biStopRunning.Enabled = true;
             RunDebug_BarItem.Enabled = StartExec_BarItem.Enabled = !biStopRunning.Enabled;
+            lblLinesWrittenValue.Text = "0";
+            lblLinesWritten.Visible = lblLinesWrittenValue.Visible = true;
         }
 
         private void DPIde_MainForm_HelpRequest(object sender, EventArgs e)
@@ -693,6 +709,10 @@ namespace Mireto.DP.Ide.Forms
         {
             if (!Disposing)
             OnExecutionCompleted(e.FirstArg);
+            // A stopped project ends the whole run: the projects after it do not run (the
+            // presenter stops its processing thread on EParseStop).
+            if (Engine.EngineCancelled && InvokeRequired)
+                throw new EParseStop(string.Empty);
         }
 
         private void DPIde_MainForm_ShowError(object sender, ShowErrorEventArgs e)
@@ -731,14 +751,15 @@ namespace Mireto.DP.Ide.Forms
             Enabled = saveEnabled;
              
             watchWindowView.RefreshValues();
-            RunDebug_BarItem.Enabled = StartExec_BarItem.Enabled = true;
+            RunDebug_BarItem.Enabled = StartExec_BarItem.Enabled = StepIn_BarItem.Enabled = StepOver_BarItem.Enabled = true;
             
         }
 
         private void DPIde_MainForm_HighlightLines(object sender, HighlightLinesEventArgs e)
         {
             m_highlightArgs = e;
-            
+            // The line the script stopped at is highlighted too.
+            e.HighlightedLines.Add(Script.ScrLineNum);
         }
 
         private void DPIde_MainForm_FileProcessed(object sender, FileProcessedEventArgs e)
@@ -749,6 +770,7 @@ namespace Mireto.DP.Ide.Forms
                 return;
             }
 
+            string outputFileName = FileSystemHelper.PathCombine(e.Project.ProjectDir, e.CurrentOutputFile);
             if (!IsDeployable)
             {
                 // Editors showing the output file reload it so they show the new content.
@@ -756,15 +778,14 @@ namespace Mireto.DP.Ide.Forms
 
                 list.ForEach(ceb =>
                 {
-                    if (ceb.DPEditControl.FileName == e.CurrentOutputFile)
-                        ceb.LoadFile(e.CurrentOutputFile);
+                    if (ceb.DPEditControl.FileName == outputFileName)
+                        ceb.LoadFile(outputFileName);
                 });
             }
             if (e.Project.OutputAutoView)
             {
                 var saveEnabled = Enabled;
                 Enabled = true;
-                string outputFileName = FileSystemHelper.PathCombine(e.Project.ProjectDir, e.CurrentOutputFile);
                 if(IsDeployable)
                 {
                     CodeEditorBase codeEditor = CodeEditorBase.Create(CodeType.Output, outputFileName);
@@ -823,9 +844,13 @@ namespace Mireto.DP.Ide.Forms
                             m_projectViewForm.ProjectView.UpdateProject(pfile);
                             solutionExplorerView.Reload();
 
-                            e.Options.X.Value = e.Project.OptionX.Value;
-                            e.Options.Y.Value = e.Project.OptionY.Value;
-                            e.Options.Z.Value = e.Project.OptionZ.Value;
+                            // The dialog raised before a project's script is compiled has no options.
+                            if (e.Options != null)
+                            {
+                                e.Options.X.Value = e.Project.OptionX.Value;
+                                e.Options.Y.Value = e.Project.OptionY.Value;
+                                e.Options.Z.Value = e.Project.OptionZ.Value;
+                            }
 
                             pfile.ClearBackupedScriptFileName();
                             e.Project.ClearBackupedScriptFileName();

@@ -55,6 +55,7 @@ namespace Mireto.DP.Ide.Forms
             Enabled = true;
             ProgressBarForm.DisableControls();
             RunDebug_BarItem.Enabled = StartExec_BarItem.Enabled = !biStopRunning.Enabled;
+            StepIn_BarItem.Enabled = StepOver_BarItem.Enabled = false;
             if (pfile != null && pfile.ScriptFiles.Count > 0)
             {
                 var childForm = FindChildForm(FileSystemHelper.PathCombine(pfile.ProjectDir, pfile.ScriptFiles[0]));
@@ -63,7 +64,7 @@ namespace Mireto.DP.Ide.Forms
             }
             if (m_highlightArgs != null)
             {
-                CodeEditorBase childWindow = ActivateChildForm(m_highlightArgs.FileName, true, CodeType.Script);
+                CodeEditorBase childWindow = ActivateChildForm(m_highlightArgs.FileName, true, CodeType.Code);
                 if (childWindow != null)
                     childWindow.HighlightLines(m_highlightArgs);
             }
@@ -261,6 +262,24 @@ namespace Mireto.DP.Ide.Forms
         {
             watchWindowView.DataSource = e.FirstArg;
         }
+
+        private void codeEditor_WatchAdding(object sender, CustomEventArgs<string> e)
+        {
+            AddWatch(e.FirstArg);
+        }
+
+        /// <summary>
+        /// Adds the variable to the open solution's watches and shows the watch window; without a
+        /// name the user types one into the window.
+        /// </summary>
+        private void AddWatch(string name)
+        {
+            if (SolutionFile.Instance == null)
+                return;
+            if (!string.IsNullOrEmpty(name) && name.Trim().Length > 0)
+                SolutionFile.Instance.WatchDS.Watch.Rows.Add(name.Trim());
+            ActivateDockControl(watchWindowView);
+        }
         #endregion
 
         private void ProjectFile_ScriptFileCreation(object sender, CustomEventArgs<string> e)
@@ -454,5 +473,168 @@ namespace Mireto.DP.Ide.Forms
         {
             MainPresenter.ReportingNewVersion(ApplicationSettings.Settings);
         }
+
+        #region Editor, find, bookmarks, tools, look and window commands (issue 8)
+
+        private FormWindowState m_windowStateBeforeFullScreen;
+
+        /// <summary>The editor of the active document; null when none is active.</summary>
+        private CodeEditorBase ActiveEditor
+        {
+            get { return ActiveMdiChild as CodeEditorBase; }
+        }
+
+        /// <summary>Runs the active editor's own command with that ID; without an editor, nothing.</summary>
+        private void RunEditorCommand(string id)
+        {
+            CodeEditorBase editor = ActiveEditor;
+            if (editor != null)
+                editor.RunCommand(id);
+        }
+
+        /// <summary>The commands whose function no file implements say so.</summary>
+        private void NotImplemented_Click(object sender, EventArgs e)
+        {
+            ShowError(Localization.MainFormRes.This_functionality_is_not_implemented);
+        }
+
+        /// <summary>
+        /// Keeps the solution's bookmarks of the editor's file in step with the editor's; new ones
+        /// go to the folder of the bookmark window's selection.
+        /// </summary>
+        private void codeEditor_BookmarksChanged(object sender, Mireto.DP.Ide.EventArguments.BookmarksChangedEventArgs e)
+        {
+            BookmarksData bookmarks = UpdateBookmarks(bookmarkWindowView.CurrentParentId, ((CodeEditorBase) sender).DPEditControl.FileName, e.Bookmarks);
+            if (bookmarks != null)
+                bookmarkWindowView.DataSource = bookmarks;
+        }
+
+        /// <summary>
+        /// Shows the solution's next (or previous) bookmark after the active editor's line, in file
+        /// and line order and going round; with <paramref name="inFolder"/> only those of the
+        /// bookmark window's current folder.
+        /// </summary>
+        private void GoToBookmark(bool next, bool inFolder)
+        {
+            if (SolutionFile.Instance == null)
+                return;
+            int folder = bookmarkWindowView.CurrentParentId;
+            var rows = SolutionFile.Instance.BookmarksDS.Bookmarks.Cast<BookmarksData.BookmarksRow>()
+                .Where(row => row.TYPE == "I" && (!inFolder || row.PARENT_ID == folder))
+                .OrderBy(row => row.FILE_LOCATION, StringComparer.Ordinal).ThenBy(row => row.LINE_NUMBER).ToList();
+            if (rows.Count == 0)
+                return;
+            CodeEditorBase editor = ActiveEditor;
+            string file = editor == null ? string.Empty : editor.DPEditControl.FileName;
+            int line = editor == null ? 0 : editor.DPEditControl.CurrentLine;
+            Func<BookmarksData.BookmarksRow, int> compare = row =>
+                string.CompareOrdinal(row.FILE_LOCATION, file) != 0 ? string.CompareOrdinal(row.FILE_LOCATION, file) : row.LINE_NUMBER.CompareTo(line);
+            BookmarksData.BookmarksRow target = next
+                ? rows.FirstOrDefault(row => compare(row) > 0) ?? rows.First()
+                : rows.LastOrDefault(row => compare(row) < 0) ?? rows.Last();
+            editor = openFileInCodeEditor(target.FILE_LOCATION) as CodeEditorBase;
+            if (editor != null)
+                editor.DPEditControl.CurrentLine = target.LINE_NUMBER;
+        }
+
+        /// <summary>Removes every bookmark of the solution and of the open editors; folders stay.</summary>
+        internal void ClearAllBookmarks()
+        {
+            foreach (CodeEditorBase editor in MdiChildren.OfType<CodeEditorBase>())
+                editor.DPEditControl.BookmarkClear();
+            if (SolutionFile.Instance == null)
+                return;
+            BookmarksData.BookmarksDataTable table = SolutionFile.Instance.BookmarksDS.Bookmarks;
+            foreach (BookmarksData.BookmarksRow row in table.Cast<BookmarksData.BookmarksRow>().Where(row => row.TYPE == "I").ToList())
+                table.RemoveBookmarksRow(row);
+            bookmarkWindowView.RefreshData();
+        }
+
+        private void ToggleFullScreen()
+        {
+            m_fullScreen = !m_fullScreen;
+            if (m_fullScreen)
+            {
+                m_windowStateBeforeFullScreen = WindowState;
+                WindowState = FormWindowState.Normal;
+                FormBorderStyle = FormBorderStyle.None;
+                WindowState = FormWindowState.Maximized;
+            }
+            else
+            {
+                FormBorderStyle = FormBorderStyle.Sizable;
+                WindowState = m_windowStateBeforeFullScreen;
+            }
+            FullScreen_BarItem.Checked = m_fullScreen;
+        }
+
+        private void PrintDocument()
+        {
+            CodeEditorBase editor = ActiveEditor;
+            if (editor != null)
+                editor.DPEditControl.Print();
+        }
+
+        private void biPreferences_Click(object sender, EventArgs e)
+        {
+            using (var preferencesForm = new PreferencesDialogForm())
+                preferencesForm.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Asks for the paid key and registers it (the key check refuses a wrong one); the caption
+        /// then shows the edition.
+        /// </summary>
+        private void biPurchase_Click(object sender, EventArgs e)
+        {
+            using (var purchaseForm = new PurchaseForm())
+            {
+                // When the product is already purchased the form only says so.
+                if (purchaseForm.ShowDialog(this) != DialogResult.OK || DpPrivileges.Instance.IsNotFree)
+                    return;
+                string key = purchaseForm.GetResult().Key;
+                if (!string.IsNullOrEmpty(key))
+                    DpPrivileges.Instance.BUSRegister(key);
+            }
+            InitializeByPrivileges();
+        }
+
+        private void About_BarItem_Click(object sender, EventArgs e)
+        {
+            using (var aboutForm = new AboutForm())
+                aboutForm.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Lays the documents out as asked; they leave their maximized tabs (a document opened
+        /// later is maximized again).
+        /// </summary>
+        private void ArrangeDocuments(MdiLayout layout)
+        {
+            foreach (Form form in MdiChildren)
+                form.WindowState = FormWindowState.Normal;
+            LayoutMdi(layout);
+        }
+
+        /// <summary>
+        /// The tabbed documents form one group and no new group is made: without an open file the
+        /// command's own error says so, otherwise the not-implemented message.
+        /// </summary>
+        private void NewTabGroup(string noFileError)
+        {
+            ShowError(MdiChildren.OfType<CodeEditorBase>().Any() ? Localization.MainFormRes.This_functionality_is_not_implemented : noFileError);
+        }
+
+        /// <summary>Closes every document but <paramref name="except"/>; one whose close is cancelled stays.</summary>
+        private void CloseDocuments(Form except)
+        {
+            foreach (Form form in MdiChildren)
+            {
+                if (form != except)
+                    form.Close();
+            }
+        }
+
+        #endregion
     }
 }

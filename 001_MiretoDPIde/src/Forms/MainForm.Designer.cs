@@ -3,6 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Mireto.DP.Controls.Controls;
+using Mireto.DP.PSCore;
+using Mireto.DP.PSCore.Localization;
 using Syncfusion.Windows.Forms.Tools;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 
@@ -70,12 +72,12 @@ namespace Mireto.DP.Ide.Forms {
 			// 
 			// File
 			// 
-			this.biNewSolution = NewItem("NewSolution", "&Solution...");
+			this.biNewSolution = NewItem("NewSolution", "New &Solution...");
 			this.FileNew_ProjectBarItem = NewItem("NewProject", "&Project...");
 			this.NewFile_Script = NewItem("NewScript", "S&cript");
 			this.FileNew_Data = NewItem("NewData", "&Data File");
 			this.New_ParentBarItem = NewMenu("New", "&New", this.biNewSolution, this.FileNew_ProjectBarItem, this.NewFile_Script, this.FileNew_Data);
-			this.biSolution = NewItem("OpenSolution", "&Solution...");
+			this.biSolution = NewItem("OpenSolution", "Open &Solution...");
 			this.FileOPen_ProjectBarItem = NewItem("OpenProject", "&Project...");
 			this.FileOpen_ScriptBarItem = NewItem("OpenScript", "S&cript...");
 			this.FileOpen_DataBarItem = NewItem("OpenData", "&Data File...");
@@ -92,6 +94,7 @@ namespace Mireto.DP.Ide.Forms {
 			this.biSaveProject = NewItem("SaveProject", "Save &Project");
 			this.biSaveSolution = NewItem("SaveSolution", "Save Sol&ution");
 			this.Print_BarItem = NewItem("Print", "&Print...");
+			this.Print_BarItem.Click += (sender, e) => PrintDocument();
 			this.recentFileListBarItem = new ListBarItem("Recent Files") { ID = "RecentFilesList" };
 			this.pbiRecentFiles = NewMenu("RecentFiles", "Recent &Files", this.recentFileListBarItem);
 			this.recentSolutionListBarItem = new ListBarItem("Recent Solutions") { ID = "RecentSolutionsList" };
@@ -105,6 +108,27 @@ namespace Mireto.DP.Ide.Forms {
 				this.pbiRecentFiles, this.pbiRecentSolutions, null,
 				this.Exit_BarItem);
 			this.fileParentBarItem.MergeOrder = 0;
+			this.biNewSolution.Click += (sender, e) => NewSolution();
+			this.FileNew_ProjectBarItem.Click += (sender, e) => AddNewProject();
+			this.NewFile_Script.Click += (sender, e) => NewScript();
+			this.FileNew_Data.Click += (sender, e) => NewDataFile();
+			this.biSolution.Click += (sender, e) => openFileDialog(FileTypes.Solution, CodeType.SolutionFile);
+			this.FileOPen_ProjectBarItem.Click += (sender, e) => openFileDialog(FileTypes.Project, CodeType.Project);
+			this.FileOpen_ScriptBarItem.Click += (sender, e) => openFileDialog(FileTypes.Script, CodeType.Code);
+			this.FileOpen_DataBarItem.Click += (sender, e) => openFileDialog(FileTypes.Data, CodeType.Data);
+			this.FileAdd_NewProj_bi.Click += (sender, e) => AddNewProject();
+			this.FileAdd_ExistingProj_bi.Click += (sender, e) => AddExistingProject();
+			this.biCopyProject.Click += (sender, e) => CopyExistingProject();
+			this.Close_BarItem.Click += (sender, e) => { if (ActiveMdiChild != null) ActiveMdiChild.Close(); };
+			this.CloseAll_BarItem.Click += (sender, e) => CloseAll();
+			this.CloseSln_BarItem.Click += (sender, e) => SolutionFile.Close();
+			this.Save_BarItem.Click += (sender, e) => { if (ActiveMdiChild is CodeEditorBase) ((CodeEditorBase)ActiveMdiChild).Save(); };
+			this.SaveAll_BarItem.Click += (sender, e) => SaveAll();
+			this.biSaveProject.Click += (sender, e) => SaveProject();
+			this.biSaveSolution.Click += (sender, e) => SolutionFile.Instance.Save();
+			this.recentFileListBarItem.Click += (sender, e) => OpenFile(this.recentFileListBarItem.ChildCaption);
+			this.recentSolutionListBarItem.Click += (sender, e) => OpenFile(this.recentSolutionListBarItem.ChildCaption);
+			this.Exit_BarItem.Click += (sender, e) => Close();
 			// 
 			// Edit
 			// 
@@ -133,6 +157,22 @@ namespace Mireto.DP.Ide.Forms {
 				this.ClearBM_BarItem, this.ClearBmInDoc_BarItem);
 			this.editParentBarItem = NewMenu("Edit", "&Edit", this.findParentBarItem, this.bookmarksParentBarItem);
 			this.editParentBarItem.MergeOrder = 1;
+			this.QuickFind_BarItem.Click += (sender, e) => RunEditorCommand("Quick Find");
+			this.QuickReplace_BarItem.Click += (sender, e) => RunEditorCommand("Quick Replace");
+			this.FindInFiles_BarItem.Click += new EventHandler(this.NotImplemented_Click);
+			this.ReplaceInFiles_BarItem.Click += new EventHandler(this.NotImplemented_Click);
+			this.FindSymbol_BarItem.Click += new EventHandler(this.NotImplemented_Click);
+			this.biToggleBookmark.Click += (sender, e) => RunEditorCommand("ToggleBookmark");
+			this.EnableBM_BarItem.Click += (sender, e) => RunEditorCommand("AddBookmark");
+			this.EnableAllBM_BarItem.Click += new EventHandler(this.NotImplemented_Click);
+			this.PrevBM_BarItem.Click += (sender, e) => GoToBookmark(false, false);
+			this.NextBM_BarItem.Click += (sender, e) => GoToBookmark(true, false);
+			this.PrevBmInFolder_BarItem.Click += (sender, e) => GoToBookmark(false, true);
+			this.bNextBmInFolder_BarItem.Click += (sender, e) => GoToBookmark(true, true);
+			this.PrevBmInDoc_BarItem.Click += (sender, e) => RunEditorCommand("PrevBookmark");
+			this.NextBmInDoc_BarItem.Click += (sender, e) => RunEditorCommand("NextBookmark");
+			this.ClearBM_BarItem.Click += (sender, e) => ClearAllBookmarks();
+			this.ClearBmInDoc_BarItem.Click += (sender, e) => RunEditorCommand("ClearBookmark");
 			// 
 			// View
 			// 
@@ -153,12 +193,18 @@ namespace Mireto.DP.Ide.Forms {
 				this.FullScreen_BarItem, null,
 				this.VisualStylesParentBarItem, this.Office2007ParentBarItem);
 			this.View_ParentBarItem.MergeOrder = 2;
+			this.SlnExplorer_BarItem.Click += (sender, e) => ActivateDockControl(this.solutionExplorerView);
+			this.Properties_BarItem.Click += (sender, e) => ActivateDockControl(this.propertiesView);
+			this.BookMark_BarItem.Click += (sender, e) => ActivateDockControl(this.bookmarkWindowView);
+			this.ConsoleLog_BarItem.Click += (sender, e) => ActivateDockControl(this.consoleLogView);
+			this.FullScreen_BarItem.Click += (sender, e) => ToggleFullScreen();
 			// 
 			// Build
 			// 
 			this.BuildSln_BarItem = NewItem("BuildSolution", "&Build Solution");
 			this.Build_ParentBarItem = NewMenu("Build", "&Build", this.BuildSln_BarItem);
 			this.Build_ParentBarItem.MergeOrder = 4;
+			this.BuildSln_BarItem.Click += new EventHandler(this.NotImplemented_Click);
 			// 
 			// Debug (ID and MergeOrder as the editor's "menuDebug", which is merged into it)
 			// 
@@ -174,12 +220,25 @@ namespace Mireto.DP.Ide.Forms {
 				this.StepIn_BarItem, this.StepOver_BarItem, null,
 				this.AddWatch_BarItem);
 			this.debugParentBarItem.MergeOrder = 5;
+			this.RunDebug_BarItem.Shortcut = Shortcut.F5;
+			this.StartExec_BarItem.Shortcut = Shortcut.CtrlF5;
+			this.biStopRunning.Shortcut = Shortcut.ShiftF5;
+			this.StepIn_BarItem.Shortcut = Shortcut.F11;
+			this.StepOver_BarItem.Shortcut = Shortcut.F10;
+			this.StepIn_BarItem.Enabled = this.StepOver_BarItem.Enabled = false;
+			this.RunDebug_BarItem.Click += (sender, e) => Run(true);
+			this.StartExec_BarItem.Click += (sender, e) => Run(false);
+			this.biStopRunning.Click += (sender, e) => StopRunning();
+			this.StepIn_BarItem.Click += (sender, e) => ResumeDebugging(true);
+			this.StepOver_BarItem.Click += (sender, e) => ResumeDebugging(true);
+			this.AddWatch_BarItem.Click += (sender, e) => AddWatch(ActiveMdiChild is CodeEditorBase ? ((CodeEditorBase) ActiveMdiChild).DPEditControl.SelectedText : null);
 			// 
 			// Tools
 			// 
 			this.biPaths = NewItem("DefinePaths", "Define &Paths...");
 			this.biPaths.Click += (sender, e) => PathsSetup();
 			this.biPreferences = NewItem("Preferences", "P&references...");
+			this.biPreferences.Click += new EventHandler(this.biPreferences_Click);
 			this.pbiLanguage = NewMenu("Language", "&Language");
 			this.pbiTools = NewMenu("Tools", "&Tools", this.biPaths, this.biPreferences, null, this.pbiLanguage);
 			this.pbiTools.MergeOrder = 6;
@@ -197,6 +256,12 @@ namespace Mireto.DP.Ide.Forms {
 				this.HorizontalTab_BarItem, this.VerticalTab_BarItem, null,
 				this.biCloseAllTabs);
 			this.windowParentBarItem.MergeOrder = 7;
+			this.Cascade_BarItem.Click += (sender, e) => ArrangeDocuments(MdiLayout.Cascade);
+			this.TileHorizontal_BarItem.Click += (sender, e) => ArrangeDocuments(MdiLayout.TileHorizontal);
+			this.TileVertical_BarItem.Click += (sender, e) => ArrangeDocuments(MdiLayout.TileVertical);
+			this.HorizontalTab_BarItem.Click += (sender, e) => NewTabGroup(Localization.MainFormRes.Help_On_Create_New_Horizontal_Group_Error);
+			this.VerticalTab_BarItem.Click += (sender, e) => NewTabGroup(Localization.MainFormRes.Help_On_Create_New_Vertical_Group_Error);
+			this.biCloseAllTabs.Click += (sender, e) => CloseDocuments(null);
 			// 
 			// Help
 			// 
@@ -222,6 +287,19 @@ namespace Mireto.DP.Ide.Forms {
 				this.biCheckForNewVersion, this.biPurchase, null,
 				this.About_BarItem);
 			this.Help_ParentBarItem.MergeOrder = 8;
+			this.biDPHelp.Click += new EventHandler(this.NotImplemented_Click);
+			this.biDPManual.Click += new EventHandler(this.NotImplemented_Click);
+			this.biHelpIntro.Click += new EventHandler(this.NotImplemented_Click);
+			this.biHelpRunningScript.Click += new EventHandler(this.NotImplemented_Click);
+			this.biHelpCreatingSolution.Click += new EventHandler(this.NotImplemented_Click);
+			this.biHelpLearningWithSamples.Click += new EventHandler(this.NotImplemented_Click);
+			this.biHelpCommunity.Click += new EventHandler(this.NotImplemented_Click);
+			this.biHelpTutorialsOnline.Click += new EventHandler(this.NotImplemented_Click);
+			this.biDPWiki.Click += new EventHandler(this.NotImplemented_Click);
+			this.biDPForums.Click += new EventHandler(this.NotImplemented_Click);
+			this.biCheckForNewVersion.Click += new EventHandler(this.biCheckForNewVersion_Click);
+			this.biPurchase.Click += new EventHandler(this.biPurchase_Click);
+			this.About_BarItem.Click += new EventHandler(this.About_BarItem_Click);
 			// 
 			// pbiCloseMenu: menu of a document tab. Items whose ID starts with "_" form the
 			// second group (ContextMenuItem_BeforePopup).
@@ -229,6 +307,7 @@ namespace Mireto.DP.Ide.Forms {
 			this.biClose = NewItem("Close", "&Close");
 			this.biCloseAllButThis = NewItem("_CloseAllButThis", "Close All &But This");
 			this.biCloseAll = NewItem("_CloseAll", "Close &All");
+			this.biCloseAllButThis.Click += (sender, e) => CloseDocuments(ActiveMdiChild);
 			this.pbiCloseMenu = NewMenu("CloseMenu", "Close", this.biClose, this.biCloseAllButThis, this.biCloseAll);
 			this.pbiCloseMenu.BeforePopup += new CancelEventHandler(this.ContextMenuItem_BeforePopup);
 			// 
@@ -267,9 +346,10 @@ namespace Mireto.DP.Ide.Forms {
 			// 
 			this.DP_MainFrameBarManager.ImageList = this.DP_ImageList_1;
 			this.DP_MainFrameBarManager.Style = Syncfusion.Windows.Forms.VisualStyle.Office2007;
+			// Each bar is placed above the ones before it: the debug bar below the standard one.
 			this.DP_MainFrameBarManager.Bars.Add(this.mainMenuBar);
-			this.DP_MainFrameBarManager.Bars.Add(this.mainToolBar);
 			this.DP_MainFrameBarManager.Bars.Add(this.DebugToolBar);
+			this.DP_MainFrameBarManager.Bars.Add(this.mainToolBar);
 			// 
 			// tabbedMDIManager
 			// 
@@ -358,11 +438,13 @@ namespace Mireto.DP.Ide.Forms {
 			this.DP_DockingManager.SetDockLabel(this.consoleLogView, "Console Log");
 			this.DP_DockingManager.SetDockLabel(this.watchWindowView, "Watch");
 			this.DP_DockingManager.SetDockLabel(this.bookmarkWindowView, "Bookmarks");
-			((ISupportInitialize)(this.DP_DockingManager)).EndInit();
-			((ISupportInitialize)(this.DP_MainFrameBarManager)).EndInit();
 			this.pnlStatus.ResumeLayout(false);
 			this.pnlStatus.PerformLayout();
 			this.ResumeLayout(false);
+			((ISupportInitialize)(this.DP_MainFrameBarManager)).EndInit();
+			// The docked windows are sized from the laid out form.
+			this.PerformLayout();
+			((ISupportInitialize)(this.DP_DockingManager)).EndInit();
 		}
 	}
 }

@@ -6,11 +6,14 @@ using System.Threading;
 using System.ComponentModel;
 using System.Windows.Forms;
 
+using Mireto.DP.Core;
 using Mireto.DP.Core.Common;
 using Mireto.DP.Core.Common.EventArguments;
 using Mireto.DP.Core.ExecutionControl;
 using Mireto.DP.Core.Infrastructure.EngineUnits;
+using Mireto.DP.Core.Infrastructure.ScriptUnits;
 using Mireto.DP.Ide.Localization;
+using Mireto.DP.Ide.Protection;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.CommandLine;
 using Mireto.DP.PSCore.Helpers;
@@ -181,6 +184,8 @@ namespace Mireto.DP.Ide.Forms {
 		/// <summary>Serializes the project options dialog between the runs that ask for it.</summary>
 		private readonly object m_optionsLocker = new object();
 		private string m_theme;
+		/// <summary>Set while OnMdiChildActivate activates the active child.</summary>
+		private bool m_activatingMdiChild;
 
 		#region Construction and instance
 
@@ -279,8 +284,9 @@ namespace Mireto.DP.Ide.Forms {
 
 		/// <summary>
 		/// Runs on a processing thread: the command line's solution when the program was started
-		/// with one, else the project selected in the solution explorer, else the whole open
-		/// solution. The run reports back through the handlers attached here. May be called from
+		/// with one, else the project selected in the solution explorer (shown in bold), else the
+		/// projects the active editor's file belongs to, else the whole open solution. A run halted
+		/// in the debugger goes on instead (see <see cref="Run(bool, object)"/>). May be called from
 		/// any thread.
 		/// </summary>
 		public void Run(bool debug) {
@@ -288,6 +294,27 @@ namespace Mireto.DP.Ide.Forms {
 				Invoke(new MethodInvoker(() => Run(debug)));
 				return;
 			}
+			object item = solutionExplorerView.CurrentProject;
+			var editor = ActiveMdiChild as CodeEditorBase;
+			if (item == null && editor != null && editor.OwnerProjects.Count > 0)
+				item = editor.OwnerProjects.Distinct().ToArray();
+			Run(debug, item ?? SolutionFile.Instance);
+		}
+
+		/// <summary>
+		/// Runs the item (the solution, a project or several projects) on a processing thread and
+		/// reports back through the handlers attached here. While a run is halted in the debugger,
+		/// it goes on instead: with <paramref name="debug"/> to the next breakpoint, without it to
+		/// the end. While another run is going on, nothing happens.
+		/// </summary>
+		private void Run(bool debug, object item) {
+			if (m_debuggerEventArgs != null) {
+				Script.DebugEnabled = debug;
+				ResumeDebugging(false);
+				return;
+			}
+			if (m_processingThread != null && m_processingThread.IsAlive)
+				return;
 
 			IExecutionPresenter presenter;
 			if (m_commandLineParams != null) {
@@ -301,12 +328,12 @@ namespace Mireto.DP.Ide.Forms {
 				ShowError(MainFormRes.No_Open_Solution);
 				return;
 			}
-			else {
-				var project = solutionExplorerView.CurrentSelectedItem as ProjectFile;
-				presenter = project != null
-					? ExecutionPresenterFactory.Create(project)
-					: ExecutionPresenterFactory.Create(SolutionFile.Instance);
-			}
+			else if (item is ProjectFile)
+				presenter = ExecutionPresenterFactory.Create((ProjectFile) item);
+			else if (item is ProjectFile[])
+				presenter = ExecutionPresenterFactory.Create((ProjectFile[]) item);
+			else
+				presenter = ExecutionPresenterFactory.Create(SolutionFile.Instance);
 
 			presenter.DebugEnabled = debug;
 			presenter.ProgressBarValueChanging += DPIde_MainForm_ProgressBarValueChanging;
@@ -321,21 +348,70 @@ namespace Mireto.DP.Ide.Forms {
 			presenter.DownloadProgressChanged += DPIde_MainForm_DownloadProgressChanged;
 			presenter.HighlightLines += DPIde_MainForm_HighlightLines;
 
-			// Lines highlighted by an earlier run are not highlighted again after this one.
-			m_highlightArgs = null;
+			// Lines highlighted by an earlier run lose their mark and are not highlighted again.
+			if (m_highlightArgs != null) {
+				CodeEditorBase highlighted = FindChildForm(m_highlightArgs.FileName);
+				if (highlighted != null)
+					highlighted.ClearHighlight(m_highlightArgs);
+				m_highlightArgs = null;
+			}
 			m_processingThread = presenter.ProcessingThread;
 			presenter.Run();
 		}
 
 		/// <summary>
-		/// Asks the engine to stop the running project; a run halted in the debugger is let go so
-		/// that it sees the request. May be called from any thread.
+		/// Asks the engine to stop the running project (the projects after it do not run, see
+		/// DPIde_MainForm_ExecutionCompleted); a run halted in the debugger is let go so that it
+		/// sees the request. May be called from any thread.
 		/// </summary>
 		public void StopRunning() {
 			Engine.EngineCancelled = true;
-			DebuggerEventArgs debuggerEventArgs = m_debuggerEventArgs;
-			if (debuggerEventArgs != null)
-				debuggerEventArgs.ReleaseLocker();
+			ReleaseDebugger(false);
+		}
+
+		/// <summary>
+		/// Lets a run halted in the debugger go on: with <paramref name="step"/> to the next script
+		/// line, else to the next breakpoint. Each halt is let go once, so a later halt is not
+		/// passed over. False when no run is halted. May be called from any thread.
+		/// </summary>
+		private bool ReleaseDebugger(bool step) {
+			DebuggerEventArgs debuggerEventArgs = Interlocked.Exchange(ref m_debuggerEventArgs, null);
+			if (debuggerEventArgs == null)
+				return false;
+			debuggerEventArgs.StepOver = step;
+			debuggerEventArgs.ReleaseLocker();
+			return true;
+		}
+
+		/// <summary>
+		/// Step Into, Step Over (<paramref name="step"/>) and Run while halted: the halted run goes
+		/// on, and the commands wait for the next halt.
+		/// </summary>
+		private void ResumeDebugging(bool step) {
+			if (ReleaseDebugger(step))
+				RunDebug_BarItem.Enabled = StartExec_BarItem.Enabled = StepIn_BarItem.Enabled = StepOver_BarItem.Enabled = false;
+		}
+
+		/// <summary>
+		/// Runs the solution named on the command line the program was started with (element 0,
+		/// the program itself, is skipped). Command-line mode is an edition feature: without it
+		/// the user is told and nothing runs.
+		/// </summary>
+		public void RunCommandLine(string[] args) {
+			if (args.Length < 2)
+				return;
+			if (!DpPrivileges.Instance.CommandLineModeEnabled) {
+				ShowError(CoreResources.CommandLine_Not_Supported);
+				return;
+			}
+			try {
+				m_commandLineParams = new CommandLineParams(args);
+			}
+			catch (Exception e) {
+				ShowError(e);
+				return;
+			}
+			Run();
 		}
 
 		/// <summary>Stops the run; with <paramref name="exitApplication"/> the program ends too.</summary>
@@ -349,11 +425,13 @@ namespace Mireto.DP.Ide.Forms {
 
 		#region Documents
 
-		/// <summary>The kind of a file from its extension: solution, script or data.</summary>
+		/// <summary>The kind of a file from its extension: solution, project, script or data.</summary>
 		private static CodeType GetCodeType(string fileName) {
 			string extension = Path.GetExtension(fileName);
 			if (string.Equals(extension, FileTypes.SolutionExt, StringComparison.OrdinalIgnoreCase))
 				return CodeType.SolutionFile;
+			if (string.Equals(extension, FileTypes.ProjectExt, StringComparison.OrdinalIgnoreCase))
+				return CodeType.Project;
 			if (string.Equals(extension, FileTypes.ScriptExt, StringComparison.OrdinalIgnoreCase))
 				return CodeType.Code;
 			return CodeType.Data;
@@ -404,14 +482,17 @@ namespace Mireto.DP.Ide.Forms {
 		}
 
 		/// <summary>
-		/// Opens a solution file as the solution, any other file in an editor. Unknown: the kind
-		/// follows the extension. False when nothing was opened.
+		/// Opens a solution file as the solution, a project file in its solution (see
+		/// <see cref="OpenProject"/>), any other file in an editor. Unknown: the kind follows the
+		/// extension. False when nothing was opened.
 		/// </summary>
 		private bool OpenDocument(string fileName, CodeType codeType) {
 			if (codeType == CodeType.Unknown)
 				codeType = GetCodeType(fileName);
 			if (codeType == CodeType.SolutionFile)
 				return SolutionFile.Open(fileName);
+			if (codeType == CodeType.Project)
+				return OpenProject(fileName);
 			return openFileInCodeEditor(fileName, codeType) != null;
 		}
 
@@ -475,6 +556,93 @@ namespace Mireto.DP.Ide.Forms {
 			string fileName = FileSystemHelper.OpenFileDialog(FileTypes.Project, null, false, MainFormRes.Open_Add_Existing_Project_Window_Title);
 			if (!string.IsNullOrEmpty(fileName))
 				solution.AddExistingProject(fileName);
+		}
+
+		/// <summary>
+		/// Opens a project in the solution of the same name beside it, which is made when there is
+		/// none yet; the project is added to it unless it is already there.
+		/// </summary>
+		private bool OpenProject(string fileName) {
+			string solutionFileName = Path.ChangeExtension(fileName, FileTypes.SolutionExt);
+			if (!(File.Exists(solutionFileName) ? SolutionFile.Open(solutionFileName) : SolutionFile.New(solutionFileName)))
+				return false;
+			return SolutionFile.Instance.AddExistingProject(fileName) != null;
+		}
+
+		/// <summary>The project selected in the solution explorer; shows that none is and returns null otherwise.</summary>
+		private ProjectFile GetSelectedProject() {
+			ProjectFile project = SolutionFile.Instance == null ? null : solutionExplorerView.CurrentProject;
+			if (project == null)
+				ShowError(MainFormRes.No_project_is_currently_selected_in_Solution_Explorer);
+			return project;
+		}
+
+		/// <summary>
+		/// Asks how a new script starts (<see cref="NewScriptDialogForm"/>) and where it goes, writes
+		/// it, adds it to the selected project's scripts and opens it.
+		/// </summary>
+		private void NewScript() {
+			ProjectFile project = GetSelectedProject();
+			if (project == null)
+				return;
+			using (var dialog = new NewScriptDialogForm()) {
+				if (dialog.ShowDialog(this) == DialogResult.OK)
+					AddNewFile(project, project.ScriptFiles, FileTypes.Script, FileTypes.ScriptExt, dialog.FileContent, CodeType.Code);
+			}
+		}
+
+		/// <summary>
+		/// Asks where a new, empty data file goes, writes it, adds it to the selected project's
+		/// inputs (with the output that pairs with it, as the solution explorer does) and opens it.
+		/// </summary>
+		private void NewDataFile() {
+			ProjectFile project = GetSelectedProject();
+			if (project == null)
+				return;
+			if (AddNewFile(project, project.InputFiles, FileTypes.Data, FileTypes.DataExt, string.Empty, CodeType.Data)
+				&& project.OutputFiles.Count < project.InputFiles.Count) {
+				project.AddOutputFileByInput(project.InputFiles[project.InputFiles.Count - 1]);
+				solutionExplorerView.Reload();
+			}
+		}
+
+		/// <summary>
+		/// Asks for the name of a new file in the project's folder, writes the text into it, adds
+		/// it to the list and opens it. False when the user cancelled.
+		/// </summary>
+		private bool AddNewFile(ProjectFile project, System.Collections.Generic.List<string> files, string filter, string extension, string text, CodeType codeType) {
+			string fileName = FileSystemHelper.SaveFileDialog(filter, Path.Combine(project.ProjectDir, FileTypes.NewFileName + extension));
+			if (string.IsNullOrEmpty(fileName))
+				return false;
+			File.WriteAllText(fileName, text);
+			files.Add(project.GetCorrectFileName(fileName));
+			solutionExplorerView.Reload();
+			openFileInCodeEditor(fileName, codeType);
+			return true;
+		}
+
+		/// <summary>Saves the project selected in the solution explorer.</summary>
+		private void SaveProject() {
+			ProjectFile project = GetSelectedProject();
+			if (project != null)
+				project.Save();
+		}
+
+		/// <summary>Saves every open editor's text, then the open solution with its projects.</summary>
+		private void SaveAll() {
+			foreach (CodeEditorBase editor in MdiChildren.OfType<CodeEditorBase>())
+				editor.Save();
+			if (SolutionFile.Instance != null)
+				SolutionFile.Instance.Save();
+		}
+
+		/// <summary>Closes the documents one by one; stops at one that stays open (its save prompt was cancelled).</summary>
+		private void CloseAll() {
+			foreach (Form form in MdiChildren) {
+				form.Close();
+				if (!form.IsDisposed)
+					return;
+			}
 		}
 
 		/// <summary>Asks for a project to copy, then for the copy's file name, and adds the copy.</summary>

@@ -472,9 +472,9 @@ namespace DefinePaths
 
 			HelpText.HtTx("Now consider this example:");
 			HelpText.HtTx("<hl>");
-			// Uses the first search path folder as the sample path, so the list is expected to
-			// hold at least one entry.
-			HelpText.HtTx("  " + lstDirs.Items[0] + "\\MyFile.txt");
+			// Uses the first search path folder as the sample path; the home folder when the list
+			// was emptied with Drop.
+			HelpText.HtTx("  " + (lstDirs.Items.Count > 0 ? lstDirs.Items[0] : MyTruncDir) + "\\MyFile.txt");
 
 			HelpText.HtTx("</hl>");
 			HelpText.HtTx("This \"fully-qualified\" filename does have an explicit path, so " + Engine.EngineInfo.ParsingProject + " will use that specific file and will <b>not</b> do any searching.");
@@ -509,19 +509,20 @@ namespace DefinePaths
 		{
 			if (cboDefaultOutDir.Text.Length == 0)
 			{
-				// A blank entry falls back to the first search path folder, as the tooltip says.
-				cboDefaultOutDir.Text = Always.SlashedDir(lstDirs.Items[0].ToString(), false);
+				// A blank entry falls back to the first search path folder, as the tooltip says (the
+				// home folder when the list was emptied with Drop).
+				cboDefaultOutDir.Text = Always.SlashedDir(lstDirs.Items.Count > 0 ? lstDirs.Items[0].ToString() : MyTruncDir, false);
 				Always.UpdateComboBox(cboDefaultOutDir, "");
 				return;
 			}
 
 			string NewPath = Always.TidyPath(cboDefaultOutDir.Text);
 
-			// Only a drive-letter path such as "c:\Data" is accepted. The character made upper
-			// case is NewPath[1], which is the colon, so the drive letter keeps its original case.
+			// Only a drive-letter path such as "c:\Data" is accepted; its drive letter is made
+			// upper case ("C:\Data").
 			if (NewPath.Length >= 2 && NewPath[1] == ':')
 			{
-				NewPath = NewPath[0] + char.ToUpper(NewPath[1]).ToString() + NewPath.Substring(2, NewPath.Length - 2);
+				NewPath = char.ToUpper(NewPath[0]).ToString() + NewPath.Substring(1);
 				cboDefaultOutDir.Text = NewPath;
 			}
 			else

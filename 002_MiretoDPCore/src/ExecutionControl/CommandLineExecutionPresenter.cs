@@ -86,9 +86,10 @@ namespace Mireto.DP.Core.ExecutionControl
 						else
 							OnShowError(this, new ShowErrorEventArgs(CoreResources.Wrong_Number_of_Parameters));
 					}
-					// Raised on this thread even when the projects are still running on the
-					// processing thread.
-					OnExecutionCompleted(this, new CustomEventArgs<ProjectFile>(null));
+					// Raised here only when nothing runs: a running project reports its own
+					// completion, and this raise would clear the search path the run still uses.
+					if (!ProcessingThread.IsAlive)
+						OnExecutionCompleted(this, new CustomEventArgs<ProjectFile>(null));
 				}
 			}
 			catch (Exception ex)

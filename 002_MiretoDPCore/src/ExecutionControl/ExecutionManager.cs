@@ -108,6 +108,9 @@ namespace Mireto.DP.Core.ExecutionControl
 			}
 			if (ExecutionCompleted != null)
 				ExecutionCompleted(this, new CustomEventArgs<ProjectFile>(m_project));
+			// A cancelled run ends the presenter's run too, not just this project.
+			if (Engine.EngineCancelled)
+				throw new EParseStop(string.Empty);
 		}
 
 		/// <summary>Checks the project's files before anything runs; false after reporting the first fault.</summary>

@@ -32,21 +32,21 @@ namespace Mireto.DP.Controls.Controls
         public BookmarkWindowView()
         {
             InitializeComponent();
-        }
-        #endregion
-
-        #region Event Handlers
-        private void BookmarkWindowView_Load(object sender, EventArgs e)
-        {
             // These tags tie each tree column to a data column by name, and LoadNodes and
             // GetColumnIndexByValue look columns up by them, so the tags must be in place before
-            // nodes are built.
+            // nodes are built (a data source may come before the view is first shown).
             TreeView.Columns[0].Tag = "ID";
             TreeView.Columns[1].Tag = "PARENT_ID";
             TreeView.Columns[2].Tag = "NAME";
             TreeView.Columns[3].Tag = "FILE_LOCATION";
             TreeView.Columns[4].Tag = "LINE_NUMBER";
             TreeView.Columns[5].Tag = "TYPE";
+        }
+        #endregion
+
+        #region Event Handlers
+        private void BookmarkWindowView_Load(object sender, EventArgs e)
+        {
             LoadTree();
         }       
         

@@ -37,6 +37,8 @@ namespace Mireto.DP.Tests.Core
             File.WriteAllText(Path.Combine(dir, "in2.txt"), "gamma,3\r\n");
             File.WriteAllText(Path.Combine(dir, "lookup.csv"), "alpha,A\r\nbeta,B\r\ngamma,G\r\n");
             File.WriteAllText(Path.Combine(dir, "out.txt"), "old\r\n");
+            // An earlier test's solution, saved, closes without asking.
+            SolutionFile.Instance?.Save();
             SolutionFile.New(Path.Combine(dir, "sol.dpsln"));
             ProjectFile project = SolutionFile.Instance.AddNewProject(Path.Combine(dir, "p.dpp"));
             project.ScriptFiles.Add("s.dps");

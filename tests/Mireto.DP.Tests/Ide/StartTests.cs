@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Mireto.DP.Controls.Controls;
 using Mireto.DP.Ide;
 using Mireto.DP.Ide.Forms;
 using Mireto.DP.Ide.Protection;
+using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Xunit;
 
 namespace Mireto.DP.Tests.Ide
@@ -49,7 +51,7 @@ namespace Mireto.DP.Tests.Ide
                         return;
                     timer.Stop();
                     caption = form.Text;
-                    menus = form.MainMenuStrip.Items.Cast<ToolStripItem>().Select(item => item.Text.Replace("&", "")).ToArray();
+                    menus = form.MainMenuStrip.Items.Cast<ToolStripItem>().Where(item => item.Tag is ParentBarItem).Select(item => item.Text.Replace("&", "")).ToArray();
                     toolBars = form.Controls.OfType<ToolStrip>().Count(strip => !(strip is MenuStrip) && strip.Visible && strip.Items.Count > 0);
                     List<Control> all = Descendants(form).ToList();
                     views = new[]
@@ -62,7 +64,13 @@ namespace Mireto.DP.Tests.Ide
                     form.Close();
                 };
                 timer.Start();
-                new MainPresenter().Run();
+                // MainPresenter.Run's steps from the registration gate on. (Its first steps, the
+                // deployable check and the switch to a running copy, judge by the executable,
+                // here the test host.)
+                var presenter = new MainPresenter();
+                foreach (string step in new[] { "InitializePrivileges", "IntialazeInfrastructure", "SettingsOperations" })
+                    typeof(MainPresenter).GetMethod(step, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic).Invoke(presenter, null);
+                Application.Run(MainForm.Instance);
 
                 Assert.Contains("Basic", caption);
                 Assert.Equal(new[] { "File", "Edit", "View", "Build", "Debug", "Tools", "Window", "Help" }, menus);

@@ -65,7 +65,7 @@ namespace Mireto.DP.Tests.Net
                 RunProject(dir, "Output $Data\r\nOutEnd '!'\r\n", "Clipboard", "out.txt");
                 Assert.Equal("one!\r\ntwo!\r\n", File.ReadAllText(Path.Combine(dir, "out.txt")));
 
-                RunProject(dir, "Output $Data\r\nOutEnd '!'\r\n", "in1.txt", "Clipboard");
+                RunProject(TestFiles.NewFolder(), "Output $Data\r\nOutEnd '!'\r\n", "in1.txt", "Clipboard");
                 Assert.Equal("alpha,1!\r\nbeta,2!\r\n", Clipboard.GetText());
             });
         }

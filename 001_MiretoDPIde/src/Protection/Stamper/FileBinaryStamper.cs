@@ -82,6 +82,9 @@ namespace Mireto.DP.Ide.Protection.Stamper
                         // End is the index of the last matched byte, so Start lies one byte before
                         // the first matched byte.
                         readByteRange = new ByteRange(position - strBytes.Length, position);
+                        // The stream has read the whole chunk: the next search resumes after the
+                        // match, not after the chunk, so a second match in this chunk is found.
+                        m_fileStream.Position = position + 1;
                         return readByteRange;
                     }
                 }

@@ -49,6 +49,32 @@ namespace Syncfusion.Windows.Forms.Tools
         public void BeginInit() { }
 
         public void EndInit() { }
+
+        protected override Control.ControlCollection CreateControlsInstance()
+        {
+            return new PageCollection(this);
+        }
+
+        /// <summary>
+        /// Takes tab pages only and leaves out (and does not order) any other control, such as the
+        /// icon window an ErrorProvider puts beside a tab page it marks (its icon is then not shown).
+        /// </summary>
+        private class PageCollection : ControlCollection
+        {
+            public PageCollection(TabControl owner) : base(owner) { }
+
+            public override void Add(Control value)
+            {
+                if (value is TabPage)
+                    base.Add(value);
+            }
+
+            public override void SetChildIndex(Control child, int newIndex)
+            {
+                if (Contains(child))
+                    base.SetChildIndex(child, newIndex);
+            }
+        }
     }
 
     public class TabPageAdv : TabPage
