@@ -28,7 +28,8 @@ namespace Mireto.DP.Tests.Core
                 Assert.False(Script.CompilePossibleScript(bad));
                 string report = File.ReadAllText(Engine.EngineInfo.ErrMsgFname);
                 Assert.Contains("Script line 3", report);
-                Assert.Contains("Error Details", report);
+                Assert.Contains("Line 3 of bad.dps", report);
+                Assert.Contains("Line ends with an incomplete quoted literal", report);
             });
         }
     }

@@ -85,6 +85,77 @@ namespace Mireto.DP.Tests.Core
             });
         }
 
+        /// <summary>Blocks and loops, procedures, If/Otherwise, text, numbers, dates, binary and reading control.</summary>
+        private const string Language =
+            "; blocks, loops, procedures, text, numbers, dates, binary and reading control\r\n" +
+            "TaskInit\r\n" +
+            "n = '0'\r\n" +
+            "i = '0'\r\n" +
+            "Begin\r\n" +
+            "Inc i\r\n" +
+            "Begin i #= '2'\r\n" +
+            "Continue\r\n" +
+            "End\r\n" +
+            "Begin i #> '4'\r\n" +
+            "Break\r\n" +
+            "End\r\n" +
+            "Output i\r\n" +
+            "Again\r\n" +
+            "OutEnd ''\r\n" +
+            "t = Calc '6' '*' '7'\r\n" +
+            "OutEnd t\r\n" +
+            "y = '2024'\r\n" +
+            "m = '01'\r\n" +
+            "dd = '31'\r\n" +
+            "AddDays y m dd '1'\r\n" +
+            "Output y\r\n" +
+            "Output m\r\n" +
+            "OutEnd dd\r\n" +
+            "s = 'a-b-c'\r\n" +
+            "Change s '-' '+'\r\n" +
+            "OutEnd s\r\n" +
+            "w = '  pad  '\r\n" +
+            "TrimChar w\r\n" +
+            "OutEnd w\r\n" +
+            "b = TextToBinary '258' 'I2U'\r\n" +
+            "h = BinaryToText b 'HEX'\r\n" +
+            "OutEnd h\r\n" +
+            "End\r\n" +
+            "Inc n\r\n" +
+            "first = $Data\r\n" +
+            "ReadNext\r\n" +
+            "Begin $Success = 'N'\r\n" +
+            "OutEnd 'no more'\r\n" +
+            "Else\r\n" +
+            "x = ChangeCase $Data 'Uppercase'\r\n" +
+            "Call Show x\r\n" +
+            "End\r\n" +
+            "If first ^ 'alpha' Then OutEnd 'first is alpha'\r\n" +
+            "Otherwise OutEnd first\r\n" +
+            "z = Padded n '3' 'Left' '0'\r\n" +
+            "OutEnd z\r\n" +
+            "Procedure Show\r\n" +
+            "OutEnd Show\r\n" +
+            "End\r\n";
+
+        [Fact]
+        public void RunsTheLanguagesCommandsOverTheRecords()
+        {
+            ProgramDomain.Run(() =>
+            {
+                DpPrivileges.Instance.LicenseType = DpLicenseType.Business;
+                string dir = TestFiles.NewFolder();
+                MakeProject(dir, Language).OutputAppend = false;
+                SolutionFile.Instance.Save();
+
+                Run();
+
+                Assert.Equal("134\r\n42\r\n20240201\r\na+b+c\r\npad\r\n02 01\r\n" +
+                             "BETA,2\r\nfirst is alpha\r\n001\r\nno more\r\ngamma,3\r\n002\r\n",
+                             File.ReadAllText(Path.Combine(dir, "out.txt")));
+            });
+        }
+
         [Fact]
         public void ReportsARuntimeErrorWithItsScriptLine()
         {

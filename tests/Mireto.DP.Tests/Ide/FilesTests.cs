@@ -60,10 +60,11 @@ namespace Mireto.DP.Tests.Ide
                 form.Close();
             };
             timer.Start();
-            // The quit message an earlier window's closing left (Application.Exit) would end
-            // this run at once: it is taken off the queue first.
+            // The quit message a main window's closing leaves (Application.Exit) would end the
+            // next run at once: it is taken off the queue before and after.
             Application.DoEvents();
             Application.Run(MainForm.Instance);
+            Application.DoEvents();
             timer.Dispose();
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();

@@ -84,9 +84,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             m = (ushort)dt.Month;
             d = (ushort)dt.Day;
 
-            yyyy = Padded(y.ToString(), 4);
-            mm = Padded(m.ToString(), 2);
-            dd = Padded(d.ToString(), 2);
+            yyyy = Padded(y.ToString(), 4, "Left", "0");
+            mm = Padded(m.ToString(), 2, "Left", "0");
+            dd = Padded(d.ToString(), 2, "Left", "0");
         }
 
         #endregion
@@ -109,9 +109,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             ushort y = (ushort)dt.Year,
                 m = (ushort)dt.Month,
                 d = (ushort)dt.Day;
-            string yyyy = Padded(y.ToString(), 4),
-                mm = Padded(m.ToString(), 2),
-                dd = Padded(d.ToString(), 2);
+            string yyyy = Padded(y.ToString(), 4, "Left", "0"),
+                mm = Padded(m.ToString(), 2, "Left", "0"),
+                dd = Padded(d.ToString(), 2, "Left", "0");
 
             // Exact holiday keys have the form "yyyy mm dd", for example "2024 12 25".
             string name = yyyy + ' ' + mm + ' ' + dd;
@@ -221,9 +221,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             m = (ushort)dt.Month;
             d = (ushort)dt.Day;
 
-            yyyy = Padded(y.ToString(), 4);
-            mm = Padded(m.ToString(), 2);
-            dd = Padded(d.ToString(), 2);
+            yyyy = Padded(y.ToString(), 4, "Left", "0");
+            mm = Padded(m.ToString(), 2, "Left", "0");
+            dd = Padded(d.ToString(), 2, "Left", "0");
         }
         #endregion
 

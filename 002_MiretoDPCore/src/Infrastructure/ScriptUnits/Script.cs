@@ -380,6 +380,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 			try
 			{
 				num = int.Parse(dec);
+				Always.ValRetCode = 0;
 			} catch
 			{
 				Always.ValRetCode = 1;
@@ -625,6 +626,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 							{
 								ne_rangefrom = int.Parse(rangeone);
 								ne_rangeto = int.Parse(rangetwo);
+								Always.ValRetCode = 0;
 							} catch
 							{
 								Always.ValRetCode = 1;
@@ -1528,6 +1530,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 				try
 				{
 					dummyint = int.Parse(ret);
+					Always.ValRetCode = 0;
 				} catch
 				{
 					Always.ValRetCode = 1;
@@ -1751,6 +1754,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 			try
 			{
 				daystoadd = int.Parse(addedstr);
+				Always.ValRetCode = 0;
 			} catch
 			{
 				Always.ValRetCode = 1;
@@ -1778,6 +1782,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 			try
 			{
 				daystoadd = int.Parse(addedstr);
+				Always.ValRetCode = 0;
 			} catch
 			{
 				Always.ValRetCode = 1;
