@@ -477,6 +477,7 @@ namespace Mireto.DP.Ide.Forms
         #region Editor, find, bookmarks, tools, look and window commands (issue 8)
 
         private FormWindowState m_windowStateBeforeFullScreen;
+        private System.Drawing.Rectangle m_boundsBeforeFullScreen;
 
         /// <summary>The editor of the active document; null when none is active.</summary>
         private CodeEditorBase ActiveEditor
@@ -550,6 +551,7 @@ namespace Mireto.DP.Ide.Forms
             bookmarkWindowView.RefreshData();
         }
 
+        /// <summary>Switches between the window and the whole screen without a frame.</summary>
         private void ToggleFullScreen()
         {
             m_fullScreen = !m_fullScreen;
@@ -557,12 +559,14 @@ namespace Mireto.DP.Ide.Forms
             {
                 m_windowStateBeforeFullScreen = WindowState;
                 WindowState = FormWindowState.Normal;
+                m_boundsBeforeFullScreen = Bounds;
                 FormBorderStyle = FormBorderStyle.None;
-                WindowState = FormWindowState.Maximized;
+                Bounds = Screen.FromControl(this).Bounds;
             }
             else
             {
                 FormBorderStyle = FormBorderStyle.Sizable;
+                Bounds = m_boundsBeforeFullScreen;
                 WindowState = m_windowStateBeforeFullScreen;
             }
             FullScreen_BarItem.Checked = m_fullScreen;

@@ -100,36 +100,36 @@ namespace Mireto.DP.Tests.Ide
             WithMainForm(DpLicenseType.Basic, scenario);
         }
 
-        /// <summary>Runs action; answer handles the modal dialog it opens (which must then be closed).</summary>
-        private static void Answering(Action action, Action<Form> answer)
+        /// <summary>Runs action; the answers handle the modal dialogs it opens, one each, in order.</summary>
+        private static void Answering(Action action, params Action<Form>[] answers)
         {
+            var queue = new Queue<Action<Form>>(answers);
             Exception error = null;
-            bool answered = false;
             using (var timer = new Timer { Interval = 250 })
             {
                 timer.Tick += (sender, e) =>
                 {
                     Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Modal && form.Visible && !IsOpenFileDialog(form));
-                    if (dialog == null)
+                    if (dialog == null || queue.Count == 0)
                         return;
                     timer.Stop();
-                    answered = true;
                     try
                     {
-                        answer(dialog);
+                        queue.Dequeue()(dialog);
                     }
                     catch (Exception ex)
                     {
-                        error = ex;
+                        error = error ?? ex;
                         dialog.DialogResult = DialogResult.Cancel;
                     }
+                    timer.Start();
                 };
                 timer.Start();
                 action();
             }
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
-            Assert.True(answered);
+            Assert.Empty(queue);
         }
 
         /// <summary>The text of a message box or error dialog (the dialog is then closed).</summary>
@@ -295,6 +295,24 @@ namespace Mireto.DP.Tests.Ide
         }
 
         [Fact]
+        public void ScratchLanguage()
+        {
+            ProgramDomain.Run(() =>
+            {
+                WithMainForm(form =>
+                {
+                    var menu = Field<ParentBarItem>(form, "pbiLanguage");
+                    File.WriteAllText("/tmp/lang.txt", string.Join(",", menu.Items.Cast<BarItem>().Select(i => i.Text + ":" + i.Checked)));
+                    menu.Items[0].PerformClick();
+                    File.AppendAllText("/tmp/lang.txt", " after " + string.Join(",", menu.Items.Cast<BarItem>().Select(i => i.Text + ":" + i.Checked)) + " " + form.Text + " " + System.Globalization.CultureInfo.CurrentUICulture.Name + " " + new Settings().CurrentLocale);
+                    ApplicationSettings.Settings.CurrentLocale = "";
+                    ApplicationSettings.Settings.Save();
+                    Mireto.DP.PSCore.Services.FormLanguageSwitchSingleton.Instance.ChangeCurrentThreadCulture(System.Globalization.CultureInfo.InvariantCulture);
+                });
+            });
+        }
+
+        [Fact]
         public void AChosenThemeIsSavedInTheSettings()
         {
             ProgramDomain.Run(() =>
@@ -397,7 +415,7 @@ namespace Mireto.DP.Tests.Ide
 
                     Click(form, "FullScreen_BarItem");
                     Assert.Equal(FormBorderStyle.None, form.FormBorderStyle);
-                    Assert.Equal(FormWindowState.Maximized, form.WindowState);
+                    Assert.Equal(Screen.FromControl(form).Bounds, form.Bounds);
                     Click(form, "FullScreen_BarItem");
                     Assert.Equal(FormBorderStyle.Sizable, form.FormBorderStyle);
                 });
@@ -437,21 +455,8 @@ namespace Mireto.DP.Tests.Ide
                     Answering(() => Click(form, "biPurchase"), dialog =>
                     {
                         Field<TextBox>(dialog, "tbCode").Text = "WRONG-KEY";
-                        using (var timer = new Timer { Interval = 250 })
-                        {
-                            timer.Tick += (sender, e) =>
-                            {
-                                Form error = Application.OpenForms.OfType<ErrorDialogForm>().FirstOrDefault();
-                                if (error == null)
-                                    return;
-                                timer.Stop();
-                                shown = CloseMessage(error);
-                            };
-                            timer.Start();
-                            ((PurchaseForm)dialog).ButtonOK.PerformClick();
-                            dialog.Close();
-                        }
-                    });
+                        ((PurchaseForm)dialog).ButtonOK.PerformClick();
+                    }, dialog => shown = CloseMessage(dialog));
                     Assert.Equal("BUS key is invalid", shown);
                     Assert.Equal(DpLicenseType.Free, DpPrivileges.Instance.LicenseType);
                     Assert.Contains(DpLicenseType.Free.ToString(), form.Text);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -32,9 +31,6 @@ namespace Mireto.DP.Tests.Ide
         private static void WithMainForm(Action<MainForm> scenario)
         {
             DpPrivileges.Instance.LicenseType = DpLicenseType.Basic;
-            // The program runs as its own executable (here the test host runs it, which would
-            // make it a deployable).
-            ApplicationSettings.IsDeployable = false;
             typeof(MainPresenter).GetMethod("IntialazeInfrastructure", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             Exception error = null;
             bool ran = false;
@@ -249,6 +245,7 @@ namespace Mireto.DP.Tests.Ide
                 AppStateSerializer.SetSingleton(new AppStateSerializer(AppStateSerializer.GetSingleton().FileName));
                 WithMainForm(form =>
                 {
+                    Assert.Contains(solutionFile, form.startPageForm.RecentFiles);
                     var recent = ViewHost.Field<ListBarItem>(form, "recentSolutionListBarItem");
                     recent.PerformClick(recent.ChildCaptions.IndexOf(solutionFile));
                     Assert.Equal(solutionFile, SolutionFile.Instance.FileName);

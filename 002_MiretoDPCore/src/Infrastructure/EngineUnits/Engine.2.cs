@@ -145,7 +145,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 					                	// reader, and then the stream position is set back, so the
 					                	// lookahead does not use up input.
 					                	long pos = srInpF.BaseStream.Position;
-					                	srInpF.Read(next_val_chs, nextValLen + 1, absentCount);
+					                	srInpF.Read(next_val_chs, nextValLen, absentCount);
 					                	srInpF.BaseStream.Position = pos;
 				                	}
 			                		string next_val = new string(next_val_chs);

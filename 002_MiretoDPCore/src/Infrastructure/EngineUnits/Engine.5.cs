@@ -787,6 +787,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             // The given values are written first, then the end-of-line bytes for the output
             // format.
             Output(x, ref cr);
+            // With no output file there is no line end to write either.
+            if (NoneOutput) return;
 
             switch (OutputFormat)
             {

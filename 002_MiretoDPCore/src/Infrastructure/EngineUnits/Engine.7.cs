@@ -999,7 +999,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                             SetEndOfData(true);
                             // In Relaxed mode, end of file ends the read and keeps everything read
                             // so far; the delimiter is not required.
-                            if (readMode.IndexOf('R') == 0)
+                            if (readMode.IndexOf('R') != -1)
                             {
                                 break;
                             }

@@ -582,7 +582,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             }
             if (yyyy[0] == '\'')
             {
-                yyyy.Remove(0, 1);
+                yyyy = yyyy.Remove(0, 1);
             }
             mm = mm.Trim();
             if (mm == string.Empty)
