@@ -307,7 +307,9 @@ namespace Mireto.DP.Ide.Forms {
 			this.biClose = NewItem("Close", "&Close");
 			this.biCloseAllButThis = NewItem("_CloseAllButThis", "Close All &But This");
 			this.biCloseAll = NewItem("_CloseAll", "Close &All");
+			this.biClose.Click += (sender, e) => { if (ActiveMdiChild != null) ActiveMdiChild.Close(); };
 			this.biCloseAllButThis.Click += (sender, e) => CloseDocuments(ActiveMdiChild);
+			this.biCloseAll.Click += (sender, e) => CloseDocuments(null);
 			this.pbiCloseMenu = NewMenu("CloseMenu", "Close", this.biClose, this.biCloseAllButThis, this.biCloseAll);
 			this.pbiCloseMenu.BeforePopup += new CancelEventHandler(this.ContextMenuItem_BeforePopup);
 			// 

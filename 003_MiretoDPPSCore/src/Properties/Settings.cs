@@ -34,9 +34,9 @@ namespace Mireto.DP.PSCore.Properties
             set { this["CurrentColorScheme"] = value; }
         }
 
-        /// <summary>Culture name of the interface language; empty for the system's.</summary>
+        /// <summary>Culture name of the interface language; at first the program's own (neutral) language.</summary>
         [UserScopedSetting]
-        [DefaultSettingValue("")]
+        [DefaultSettingValue("en")]
         public string CurrentLocale
         {
             get { return (string) this["CurrentLocale"]; }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -110,11 +109,13 @@ namespace Mireto.DP.Tests.Ide
                 timer.Tick += (sender, e) =>
                 {
                     Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(form => form.Modal && form.Visible && !IsOpenFileDialog(form));
-                    if (dialog == null || queue.Count == 0)
+                    if (dialog == null)
                         return;
                     timer.Stop();
                     try
                     {
+                        if (queue.Count == 0)
+                            throw new InvalidOperationException("Unexpected dialog " + dialog.Text);
                         queue.Dequeue()(dialog);
                     }
                     catch (Exception ex)
@@ -290,24 +291,6 @@ namespace Mireto.DP.Tests.Ide
                     Assert.Equal(4, editor.DPEditControl.CurrentLine);
                     SolutionFile.Instance.Save();
                     SolutionFile.Close();
-                });
-            });
-        }
-
-        [Fact]
-        public void ScratchLanguage()
-        {
-            ProgramDomain.Run(() =>
-            {
-                WithMainForm(form =>
-                {
-                    var menu = Field<ParentBarItem>(form, "pbiLanguage");
-                    File.WriteAllText("/tmp/lang.txt", string.Join(",", menu.Items.Cast<BarItem>().Select(i => i.Text + ":" + i.Checked)));
-                    menu.Items[0].PerformClick();
-                    File.AppendAllText("/tmp/lang.txt", " after " + string.Join(",", menu.Items.Cast<BarItem>().Select(i => i.Text + ":" + i.Checked)) + " " + form.Text + " " + System.Globalization.CultureInfo.CurrentUICulture.Name + " " + new Settings().CurrentLocale);
-                    ApplicationSettings.Settings.CurrentLocale = "";
-                    ApplicationSettings.Settings.Save();
-                    Mireto.DP.PSCore.Services.FormLanguageSwitchSingleton.Instance.ChangeCurrentThreadCulture(System.Globalization.CultureInfo.InvariantCulture);
                 });
             });
         }
