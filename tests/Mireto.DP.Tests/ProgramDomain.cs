@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Resources;
+using System.Windows.Forms;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.Attributes;
 using Xunit;
@@ -70,11 +72,21 @@ namespace Mireto.DP.Tests
             {
                 try
                 {
+                    // A main window closed by an earlier test leaves a quit message behind.
+                    Application.DoEvents();
                     m_body();
                 }
                 catch (Exception e)
                 {
                     AppDomain.CurrentDomain.SetData(ERROR, e.ToString());
+                }
+                finally
+                {
+                    // The next test starts with no window open: a main window left alive would
+                    // answer its solution events.
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                        form.Dispose();
+                    Application.DoEvents();
                 }
             }
         }

@@ -203,9 +203,10 @@ namespace Mireto.DP.Ide.Forms
             }
         }
 
+        /// <summary>Run Solution or Run Project of the explorer's menu: runs the selected node's item.</summary>
         void solutionExplorerView_RunItems(object sender, EventArgs e)
         {
-            Run(false);
+            Run(false, solutionExplorerView.CurrentSelectedItem);
         }
 
         private void solutionExplorerView_ItemRenaming(object sender, ItemRenamingEventArgs e)
@@ -260,7 +261,12 @@ namespace Mireto.DP.Ide.Forms
         #region Watch window
         private void SolutionFile_UpdateWatchWindow(object sender, CustomEventArgs<WatchData> e)
         {
+            // Mono's grid fails to follow its binding to a list that is replaced: it is unbound
+            // meanwhile.
+            object bindingSource = watchWindowView.dgvWatch.DataSource;
+            watchWindowView.dgvWatch.DataSource = null;
             watchWindowView.DataSource = e.FirstArg;
+            watchWindowView.dgvWatch.DataSource = bindingSource;
         }
 
         private void codeEditor_WatchAdding(object sender, CustomEventArgs<string> e)

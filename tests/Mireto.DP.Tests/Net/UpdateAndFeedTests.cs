@@ -88,6 +88,8 @@ namespace Mireto.DP.Tests.Net
 
                     var item = ViewHost.Field<BarItem>(MainForm.Instance, "biCheckForNewVersion");
                     Assert.Equal(new[] { notice }, CloseMessageBoxes(item.PerformClick));
+                    // A main window left alive would answer the next tests' solution events.
+                    MainForm.Instance.Dispose();
                 }
             });
         }

@@ -984,11 +984,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 		    
 		    StepName = "Open Parsing Engine";
 		    
-		    if (!input_filename.IsLink()) 
-		    {
-				Wildcarding = Always.StackWildCarded(input_filename);
-		        YNWildcarding = Mireto.DP.Core.Helpers.Strings.BooleanToYN(Wildcarding); 
-		    }
+		    // A link is never a wildcard, also after a run whose input was one.
+		    Wildcarding = !input_filename.IsLink() && Always.StackWildCarded(input_filename);
+		    YNWildcarding = Mireto.DP.Core.Helpers.Strings.BooleanToYN(Wildcarding); 
 		    
 		    // Without a wildcard, IFNMaskStack stays empty, so HaveAnotherInputFile reports no
 		    // more files.
