@@ -14,7 +14,6 @@ using Mireto.DP.Core.Common;
 using Mireto.DP.Core.Common.EventArguments;
 using Mireto.DP.Core.Infrastructure;
 using Mireto.DP.Core.Infrastructure.EngineUnits;
-using Mireto.DP.Core.Infrastructure.EngineUnits.Exceptions;
 using Mireto.DP.Core.Infrastructure.ScriptUnits;
 using Mireto.DP.Ide.Localization;
 using Mireto.DP.PSCore;
@@ -709,10 +708,6 @@ namespace Mireto.DP.Ide.Forms
         {
             if (!Disposing)
             OnExecutionCompleted(e.FirstArg);
-            // A stopped project ends the whole run: the projects after it do not run (the
-            // presenter stops its processing thread on EParseStop).
-            if (Engine.EngineCancelled && InvokeRequired)
-                throw new EParseStop(string.Empty);
         }
 
         private void DPIde_MainForm_ShowError(object sender, ShowErrorEventArgs e)

@@ -38,6 +38,7 @@ namespace Mireto.DP.Tests.Ide
             DpPrivileges.Instance.LicenseType = licenseType;
             typeof(MainPresenter).GetMethod("IntialazeInfrastructure", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             Exception error = null;
+            bool ran = false;
             // An editor reads EditorConfig.xml beside the program (here the test host) and else
             // asks for it: it is given the test's copy.
             var configTimer = new Timer { Interval = 200 };
@@ -58,6 +59,7 @@ namespace Mireto.DP.Tests.Ide
                 if (!form.Visible)
                     return;
                 timer.Stop();
+                ran = true;
                 try
                 {
                     scenario(form);
@@ -76,6 +78,7 @@ namespace Mireto.DP.Tests.Ide
             configTimer.Dispose();
             if (error != null)
                 ExceptionDispatchInfo.Capture(error).Throw();
+            Assert.True(ran);
         }
 
         private static bool IsOpenFileDialog(Form form)
