@@ -98,6 +98,9 @@ namespace Mireto.DP.PSCore
                     var configElement = new XElement("configItem");
 
                     configElement.SetAttributeValue("name", value.Property.Name);
+                    // Reading the value first gives a setting never read its default; Mono would
+                    // serialize its unread null as "" and keep that as its value.
+                    _ = value.PropertyValue;
                     if (value.SerializedValue != null)
                     {
                         // CDATA keeps serialized text that contains markup characters intact.

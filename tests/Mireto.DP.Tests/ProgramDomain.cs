@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
@@ -70,6 +71,7 @@ namespace Mireto.DP.Tests
 
             public void Invoke()
             {
+                var watchdog = new Watchdog();
                 try
                 {
                     // A main window closed by an earlier test leaves a quit message behind.
@@ -82,12 +84,60 @@ namespace Mireto.DP.Tests
                 }
                 finally
                 {
+                    // An error on the program's message loop is told first: the test's own
+                    // failure follows from it.
+                    if (watchdog.Error != null)
+                        AppDomain.CurrentDomain.SetData(ERROR, watchdog.Error.ToString());
+                    watchdog.Dispose();
                     // The next test starts with no window open: a main window left alive would
                     // answer its solution events.
                     foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                         form.Dispose();
                     Application.DoEvents();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Ends a test that would wait in vain: an error on the program's message loop, or the
+        /// deadline, fails the test and closes the windows (a modal one with Cancel, again and
+        /// again), so that every wait for a window or a dialog ends.
+        /// </summary>
+        private sealed class Watchdog : IDisposable
+        {
+            private const int DEADLINE = 120000;
+            private readonly Timer m_timer = new Timer { Interval = DEADLINE };
+
+            public Watchdog()
+            {
+                Application.ThreadException += OnThreadException;
+                m_timer.Tick += (sender, e) => Fail(new TimeoutException("The test did not end within " + DEADLINE / 1000 + " s."));
+                m_timer.Start();
+            }
+
+            public Exception Error { get; private set; }
+
+            private void OnThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+            {
+                Fail(e.Exception);
+            }
+
+            private void Fail(Exception error)
+            {
+                Error = Error ?? error;
+                m_timer.Interval = 500;
+                List<Form> forms = Application.OpenForms.Cast<Form>().ToList();
+                Form modal = forms.LastOrDefault(form => form.Modal);
+                if (modal != null)
+                    modal.DialogResult = DialogResult.Cancel;
+                else
+                    forms.ForEach(form => form.Dispose());
+            }
+
+            public void Dispose()
+            {
+                Application.ThreadException -= OnThreadException;
+                m_timer.Dispose();
             }
         }
     }

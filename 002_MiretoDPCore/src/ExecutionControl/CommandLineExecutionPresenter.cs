@@ -67,12 +67,6 @@ namespace Mireto.DP.Core.ExecutionControl
 							// solution.
 							RunProjects(ProjectsToRun ?? solution.Projects.ToArray());
 						}
-						else
-						{
-							// Without the start flag nothing runs, but listeners still get
-							// ProcessingFinished.
-							OnProcessingFinished(this, new EventArgs());
-						}
 					}
 					else
 					{
@@ -98,6 +92,10 @@ namespace Mireto.DP.Core.ExecutionControl
 				// rather than thrown.
 				OnShowError(this, new ShowErrorEventArgs(ex));
 			}
+			// When nothing runs (no start flag, no solution, an error), listeners still get
+			// ProcessingFinished, so the caller leaves command-line mode.
+			if (ProcessingThread.ThreadState == ThreadState.Unstarted)
+				OnProcessingFinished(this, new EventArgs());
 		}
 
 		protected override Thread GetProcessingThread()

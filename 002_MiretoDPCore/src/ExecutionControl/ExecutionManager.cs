@@ -148,6 +148,8 @@ namespace Mireto.DP.Core.ExecutionControl
 			Engine.initialization();
 			Customize.Specifications();
 			Engine.EngineCancelled = false;
+			// A run counts from the values held before any run, not from the last run's.
+			Engine.ReadLines = Engine.ActualIFN = string.Empty;
 			Engine.OptionX = m_tempProject.OptionX.Value ?? string.Empty;
 			Engine.OptionY = m_tempProject.OptionY.Value ?? string.Empty;
 			Engine.OptionZ = m_tempProject.OptionZ.Value ?? string.Empty;

@@ -85,7 +85,7 @@ namespace Mireto.DP.Tests.Core
             });
         }
 
-        /// <summary>Blocks and loops, procedures, If/Otherwise, text, numbers, dates, binary and reading control.</summary>
+        /// <summary>Blocks and loops, procedures, If/Otherwise, text, numbers, counters, dates, binary and reading control.</summary>
         private const string Language =
             "; blocks, loops, procedures, text, numbers, dates, binary and reading control\r\n" +
             "TaskInit\r\n" +
@@ -120,6 +120,14 @@ namespace Mireto.DP.Tests.Core
             "b = TextToBinary '258' 'I2U'\r\n" +
             "h = BinaryToText b 'HEX'\r\n" +
             "OutEnd h\r\n" +
+            "c = '5'\r\n" +
+            "x = Add c '3'\r\n" +
+            "Output x\r\n" +
+            "Output c\r\n" +
+            "x = Sub c\r\n" +
+            "Output x\r\n" +
+            "x = YesNo 'Y' 'yes' 'no'\r\n" +
+            "OutEnd x\r\n" +
             "End\r\n" +
             "Inc n\r\n" +
             "first = $Data\r\n" +
@@ -150,9 +158,29 @@ namespace Mireto.DP.Tests.Core
 
                 Run();
 
-                Assert.Equal("134\r\n42\r\n20240201\r\na+b+c\r\npad\r\n02 01\r\n" +
+                Assert.Equal("134\r\n42\r\n20240201\r\na+b+c\r\npad\r\n02 01\r\n887yes\r\n" +
                              "BETA,2\r\nfirst is alpha\r\n001\r\nno more\r\ngamma,3\r\n002\r\n",
                              File.ReadAllText(Path.Combine(dir, "out.txt")));
+            });
+        }
+
+        [Fact]
+        public void EachRunCountsItsRecordsFromOne()
+        {
+            ProgramDomain.Run(() =>
+            {
+                DpPrivileges.Instance.LicenseType = DpLicenseType.Basic;
+                string dir = TestFiles.NewFolder();
+                MakeProject(dir, "Output $ReadLines\r\nOutEnd ''\r\n").OutputAppend = false;
+                SolutionFile.Instance.Save();
+                string output = Path.Combine(dir, "out.txt");
+
+                Run();
+                string first = File.ReadAllText(output);
+                Run();
+
+                Assert.StartsWith("1\r\n2\r\n", first);
+                Assert.Equal(first, File.ReadAllText(output));
             });
         }
 

@@ -8,7 +8,9 @@ using Mireto.DP.Ide.Protection;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.CommandLine;
 using Mireto.DP.PSCore.Forms;
+using Mireto.DP.Tests.Controls;
 using Mireto.DP.Tests.Core;
+using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Xunit;
 
 namespace Mireto.DP.Tests.Ide
@@ -24,11 +26,13 @@ namespace Mireto.DP.Tests.Ide
 
         /// <summary>
         /// Starts the main window as the program does with these arguments and waits until the
-        /// output file holds expected (or a dialog of type T shows, whose text is returned).
+        /// output file holds expected (or a dialog of type T shows, whose text is returned; with
+        /// afterDialog, that then runs and the wait goes on).
         /// </summary>
-        private static string StartWith<T>(string[] args, string output, string expected) where T : Form
+        private static string StartWith<T>(string[] args, string output, string expected, Action<MainForm> afterDialog = null) where T : Form
         {
             string shown = null;
+            bool afterDialogRan = false;
             DateTime until = DateTime.Now.AddSeconds(60);
             MainForm form = MainForm.Instance;
             form.Shown += (sender, e) => form.RunCommandLine(args);
@@ -42,7 +46,13 @@ namespace Mireto.DP.Tests.Ide
                     dialog.Close();
                     return;
                 }
-                if (shown == null && File.ReadAllText(output) != expected && DateTime.Now < until)
+                if (shown != null && afterDialog != null && !afterDialogRan)
+                {
+                    afterDialogRan = true;
+                    afterDialog(form);
+                    return;
+                }
+                if ((shown == null || afterDialogRan) && File.ReadAllText(output) != expected && DateTime.Now < until)
                     return;
                 timer.Stop();
                 if (form.IsDisposed)
@@ -109,6 +119,25 @@ namespace Mireto.DP.Tests.Ide
 
                 StartWith<ErrorDialogForm>(new[] { "dp.exe", "-s", SolutionFile.Instance.FileName, "/CMD=" + commands, "/RUN" }, output, expected);
 
+                Assert.Equal(expected, File.ReadAllText(output));
+            });
+        }
+
+        [Fact]
+        public void AfterACommandLineRunThatFailsRunRunsTheOpenSolution()
+        {
+            ProgramDomain.Run(() =>
+            {
+                DpPrivileges.Instance.LicenseType = DpLicenseType.Business;
+                string dir = TestFiles.NewFolder();
+                RunTests.MakeProject(dir, Script);
+                string output = Path.Combine(dir, "out.txt");
+                const string expected = "old\r\nalpha,1\r\nbeta,2\r\ngamma,3\r\n";
+
+                string shown = StartWith<ErrorDialogForm>(new[] { "dp.exe", "-s", Path.Combine(dir, "missing.dpsln"), "/X=7", "/RUN" }, output, expected,
+                    form => ViewHost.Field<BarItem>(form, "StartExec_BarItem").PerformClick());
+
+                Assert.Contains("missing.dpsln", shown);
                 Assert.Equal(expected, File.ReadAllText(output));
             });
         }

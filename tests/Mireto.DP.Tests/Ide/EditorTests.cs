@@ -242,6 +242,10 @@ namespace Mireto.DP.Tests.Ide
                     Field<ComboBox>(find, "cmbFind").Text = "beta";
                     Assert.True(find.FindNext());
                     Assert.Equal("beta", editor.DPEditControl.SelectedText);
+                    // After Select All the search goes on from the end, round to the first one.
+                    Field<BarItem>(editor, "SelectAll_BarItem").PerformClick();
+                    Assert.True(find.FindNext());
+                    Assert.Equal("beta", editor.DPEditControl.SelectedText);
 
                     // Quick Replace from the editor's own menu.
                     Field<BarItem>(editor, "Replace_BarItem").PerformClick();

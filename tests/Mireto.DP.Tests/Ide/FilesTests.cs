@@ -242,7 +242,7 @@ namespace Mireto.DP.Tests.Ide
                 });
 
                 // A restart: the recent lists are read back from their file.
-                AppStateSerializer.SetSingleton(new AppStateSerializer(AppStateSerializer.GetSingleton().FileName));
+                typeof(AppStateSerializer).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
                 WithMainForm(form =>
                 {
                     Assert.Contains(solutionFile, form.startPageForm.RecentFiles);

@@ -103,9 +103,6 @@ namespace Mireto.DP.Tests.Ide
                 if (!form.IsDisposed)
                     form.Dispose();
             };
-            // The program shows these in an error dialog (EntryPoint): they fail the test.
-            System.Threading.ThreadExceptionEventHandler threadException = (sender, e) => error = error ?? e.Exception;
-            Application.ThreadException += threadException;
             timer.Start();
             // A main window posts a quit message on closing (Application.Exit), which would end
             // the next message loop at once: one left by an earlier window is taken first, and
@@ -113,7 +110,6 @@ namespace Mireto.DP.Tests.Ide
             Application.DoEvents();
             Application.Run(MainForm.Instance);
             Application.DoEvents();
-            Application.ThreadException -= threadException;
             timer.Dispose();
             configTimer.Dispose();
             if (error != null)

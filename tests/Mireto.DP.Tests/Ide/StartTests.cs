@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -6,6 +7,9 @@ using Mireto.DP.Controls.Controls;
 using Mireto.DP.Ide;
 using Mireto.DP.Ide.Forms;
 using Mireto.DP.Ide.Protection;
+using Mireto.DP.PSCore;
+using Mireto.DP.PSCore.Helpers;
+using Mireto.DP.PSCore.Properties;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Xunit;
 
@@ -37,17 +41,23 @@ namespace Mireto.DP.Tests.Ide
             ProgramDomain.Run(() =>
             {
                 DpPrivileges.Instance.LicenseType = DpLicenseType.Basic;
+                ApplicationSettings.Settings.ShowSplashScreen = true;
 
                 string caption = null;
                 string[] menus = null;
                 int toolBars = 0;
                 bool[] views = null;
                 bool startPage = false;
+                bool splash = false;
                 var timer = new Timer { Interval = 500 };
                 timer.Tick += (sender, e) =>
                 {
                     Form form = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
                     if (form == null || !form.Visible)
+                        return;
+                    // The splash shows beside the main window, then closes itself.
+                    splash |= Application.OpenForms.OfType<SplashScreenForm>().Any(splashForm => splashForm.Visible);
+                    if (Application.OpenForms.OfType<SplashScreenForm>().Any())
                         return;
                     timer.Stop();
                     caption = form.Text;
@@ -77,6 +87,25 @@ namespace Mireto.DP.Tests.Ide
                 Assert.Equal(2, toolBars);
                 Assert.Equal(new[] { true, true, true, true, true }, views);
                 Assert.True(startPage);
+                Assert.True(splash);
+            });
+        }
+
+        [Fact]
+        public void OnAFirstStartTheSettingsNotYetReadKeepTheirDefaultsThroughTheFirstSave()
+        {
+            ProgramDomain.Run(() =>
+            {
+                Settings settings = ApplicationSettings.Settings;
+                var address = (string)settings.Properties["VersionCheckAddress"].DefaultValue;
+                // No settings saved yet, as on a first start.
+                File.Delete(Path.Combine(FileSystemHelper.UserAppDataPath, Path.GetFileNameWithoutExtension(Application.ExecutablePath) + ".cfg"));
+                settings.Reload();
+
+                typeof(MainPresenter).GetMethod("IntialazeInfrastructure", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+
+                Assert.Equal(address, settings.VersionCheckAddress);
+                Assert.Equal(address, new Settings().VersionCheckAddress);
             });
         }
     }

@@ -81,7 +81,9 @@ namespace Mireto.DP.Tests.Net
                 using (var server = new StandInServer())
                 {
                     string answer = Path.Combine(dir, "answer.txt");
-                    string script = "res = ''\r\ncookies = ''\r\nheader = ''\r\nreceived = ''\r\ncode = ''\r\n" +
+                    const string names = "res = ''\r\ncookies = ''\r\nheader = ''\r\nreceived = ''\r\ncode = ''\r\n";
+                    // TaskInit posts before any input is open.
+                    string script = "TaskInit\r\n" + names + "PostToURL '" + server.Url + "post' res 'init' cookies header received code\r\nOutEnd received\r\nEnd\r\n" + names +
                                     "PostToURL '" + server.Url + "post' '" + answer + "' res $Data cookies header received code\r\n" +
                                     "OutEnd received\r\n" +
                                     "PostToURL '" + server.Url + "missing.txt' res '' cookies header received code\r\nOutEnd code\r\n" +
@@ -89,9 +91,11 @@ namespace Mireto.DP.Tests.Net
                     TestFiles.Write(dir, "form.txt", "name=alpha&n=1\r\n");
 
                     RunProject(dir, script, "form.txt", "out.txt");
+                    File.Delete(answer);
+                    RunTests.Run();
 
                     Assert.Equal("name=alpha&n=1", File.ReadAllText(answer));
-                    Assert.Equal("2\r\n404\r\n400\r\n", File.ReadAllText(Path.Combine(dir, "out.txt")));
+                    Assert.Equal("2\r\n2\r\n404\r\n400\r\n", File.ReadAllText(Path.Combine(dir, "out.txt")));
                 }
             });
         }

@@ -93,8 +93,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
         {
             get
             {
-                // Encoding.Default is used until an input reader exists.
-                return (srInpF == null) ? Encoding.Default : srInpF.CurrentEncoding;
+                // Encoding.Default is used while no input reader is open.
+                return (srInpF == null || !InpFOpen) ? Encoding.Default : srInpF.CurrentEncoding;
             }
         }
 

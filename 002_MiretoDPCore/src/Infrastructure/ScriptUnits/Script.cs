@@ -1744,6 +1744,16 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 			CallLevel--;
 		}
 
+		/// <summary>Add or Sub: the counter (first parameter) changes in place and is also returned.</summary>
+		public static void ExecuteScript_do_addsub(TParm parm, bool add)
+		{
+			string counter = parm.Value.DataPtr;
+			string amount = ExecuteScript_get_parm(parm, 2, "1");
+			string result = add ? Engine.Add(ref counter, amount) : Engine.Sub(ref counter, amount);
+			parm.Value.DataPtr = counter;
+			ts.FunctionTarget.Value.DataPtr = result;
+		}
+
 		public static void ExecuteScript_do_adddays(TParm parm)
 		{
 			int daystoadd = 0;
@@ -2500,6 +2510,11 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 					parm = ts.FirstParm;
 					switch (ts.Command)
 					{
+						case TParseCmd.pcmdAdd:
+						{
+							ExecuteScript_do_addsub(parm, true);
+							break;
+						}
 						case TParseCmd.pcmdAddDays:
 						{
 							ExecuteScript_do_adddays(parm);
@@ -2869,6 +2884,11 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 							if (ts.NumParms == 0) Engine.Stop(); else Engine.Stop(ExecuteScript_accum_parms(parm));
 							break;
 						}
+						case TParseCmd.pcmdSub:
+						{
+							ExecuteScript_do_addsub(parm, false);
+							break;
+						}
 						case TParseCmd.pcmdTaskDone:
 						{
 							ExecuteScript_skip_section();
@@ -2887,6 +2907,11 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 						case TParseCmd.pcmdTrimChar:
 						{
 							ExecuteScript_do_trimchar(parm);
+							break;
+						}
+						case TParseCmd.pcmdYesNo:
+						{
+							ts.FunctionTarget.Value.DataPtr = Engine.YesNo(Strings.YNtoBoolean(ExecuteScript_get_parm(parm, 1), false), ExecuteScript_get_parm(parm, 2), ExecuteScript_get_parm(parm, 3));
 							break;
 						}
 						default:

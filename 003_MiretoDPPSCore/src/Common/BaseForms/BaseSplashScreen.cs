@@ -1,11 +1,10 @@
-using System.Threading;
 using System.Windows.Forms;
 
 namespace Mireto.DP.PSCore.Common.BaseForms
 {
     /// <summary>
-    /// Shows a T splash form on a thread-pool thread, so the UI thread stays free while it runs its
-    /// own modal loop.
+    /// Shows a T splash form, modeless, on the UI thread: the main window's message loop runs it,
+    /// as no two threads may draw windows at once under Mono.
     /// </summary>
     public class BaseSplashScreen<T>
         where T : BaseSplashForm, new()
@@ -13,28 +12,13 @@ namespace Mireto.DP.PSCore.Common.BaseForms
         public BaseCommonForm OwnerForm { get; set; }
 
         /// <summary>
-        /// Returns at once; the splash stays open until the form closes itself.
+        /// Returns at once; the splash stays open until the form closes itself, which disposes it.
         /// </summary>
         public static void Show()
         {
-            ThreadPool.QueueUserWorkItem((obj =>
-            {
-                OnThreadStart();
-            }));
-        }
-
-        private static void OnThreadStart()
-        {
-            Thread currentThread = Thread.CurrentThread;
-            
-            using (BaseSplashForm form = new T())
-            {
-                form.TopMost = true;
-                // ShowDialog blocks this pool thread until the form closes.
-                form.ShowDialog();
-            }
-
-            currentThread.Abort();
+            BaseSplashForm form = new T();
+            form.TopMost = true;
+            form.Show();
         }
     }
 }

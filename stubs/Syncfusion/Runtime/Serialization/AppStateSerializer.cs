@@ -13,13 +13,13 @@ namespace Syncfusion.Runtime.Serialization
         private static AppStateSerializer s_instance;
         private Dictionary<string, object> m_values;
 
-        public AppStateSerializer(string fileName)
+        private AppStateSerializer(string fileName)
         {
             FileName = fileName;
         }
 
         /// <summary>The file the values are kept in.</summary>
-        public string FileName { get; private set; }
+        private string FileName { get; set; }
 
         public static AppStateSerializer GetSingleton()
         {
@@ -31,12 +31,6 @@ namespace Syncfusion.Runtime.Serialization
                 s_instance = new AppStateSerializer(Path.Combine(folder, "AppState.bin"));
             }
             return s_instance;
-        }
-
-        /// <summary>Replaces the singleton (null: the default file again).</summary>
-        public static void SetSingleton(AppStateSerializer serializer)
-        {
-            s_instance = serializer;
         }
 
         private Dictionary<string, object> Values
@@ -82,7 +76,7 @@ namespace Syncfusion.Runtime.Serialization
             return Values.TryGetValue(key, out value) ? value : null;
         }
 
-        public void PersistNow()
+        private void PersistNow()
         {
             var folder = Path.GetDirectoryName(FileName);
             if (!string.IsNullOrEmpty(folder))

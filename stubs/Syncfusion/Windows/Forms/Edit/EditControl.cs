@@ -708,7 +708,8 @@ namespace Syncfusion.Windows.Forms.Edit
         {
             var options = RegexOptions.Multiline | (matchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
             string text = m_lastText;
-            int from = searchUp ? m_box.SelectionStart : m_box.SelectionStart + Math.Max(m_box.SelectionLength, 0);
+            // A selection may end past the text (Select All); the search then goes on from the end.
+            int from = Math.Min(searchUp ? m_box.SelectionStart : m_box.SelectionStart + Math.Max(m_box.SelectionLength, 0), text.Length);
             Match match;
             if (searchUp)
             {

@@ -28,21 +28,6 @@ namespace Syncfusion.Windows.Forms.Tools
 
     public delegate void DockStateChangeEventHandler(object sender, DockStateChangeEventArgs arg);
 
-    public class DockVisibilityChangedEventArgs : EventArgs
-    {
-        public DockVisibilityChangedEventArgs(Control control, bool visible)
-        {
-            Control = control;
-            Visible = visible;
-        }
-
-        public Control Control { get; private set; }
-
-        public bool Visible { get; private set; }
-    }
-
-    public delegate void DockVisibilityChangedEventHandler(object sender, DockVisibilityChangedEventArgs arg);
-
     public class CaptionButton
     {
         public CaptionButton(string name)
@@ -361,8 +346,6 @@ namespace Syncfusion.Windows.Forms.Tools
 
         public event EventHandler NewDockStateEndLoad;
 
-        public event DockVisibilityChangedEventHandler DockVisibilityChanged;
-
         public void BeginInit()
         {
             m_initializing = true;
@@ -377,17 +360,6 @@ namespace Syncfusion.Windows.Forms.Tools
         private DockHost FindHost(Control control)
         {
             return control == null ? null : m_hosts.Find(h => h.DockedControl == control);
-        }
-
-        public void SetEnableDocking(Control control, bool enable)
-        {
-            if (!enable)
-                Undock(FindHost(control));
-        }
-
-        public bool GetEnableDocking(Control control)
-        {
-            return FindHost(control) != null;
         }
 
         /// <summary>
@@ -472,16 +444,6 @@ namespace Syncfusion.Windows.Forms.Tools
             group.Zone.Relayout();
         }
 
-        private void Undock(DockHost host)
-        {
-            if (host == null)
-                return;
-            RemoveFromGroup(host);
-            m_hosts.Remove(host);
-            host.Controls.Remove(host.DockedControl);
-            OnDockStateChanged(host.DockedControl);
-        }
-
         public void SetDockLabel(Control control, string label)
         {
             var host = FindHost(control);
@@ -489,12 +451,6 @@ namespace Syncfusion.Windows.Forms.Tools
                 return;
             host.Label = label;
             host.Group?.Relayout();
-        }
-
-        public string GetDockLabel(Control control)
-        {
-            var host = FindHost(control);
-            return host == null ? null : host.Label;
         }
 
         public void SetDockIcon(Control control, int imageIndex)
@@ -513,12 +469,6 @@ namespace Syncfusion.Windows.Forms.Tools
                 host.HiddenOnLoad = hidden;
         }
 
-        public bool GetHiddenOnLoad(Control control)
-        {
-            var host = FindHost(control);
-            return host != null && host.HiddenOnLoad;
-        }
-
         public bool GetDockVisibility(Control control)
         {
             var host = FindHost(control);
@@ -532,7 +482,6 @@ namespace Syncfusion.Windows.Forms.Tools
                 return;
             host.DockVisible = visible;
             host.Group?.Zone.Relayout();
-            DockVisibilityChanged?.Invoke(this, new DockVisibilityChangedEventArgs(control, visible));
             OnDockStateChanged(control);
         }
 

@@ -104,8 +104,6 @@ namespace Syncfusion.Windows.Forms.Tools.MultiColumnTreeView
     {
         public Font Font { get; set; }
 
-        public Color TextColor { get; set; }
-
         public Color BackColor { get; set; }
 
         public bool ThemesEnabled { get; set; }

@@ -39,8 +39,6 @@ namespace Syncfusion.Windows.Forms.Tools
 
         public Type TabStyle { get; set; }
 
-        public Color ActiveTabColor { get; set; }
-
         public bool ThemesEnabled { get; set; }
 
         /// <summary>Set on the tab strip of a TabbedMDIManager (docked just above the MDI area).</summary>

@@ -63,8 +63,6 @@ namespace Syncfusion.Windows.Forms.Tools
 
         public Type TabStyle { get; set; }
 
-        public bool ShowCloseButton { get; set; }
-
         /// <summary>Items of the menu shown on a right click on a tab.</summary>
         public ParentBarItem ContextMenuItem { get; set; }
 

@@ -243,9 +243,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
         /// <summary>Raised before the drop-down opens; setting Cancel keeps it shut.</summary>
         public event CancelEventHandler BeforePopup;
 
-        /// <summary>Raised after the drop-down closed.</summary>
-        public event EventHandler PopupClosed;
-
         public BarItemCollection Items { get; private set; }
 
         /// <summary>Indices in Items before which a separator line is drawn.</summary>
@@ -278,7 +275,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
                 if (RaiseBeforePopup())
                     e.Cancel = true;
             };
-            view.DropDown.Closed += (s, e) => PopupClosed?.Invoke(this, EventArgs.Empty);
             Attach(view);
             AddAll(view.DropDownItems, FillItems);
             return view;

@@ -211,8 +211,6 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
 
         public ImageList ImageList { get; set; }
 
-        public ImageList LargeImageList { get; set; }
-
         public VisualStyle Style { get; set; }
 
         public Office2007Theme Office2007Theme { get; set; }
