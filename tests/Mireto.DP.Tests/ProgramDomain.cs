@@ -76,6 +76,8 @@ namespace Mireto.DP.Tests
                 {
                     // A main window closed by an earlier test leaves a quit message behind.
                     Application.DoEvents();
+                    // An earlier test's solution, saved, closes without asking.
+                    SolutionFile.Instance?.Save();
                     m_body();
                 }
                 catch (Exception e)
@@ -111,7 +113,8 @@ namespace Mireto.DP.Tests
             public Watchdog()
             {
                 Application.ThreadException += OnThreadException;
-                m_timer.Tick += (sender, e) => Fail(new TimeoutException("The test did not end within " + DEADLINE / 1000 + " s."));
+                m_timer.Tick += (sender, e) => Fail(new TimeoutException("The test did not end within " + DEADLINE / 1000 + " s; open: " +
+                    string.Join(", ", Application.OpenForms.Cast<Form>().Select(form => form.GetType().Name + " '" + form.Text + "'"))));
                 m_timer.Start();
             }
 
