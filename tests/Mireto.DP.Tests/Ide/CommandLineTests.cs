@@ -134,7 +134,7 @@ namespace Mireto.DP.Tests.Ide
                 string output = Path.Combine(dir, "out.txt");
                 const string expected = "old\r\nalpha,1\r\nbeta,2\r\ngamma,3\r\n";
 
-                string shown = StartWith<ErrorDialogForm>(new[] { "dp.exe", "-s", Path.Combine(dir, "missing.dpsln"), "/X=7", "/RUN" }, output, expected,
+                string shown = StartWith<ErrorDialogForm>(new[] { "dp.exe", "-s", Path.Combine(dir, "missing.dpsln"), "/RUN" }, output, expected,
                     form => ViewHost.Field<BarItem>(form, "StartExec_BarItem").PerformClick());
 
                 Assert.Contains("missing.dpsln", shown);
