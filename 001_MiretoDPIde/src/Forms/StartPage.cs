@@ -89,10 +89,14 @@ namespace Mireto.DP.Ide.Forms
 
                     strDate = strDate.Replace('T', ' ');
                     // Turns the feed timestamp into display text by replacing 'T' with a space and
-                    // cutting everything from the last '-'. For example,
-                    // "2020-01-02T03:04:05-06:00" becomes "2020-01-02 03:04:05". Every value is
-                    // expected to contain a '-'.
-                    row[columName] = strDate.Remove(strDate.LastIndexOf("-"));
+                    // cutting any zone suffix ('-', '+' or 'Z') that follows the time. For example,
+                    // "2020-01-02T03:04:05-06:00" becomes "2020-01-02 03:04:05". Values without a
+                    // time part or zone suffix are kept as they are.
+                    int timeStart = strDate.IndexOf(' ');
+                    int zoneStart = strDate.LastIndexOfAny(new char[] { '-', '+', 'Z' });
+                    if (timeStart >= 0 && zoneStart > timeStart)
+                        strDate = strDate.Remove(zoneStart);
+                    row[columName] = strDate;
                 }
             }
             dbgLatestWikiItems.Model.Refresh();
