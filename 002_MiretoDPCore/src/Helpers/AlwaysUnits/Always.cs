@@ -447,7 +447,7 @@ namespace Mireto.DP.Core.Helpers.AlwaysUnits
             // Extracts the root file name, NOT including the period, drive or path
             string result;
             fname = FileName(fname);
-            if (fname.Length == 0)
+            if (string.IsNullOrEmpty(fname))
             {
                 result = "";
                 return result;
@@ -497,7 +497,7 @@ namespace Mireto.DP.Core.Helpers.AlwaysUnits
             }
             else
             {
-                if (p[l - 1] != '\\' || (l > 1 && p.Str.Substring(l - 1 - 1, 2) == ":/"))
+                if (p[l] != '\\' || (l > 1 && p.Str.Substring(l - 1 - 1, 2) == ":/"))
                 {
                     result = p.Str;
                     return result;
@@ -738,9 +738,9 @@ namespace Mireto.DP.Core.Helpers.AlwaysUnits
             }
 
 
-            string bak_fname = Path.GetDirectoryName(fname) + @"\"
-                                                            + Path.GetFileNameWithoutExtension(fname) + "."
-                                                            + bak_ext;
+            string bak_fname = Path.Combine(Path.GetDirectoryName(fname),
+                                                            Path.GetFileNameWithoutExtension(fname) + "."
+                                                            + bak_ext);
             // An old backup is deleted first, because MoveTo fails when the target exists. If the
             // delete fails, the original file is left untouched.
             var fi = new FileInfo(bak_fname);
@@ -799,7 +799,8 @@ namespace Mireto.DP.Core.Helpers.AlwaysUnits
 
             Stream stream = null;
             var result = OpenTextFile(ref stream, fname, ref tracker, read_only);
-            f = new StreamReader(stream);
+            if (result)
+                f = new StreamReader(stream);
             return result;
         }
 
