@@ -569,7 +569,7 @@ namespace Mireto.DP.Core.Helpers {
 				n = n + 1;
 			}
 			for (i = 1; i < mm; i++) {
-				n += DaysInMonth[i];
+				n += DaysInMonth[i - 1];
 			}
 			n = n + dd;
 			return n;
@@ -850,7 +850,7 @@ namespace Mireto.DP.Core.Helpers {
 						if (!AtEnd (InSource, src_ptr)) yMatch = 1;
 						break;
 					case EOL:
-						if (AtEnd (InSource, src_ptr + 1)) yMatch = 0;
+						if (AtEnd (InSource, src_ptr)) yMatch = 0;
 						break;
 					case CCL:
 						if (LocateChar (InSource[src_ptr], Pat.Str, 
@@ -858,7 +858,7 @@ namespace Mireto.DP.Core.Helpers {
 							yMatch = 1;
 						break;
 					case NCCL:
-						if (!AtEnd (InSource, src_ptr + 1) && !LocateChar (InSource[src_ptr],
+						if (!AtEnd (InSource, src_ptr) && !LocateChar (InSource[src_ptr],
 							 Pat.Str, pat_ptr + 1, match_case))
 							yMatch = 1;
 						break;
