@@ -428,11 +428,11 @@
           return i;
       }
       /// <summary>
-      /// With only a From decap given, the To decap defaults to "Right".
+      /// With only a From decap given, the To decap defaults to the end of the source.
       /// </summary>
       public static string Parse(ref string source, string from_decap)
       {
-        return Parse(ref source, from_decap, "Right", "");
+        return Parse(ref source, from_decap, "", "");
       }
   
       public static string Parse(ref string source, string from_decap, string to_decap)
@@ -617,6 +617,11 @@
         // trim.
         source = source.Trim();
         TrimChar(ref source, "M ");
+        if (source == string.Empty)
+        {
+            InternalCalling = false;
+            return;
+        }
               //  remove pre-name titles, if any
 
         string Period = string.Empty;

@@ -2127,7 +2127,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 			{
 				case 2:
 				{
-					ts.FunctionTarget.Value.DataPtr = Engine.Parse(ref parm.Value, ExecuteScript_get_parm(parm, 2), "Right", "");
+					ts.FunctionTarget.Value.DataPtr = Engine.Parse(ref parm.Value, ExecuteScript_get_parm(parm, 2), "", "");
 					break;
 				}
 				case 3:
