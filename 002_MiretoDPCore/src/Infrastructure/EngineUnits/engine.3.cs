@@ -118,9 +118,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             if (LuFiles[luf_idx].Key_Exist(LuFiles[luf_idx], name) == true)
                 return true;
 
-            // The second test compares everything after the first five characters. A key like
-            // "???? 12 25" therefore matches Dec 25 in any year. So does any key whose month and
-            // day part matches, whatever its year.
+            // The second test compares the key with the year-unspecific name. A key like
+            // "???? 12 25" therefore matches Dec 25 in any year.
             name = string.Format("???? {0} {1}", mm, dd);
             TLuData key = null;
             foreach (TLuData lu_key in LuFiles[luf_idx].Keys)
@@ -130,6 +129,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 // Substring(5) from throwing.
                 if (key.Name.Length >= 5 && 
                     name.Length >= 5 &&
+                    key.Name.Substring(0, 5) == name.Substring(0, 5) &&
                     key.Name.Substring(5) == name.Substring(5))
                 {
                     // In any given year, the first five characters are replaced
