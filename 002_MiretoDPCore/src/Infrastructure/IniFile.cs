@@ -36,9 +36,9 @@ namespace Mireto.DP.Core.Infrastructure
 		public string IniReadValue(string Section, string Key, string defValue)
 		{
 			// A read is capped at the buffer size, and longer values come back truncated.
-			var retVal = new StringBuilder(255);
-			// The size passed is at least defValue.Length + 1, which can exceed the builder's
-			// initial capacity of 255.
+			var retVal = new StringBuilder(Math.Max(255, defValue.Length + 1));
+			// The size passed is at least defValue.Length + 1, and the builder's
+			// initial capacity matches it.
 			GetPrivateProfileString(Section, Key, defValue, retVal, Math.Max(255, defValue.Length + 1), path);
 			return retVal.ToString();
 		}
