@@ -1043,7 +1043,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 				}
 				if (ne_type != 'C')
 				{
-					CompileLine_cc(string.Format(ScriptRes.Initial_variable_is_followed_by_something_other_than_a_command_or_assigment, "\r\n", ts.FunctionTarget.Value.Name, ElementType(ne_type), ne, "\r\n\r\n"));
+					CompileLine_cc(string.Format(ScriptRes.Initial_variable_is_followed_by_something_other_than_a_command_or_assigment, "\r\n", (ts.FunctionTarget.Value ?? ts.FunctionTarget.ArrayRoot).Name, ElementType(ne_type), ne, "\r\n\r\n"));
 				}
 				if (!Engine.ParseCommands[(int) ne_cmd].IsFunc)
 				{
