@@ -127,9 +127,9 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
                     }
                     switch (Name)
                     {
-                        // Unlike $DATA, $PREVDATA gets no "\0" prefix, yet the getter reads it
-                        // from index 1. A write of "ABC" therefore reads back as "BC".
-                        case "$PREVDATA":	            Engine.PrevData = value.ToCharArray(); break;
+                        // Like $DATA, $PREVDATA gets a "\0" prefix, since the getter reads it
+                        // from index 1. A write of "ABC" therefore reads back as "ABC".
+                        case "$PREVDATA":	            Engine.PrevData = ("\0" + value).ToCharArray(); break;
                         case "$READLINES":	            Engine.ReadLines = value; break;
                         case "$CFGINPFILETYPE":	        Engine.EngineInfo.InpFileType = value; break;
                         case "$CFGHTMLDELIMLINESEPARATOR": Engine.EngineInfo.HtmlDelimLineSeparator = value; break;
