@@ -77,8 +77,8 @@ namespace Mireto.DP.PSCore.Common.BaseForms
             // if there is some yet to be disposed form then attach focus to it.
             if (vForm != null && !(vForm is IMainForm) && !(vForm is BaseSplashForm))
             {
-                // Set parent for this Splash Form.
-                Parent = vForm;
+                // Set owner for this Splash Form.
+                Owner = vForm;
                 // Give Focus to that form.
                 if (vForm.InvokeRequired)
                 {
