@@ -362,7 +362,7 @@ namespace Mireto.DP.PSCore.Helpers
 
                 if (isRootedNetworkPath)
                 {
-                    targetPath.Insert(0, "\\");
+                    result = result.Insert(0, "\\");
                 }
             }
 
@@ -452,7 +452,7 @@ namespace Mireto.DP.PSCore.Helpers
         }
 
         /// <summary>
-        /// Counts leading ".." parts against the segments of the base Uri; the count starts at 2.
+        /// Counts how far ".." parts climb against the segments of the base Uri; the count starts at 2.
         /// Example: "C:\a\b\" has segments "/", "C:/", "a/", "b/", which is 4, so up to two ".."
         /// parts pass.
         /// </summary>
@@ -466,14 +466,18 @@ namespace Mireto.DP.PSCore.Helpers
 
             int basePathParts = new Uri(basePath).Segments.Length;
             int relativePathParts = 2;
-            foreach (string part in relativePath.Split('\\'))
+            int depth = 0;
+            foreach (string part in relativePath.Split('\\', '/'))
             {
-                if (part != "..")
+                if (part == "..")
                 {
-                    break;
+                    depth--;
+                    relativePathParts = Math.Max(relativePathParts, 2 - depth);
                 }
-
-                relativePathParts++;
+                else if (part.Length > 0 && part != ".")
+                {
+                    depth++;
+                }
             }
 
             return relativePathParts <= basePathParts;
