@@ -135,7 +135,13 @@ namespace Mireto.DP.Controls.Controls
             {
                 if (!c.IsNewRow)
                 {
-                    this.dgvWatch.Rows.RemoveAt(e.RowIndex);
+                    this.BeginInvoke((MethodInvoker)delegate
+                    {
+                        if (c.Index >= 0)
+                        {
+                            this.dgvWatch.Rows.Remove(c);
+                        }
+                    });
                 }
             }
             else
@@ -151,6 +157,11 @@ namespace Mireto.DP.Controls.Controls
                 Keys keyCode = e.KeyCode;
                 if (keyCode == Keys.Delete)
                 {
+                    e.Handled = true;
+                    if (r.IsNewRow)
+                    {
+                        continue;
+                    }
                     this.bsWatch.SuspendBinding();
                     this.bsWatch.RemoveAt(r.Index);
                     this.bsWatch.ResumeBinding();
