@@ -32,6 +32,10 @@ namespace Mireto.DP.PSCore.CommandLine
 
         public void Reconfigure(ProjectFile projectFile)
         {
+            if (Parameters == null)
+            {
+                return;
+            }
             // The leading newline makes element 0 empty, so the lines of Parameters start at index
             // 1.
             string[] paramLines = Parameters.Insert(0, "\n").Split('\n');
