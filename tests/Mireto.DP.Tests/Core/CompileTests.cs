@@ -30,6 +30,10 @@ namespace Mireto.DP.Tests.Core
                 Assert.Contains("Script line 3", report);
                 Assert.Contains("Line 3 of bad.dps", report);
                 Assert.Contains("Line ends with an incomplete quoted literal", report);
+
+                string array = TestFiles.Write(dir, "array.dps", "; an array element followed by a literal\r\ni = '1'\r\na(i) 'x'\r\n");
+                Assert.False(Script.CompilePossibleScript(array));
+                Assert.Contains("The variable A is followed by the", File.ReadAllText(Engine.EngineInfo.ErrMsgFname));
             });
         }
     }

@@ -114,6 +114,19 @@ namespace Mireto.DP.Tests.Core
             "s = 'a-b-c'\r\n" +
             "Change s '-' '+'\r\n" +
             "OutEnd s\r\n" +
+            "p = Parse s '+'\r\n" +
+            "Output p\r\n" +
+            "If s COMPRISES 'b+$' Then Output ' b+$'\r\n" +
+            "If s MATCHES 'a+b+[^a]' Then Output ' class '\r\n" +
+            "$PrevData = 'ABC'\r\n" +
+            "Output $PrevData\r\n" +
+            "ParseName '   ' 'No' w w w w w\r\n" +
+            "Output w\r\n" +
+            "LookupFile 'hol' 'hol.csv'\r\n" +
+            "dd = '24'\r\n" +
+            "m = '12'\r\n" +
+            "AddWeekDays y m dd '1' 'hol'\r\n" +
+            "OutEnd dd\r\n" +
             "w = '  pad  '\r\n" +
             "TrimChar w\r\n" +
             "OutEnd w\r\n" +
@@ -154,11 +167,12 @@ namespace Mireto.DP.Tests.Core
                 DpPrivileges.Instance.LicenseType = DpLicenseType.Business;
                 string dir = TestFiles.NewFolder();
                 MakeProject(dir, Language).OutputAppend = false;
+                File.WriteAllText(Path.Combine(dir, "hol.csv"), "\"2023 12 25\",Christmas\r\n");
                 SolutionFile.Instance.Save();
 
                 Run();
 
-                Assert.Equal("134\r\n42\r\n20240201\r\na+b+c\r\npad\r\n02 01\r\n887yes\r\n" +
+                Assert.Equal("134\r\n42\r\n20240201\r\na+b+c\r\nb+c class ABC25\r\npad\r\n02 01\r\n887yes\r\n" +
                              "BETA,2\r\nfirst is alpha\r\n001\r\nno more\r\ngamma,3\r\n002\r\n",
                              File.ReadAllText(Path.Combine(dir, "out.txt")));
             });

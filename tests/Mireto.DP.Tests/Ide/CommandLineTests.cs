@@ -113,7 +113,7 @@ namespace Mireto.DP.Tests.Ide
                 DpPrivileges.Instance.LicenseType = DpLicenseType.Business;
                 string dir = TestFiles.NewFolder();
                 RunTests.MakeProject(dir, Script);
-                string commands = TestFiles.Write(dir, "commands.xml", "<root><projects><project name=\"p\">/APP=N\n/DAP=N</project></projects></root>");
+                string commands = TestFiles.Write(dir, "commands.xml", "<root><projects><project name=\"p\">/APP=N\n/DAP=N</project><project name=\"p\" /></projects></root>");
                 string output = Path.Combine(dir, "out.txt");
                 const string expected = "alpha,1\r\nbeta,2\r\ngamma,3\r\n";
 

@@ -37,6 +37,7 @@ namespace Mireto.DP.Tests.Net
         private const string WikiFeed =
             "<?xml version=\"1.0\"?>\n<feed xmlns=\"http://www.w3.org/2005/Atom\"><title>Wiki</title>" +
             "<entry><id>http://wiki.example/Page</id><title>New page</title><updated>2023-01-04T12:00:00-05:00</updated><content>&lt;b&gt;Some&lt;/b&gt; text</content></entry>" +
+            "<entry><id>http://wiki.example/Old</id><title>Old page</title><updated>2023-01-03T09:00:00Z</updated><content>Old</content></entry>" +
             "</feed>\n";
 
         /// <summary>Runs action, closing each message box it shows; returns their texts.</summary>
@@ -139,10 +140,9 @@ namespace Mireto.DP.Tests.Net
                     DataRowView[] forum = Rows(page, "rlsDPFm");
                     Assert.Equal(new[] { "First & topic", "Second topic" }, forum.Select(r => (string)r["title"]).OrderBy(t => t));
                     Assert.Contains(forum, r => (string)r["link"] == "http://forum.example/t/2");
-                    DataRowView wiki = Rows(page, "rlsWiki").Single();
-                    Assert.Equal("New page", wiki["title"]);
-                    Assert.Equal("Some text", wiki["content"]);
-                    Assert.Equal("2023-01-04 12:00:00", wiki["updated"]);
+                    DataRowView[] wikis = Rows(page, "rlsWiki");
+                    Assert.Equal(new[] { "2023-01-03 09:00:00", "2023-01-04 12:00:00" }, wikis.Select(r => (string)r["updated"]).OrderBy(d => d));
+                    Assert.Equal("Some text", wikis.Single(r => (string)r["title"] == "New page")["content"]);
                 }
             });
         }
