@@ -480,7 +480,7 @@ namespace Mireto.DP.Ide.Forms
             MainPresenter.ReportingNewVersion(ApplicationSettings.Settings);
         }
 
-        #region Editor, find, bookmarks, tools, look and window commands (issue 8)
+        #region Editor, find, bookmarks, tools, look and window commands
 
         private FormWindowState m_windowStateBeforeFullScreen;
         private System.Drawing.Rectangle m_boundsBeforeFullScreen;
