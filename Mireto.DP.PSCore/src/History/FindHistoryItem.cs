@@ -5,8 +5,8 @@ using System.Xml.Serialization;
 namespace Mireto.DP.PSCore.History
 {
     /// <summary>
-    /// Search strings kept for one file; the newest is last, entries are unique and non-empty, and
-    /// the list is capped at MAX_ITEMS_COUNT.
+    /// Search strings kept for one file, in the order of the find dialog's history (the latest
+    /// first); entries are unique and non-empty, and the list is capped at MAX_ITEMS_COUNT.
     /// </summary>
     public class FindHistoryItem
     {
