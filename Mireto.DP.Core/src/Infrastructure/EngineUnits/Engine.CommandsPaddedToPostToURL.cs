@@ -163,8 +163,8 @@
             }
           }
 
-         int IndI = PcU.IndexOf('E');
-         int IndE = PcU.IndexOf('I');
+         int IndI = PcU.IndexOf('I');
+         int IndE = PcU.IndexOf('E');
          if (IndI > -1 && IndE > -1)
             Parse_cntrl_crash(String.Format(EngineRes.Ambiguous_control_setting_You_must_specify_either_1_or_2, "\r\n", "Exclude", "Include"),
                               source, from_decap, to_decap, parse_control);

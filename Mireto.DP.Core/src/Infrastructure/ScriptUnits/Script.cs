@@ -2145,21 +2145,21 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 
 		public static void ExecuteScript_do_parsename(TParm parm)
 		{
-			string lastName = "";
+			string addressForm = "";
 			string firstName = "";
 			string middleName = "";
-			string title = "";
+			string lastName = "";
 			string suffix = "";
-			Engine.ParseName(parm.Value.DataPtr, ref lastName, ref firstName, ref middleName, ref title, ref suffix, ExecuteScript_get_parm(parm, 2));
+			Engine.ParseName(parm.Value.DataPtr, ref addressForm, ref firstName, ref middleName, ref lastName, ref suffix, ExecuteScript_get_parm(parm, 2));
 			TParm result = parm.Next;
 			result = result.Next;
-			result.Value.DataPtr = lastName;
+			result.Value.DataPtr = addressForm;
 			result = result.Next;
 			result.Value.DataPtr = firstName;
 			result = result.Next;
 			result.Value.DataPtr = middleName;
 			result = result.Next;
-			result.Value.DataPtr = title;
+			result.Value.DataPtr = lastName;
 			result = result.Next;
 			result.Value.DataPtr = suffix;
 		}
