@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -25,6 +26,17 @@ namespace Mireto.DP.Tests.Controls
         {
             view.FindForm().Close();
             Application.DoEvents();
+        }
+
+        /// <summary>Every control inside control, at any depth.</summary>
+        public static IEnumerable<Control> Descendants(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Descendants(child))
+                    yield return grandChild;
+            }
         }
 
         /// <summary>A designer field of the view (the IDE reaches the public ones the same way).</summary>

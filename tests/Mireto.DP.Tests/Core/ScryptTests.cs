@@ -48,7 +48,7 @@ namespace Mireto.DP.Tests.Core
 
                 File.WriteAllText(Path.Combine(dir, "out.txt"), "old\r\n");
                 WriteScrambled(script, RunTests.FiveSections, ScrambleType.Close, "another key");
-                List<string> messages = RunTests.Run();
+                RunTests.Run();
                 Assert.Equal("old\r\n", File.ReadAllText(Path.Combine(dir, "out.txt")));
                 Assert.Contains("s.dps", File.ReadAllText(Always.PathOrMyDir(Engine.EngineInfo.ErrMsgFname)));
             });

@@ -47,7 +47,7 @@ namespace Mireto.DP.Tests.Ide
                 Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(IsOpenFileDialog);
                 if (dialog == null)
                     return;
-                List<Control> all = Descendants(dialog).ToList();
+                List<Control> all = ViewHost.Descendants(dialog).ToList();
                 all.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EditorConfig.xml");
                 all.OfType<Button>().First(button => button.Text.Replace("&", "") == "Open").PerformClick();
             };
@@ -84,17 +84,7 @@ namespace Mireto.DP.Tests.Ide
         private static bool IsOpenFileDialog(Form form)
         {
             return form.Modal && form.Visible && form.GetType().Assembly == typeof(Form).Assembly
-                && Descendants(form).OfType<Button>().Any(button => button.Text.Replace("&", "") == "Open");
-        }
-
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in Descendants(child))
-                    yield return grandChild;
-            }
+                && ViewHost.Descendants(form).OfType<Button>().Any(button => button.Text.Replace("&", "") == "Open");
         }
 
         private static void WithMainForm(Action<MainForm> scenario)
@@ -146,14 +136,9 @@ namespace Mireto.DP.Tests.Ide
             return text;
         }
 
-        private static T Field<T>(object owner, string name)
-        {
-            return ViewHost.Field<T>(owner, name);
-        }
-
         private static void Click(MainForm form, string item)
         {
-            Field<BarItem>(form, item).PerformClick();
+            ViewHost.Field<BarItem>(form, item).PerformClick();
             Application.DoEvents();
         }
 
@@ -239,18 +224,18 @@ namespace Mireto.DP.Tests.Ide
                     Click(form, "QuickFind_BarItem");
                     FindControl find = editor.DPEditControl.FindControl;
                     Assert.True(find.Visible);
-                    Field<ComboBox>(find, "cmbFind").Text = "beta";
+                    ViewHost.Field<ComboBox>(find, "cmbFind").Text = "beta";
                     Assert.True(find.FindNext());
                     Assert.Equal("beta", editor.DPEditControl.SelectedText);
                     // After Select All the search goes on from the end, round to the first one.
-                    Field<BarItem>(editor, "SelectAll_BarItem").PerformClick();
+                    ViewHost.Field<BarItem>(editor, "SelectAll_BarItem").PerformClick();
                     Assert.True(find.FindNext());
                     Assert.Equal("beta", editor.DPEditControl.SelectedText);
 
                     // Quick Replace from the editor's own menu.
-                    Field<BarItem>(editor, "Replace_BarItem").PerformClick();
-                    Field<ComboBox>(find, "cmbReplace").Text = "delta";
-                    Field<Button>(find, "btnReplace").PerformClick();
+                    ViewHost.Field<BarItem>(editor, "Replace_BarItem").PerformClick();
+                    ViewHost.Field<ComboBox>(find, "cmbReplace").Text = "delta";
+                    ViewHost.Field<Button>(find, "btnReplace").PerformClick();
                     // The first one is replaced and the next one found.
                     Assert.Equal("alpha delta\ngamma beta\n", editor.DPEditControl.Text);
                     Assert.Equal("beta", editor.DPEditControl.SelectedText);
@@ -280,14 +265,14 @@ namespace Mireto.DP.Tests.Ide
                     Click(form, "biToggleBookmark");
 
                     Click(form, "BookMark_BarItem");
-                    var window = Field<Mireto.DP.Controls.Controls.BookmarkWindowView>(form, "bookmarkWindowView");
+                    var window = ViewHost.Field<Mireto.DP.Controls.Controls.BookmarkWindowView>(form, "bookmarkWindowView");
                     Assert.True(window.Visible);
                     MultiColumnTreeView tree = window.TreeView;
                     Func<string[]> lines = () => tree.Nodes.Cast<TreeNodeAdv>().Select(node => node[window.GetColumnIndexByValue("LINE_NUMBER")].Text).ToArray();
                     Assert.Equal(new[] { "2", "4" }, lines());
 
                     tree.SelectedNode = tree.Nodes[0];
-                    Field<BarItem>(window, "biDeleteItem").PerformClick();
+                    ViewHost.Field<BarItem>(window, "biDeleteItem").PerformClick();
                     Assert.Equal(new[] { "4" }, lines());
                     Assert.Equal(new[] { 4 }, SolutionFile.Instance.BookmarksDS.Bookmarks.Cast<BookmarksData.BookmarksRow>().Select(row => row.LINE_NUMBER));
                     Assert.Equal(new[] { 4 }, editor.DPEditControl.Bookmarks.Cast<Syncfusion.Windows.Forms.Edit.Utils.Bookmark>().Select(mark => mark.Line));
@@ -311,13 +296,13 @@ namespace Mireto.DP.Tests.Ide
                 {
                     Click(form, "VS2005_BarItem");
                     Assert.Equal("VS2005", new Settings().CurrentTheme);
-                    Assert.True(Field<BarItem>(form, "VS2005_BarItem").Checked);
+                    Assert.True(ViewHost.Field<BarItem>(form, "VS2005_BarItem").Checked);
 
                     Click(form, "Black2007_BarItem");
                     var saved = new Settings();
                     Assert.Equal("Office2007", saved.CurrentTheme);
                     Assert.Equal(Office2007Theme.Black, saved.CurrentColorScheme);
-                    Assert.False(Field<BarItem>(form, "VS2005_BarItem").Checked);
+                    Assert.False(ViewHost.Field<BarItem>(form, "VS2005_BarItem").Checked);
                     Click(form, "Blue2007_BarItem");
                 });
             });
@@ -358,14 +343,14 @@ namespace Mireto.DP.Tests.Ide
                     bool splash = ApplicationSettings.Settings.ShowSplashScreen;
                     Answering(() => Click(form, "biPreferences"), dialog =>
                     {
-                        Toggle(Field<CheckBox>(dialog, "cbaDisplaySplashScreen"));
+                        Toggle(ViewHost.Field<CheckBox>(dialog, "cbaDisplaySplashScreen"));
                         ((PreferencesDialogForm)dialog).ButtonOK.PerformClick();
                     });
                     Assert.Equal(!splash, new Settings().ShowSplashScreen);
 
                     Answering(() => Click(form, "biPreferences"), dialog =>
                     {
-                        Toggle(Field<CheckBox>(dialog, "cbaDisplaySplashScreen"));
+                        Toggle(ViewHost.Field<CheckBox>(dialog, "cbaDisplaySplashScreen"));
                         ((PreferencesDialogForm)dialog).ButtonCancel.PerformClick();
                     });
                     Assert.Equal(!splash, ApplicationSettings.Settings.ShowSplashScreen);
@@ -444,7 +429,7 @@ namespace Mireto.DP.Tests.Ide
                     string shown = null;
                     Answering(() => Click(form, "biPurchase"), dialog =>
                     {
-                        Field<TextBox>(dialog, "tbCode").Text = "WRONG-KEY";
+                        ViewHost.Field<TextBox>(dialog, "tbCode").Text = "WRONG-KEY";
                         ((PurchaseForm)dialog).ButtonOK.PerformClick();
                     }, dialog => shown = CloseMessage(dialog));
                     Assert.Equal("BUS key is invalid", shown);

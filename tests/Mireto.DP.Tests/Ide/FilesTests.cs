@@ -120,7 +120,7 @@ namespace Mireto.DP.Tests.Ide
         {
             return dialog =>
             {
-                List<Control> all = Descendants(dialog).ToList();
+                List<Control> all = ViewHost.Descendants(dialog).ToList();
                 all.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 all.OfType<Button>().First(button => button.Text.Replace("&", "") == "Open" || button.Text.Replace("&", "") == "Save").PerformClick();
             };
@@ -158,16 +158,6 @@ namespace Mireto.DP.Tests.Ide
                 return dialog.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<TextBox>()).First().Text;
             FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
             return text != null ? (string)text.GetValue(dialog) : dialog.Text;
-        }
-
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in Descendants(child))
-                    yield return grandChild;
-            }
         }
 
         private static SolutionExplorerView Explorer(MainForm form)

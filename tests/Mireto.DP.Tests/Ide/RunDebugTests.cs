@@ -54,7 +54,7 @@ namespace Mireto.DP.Tests.Ide
                 Form config = OpenForm<Form>(string.Format(PSCoreResources.OpenFileDialog_Search_Title, "EditorConfig.xml"));
                 if (config == null)
                     return;
-                List<Control> all = Descendants(config).ToList();
+                List<Control> all = ViewHost.Descendants(config).ToList();
                 all.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EditorConfig.xml");
                 all.OfType<Button>().First(button => button.Text.Replace("&", "") == "Open").PerformClick();
             };
@@ -77,7 +77,7 @@ namespace Mireto.DP.Tests.Ide
                         if (errorDialog != null)
                         {
                             errorDialog.DialogResult = DialogResult.OK;
-                            throw new InvalidOperationException(string.Join(" ", Descendants(errorDialog).Select(control => control.Text)));
+                            throw new InvalidOperationException(string.Join(" ", ViewHost.Descendants(errorDialog).Select(control => control.Text)));
                         }
                         if (DateTime.Now > deadline)
                             throw new TimeoutException("Step " + done + " did not finish");
@@ -142,16 +142,6 @@ namespace Mireto.DP.Tests.Ide
         private static T OpenForm<T>(string text = null) where T : Form
         {
             return Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible && (text == null || form.Text == text));
-        }
-
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in Descendants(child))
-                    yield return grandChild;
-            }
         }
 
         /// <summary>Opens the script and sets a breakpoint on the line with the editor's Toggle Breakpoint.</summary>

@@ -10,6 +10,7 @@ using Mireto.DP.Ide.Protection;
 using Mireto.DP.PSCore;
 using Mireto.DP.PSCore.Helpers;
 using Mireto.DP.PSCore.Properties;
+using Mireto.DP.Tests.Controls;
 using Syncfusion.Windows.Forms.Tools.XPMenus;
 using Xunit;
 
@@ -17,16 +18,6 @@ namespace Mireto.DP.Tests.Ide
 {
     public class StartTests
     {
-        private static IEnumerable<Control> Descendants(Control control)
-        {
-            foreach (Control child in control.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in Descendants(child))
-                    yield return grandChild;
-            }
-        }
-
         /// <summary>Shown, or on a tab of a shown tab control (tabbed views show one at a time).</summary>
         private static bool IsShown(Control view)
         {
@@ -63,7 +54,7 @@ namespace Mireto.DP.Tests.Ide
                     caption = form.Text;
                     menus = form.MainMenuStrip.Items.Cast<ToolStripItem>().Where(item => item.Tag is ParentBarItem).Select(item => item.Text.Replace("&", "")).ToArray();
                     toolBars = form.Controls.OfType<ToolStrip>().Count(strip => !(strip is MenuStrip) && strip.Visible && strip.Items.Count > 0);
-                    List<Control> all = Descendants(form).ToList();
+                    List<Control> all = ViewHost.Descendants(form).ToList();
                     views = new[]
                     {
                         all.OfType<SolutionExplorerView>().Any(IsShown), all.OfType<PropertiesView>().Any(IsShown),
