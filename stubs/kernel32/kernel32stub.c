@@ -137,7 +137,7 @@ int64_t WritePrivateProfileStringW(const uint16_t *wsection, const uint16_t *wke
     char *val = utf16_to_utf8(wval), *file = utf16_to_utf8(wfile);
     char *path;
     line_t *l;
-    int n, i, in = 0, sec_end = -1, done = 0;
+    int n, i, in = 0, sec_start = -1, done = 0;
     FILE *f;
     if (!section || !file) return 0;
     path = unix_path(file);
@@ -148,7 +148,7 @@ int64_t WritePrivateProfileStringW(const uint16_t *wsection, const uint16_t *wke
         if (is_section(l[i].text, NULL)) {
             if (in && !done && key && val) { fprintf(f, "%s=%s\n", key, val); done = 1; }
             in = is_section(l[i].text, section);
-            if (in) sec_end = i;
+            if (in) sec_start = i;
             if (in && !key) continue;            /* no key: the section is removed */
             fprintf(f, "%s\n", l[i].text);
             continue;
@@ -161,7 +161,7 @@ int64_t WritePrivateProfileStringW(const uint16_t *wsection, const uint16_t *wke
         fprintf(f, "%s\n", l[i].text);
     }
     if (!done && key && val) {
-        if (!(in && sec_end >= 0)) fprintf(f, "[%s]\n", section);
+        if (!(in && sec_start >= 0)) fprintf(f, "[%s]\n", section);
         fprintf(f, "%s=%s\n", key, val);
     }
     fclose(f);

@@ -158,11 +158,11 @@ namespace Syncfusion.Windows.Forms.Edit
             return rtf.Append(body).Append('}').ToString();
         }
 
-        private static void AppendRtf(StringBuilder rtf, string line, int start, int length, int color, bool bold, bool italic)
+        private static void AppendRtf(StringBuilder rtf, string line, int start, int length, int colorIndex, bool bold, bool italic)
         {
             if (length <= 0)
                 return;
-            rtf.Append("\\cf").Append(color).Append(bold ? "\\b" : string.Empty).Append(italic ? "\\i" : string.Empty).Append(' ');
+            rtf.Append("\\cf").Append(colorIndex).Append(bold ? "\\b" : string.Empty).Append(italic ? "\\i" : string.Empty).Append(' ');
             for (int i = start; i < start + length; i++)
             {
                 char c = line[i];

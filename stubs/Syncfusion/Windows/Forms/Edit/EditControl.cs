@@ -735,16 +735,16 @@ namespace Syncfusion.Windows.Forms.Edit
         }
 
         /// <summary>Replaces the selection when it is a match, then finds the next one.</summary>
-        internal bool ReplaceText(string pattern, string replacement, bool regex, bool matchCase, bool searchUp)
+        internal bool ReplaceText(string pattern, string replacement, bool useRegex, bool matchCase, bool searchUp)
         {
             var r = new Regex("^(?:" + pattern + ")$", matchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
             if (!ReadOnly && m_box.SelectionLength > 0 && r.IsMatch(SelectedText))
-                SelectedText = regex ? r.Replace(SelectedText, replacement) : replacement;
+                SelectedText = useRegex ? r.Replace(SelectedText, replacement) : replacement;
             return FindText(pattern, matchCase, searchUp);
         }
 
         /// <summary>Replaces every match in one undo step; returns how many.</summary>
-        internal int ReplaceAll(string pattern, string replacement, bool regex, bool matchCase)
+        internal int ReplaceAll(string pattern, string replacement, bool useRegex, bool matchCase)
         {
             if (ReadOnly)
                 return 0;
@@ -753,7 +753,7 @@ namespace Syncfusion.Windows.Forms.Edit
             string text = r.Replace(m_lastText, m =>
             {
                 count++;
-                return regex ? m.Result(replacement) : replacement;
+                return useRegex ? m.Result(replacement) : replacement;
             });
             if (count > 0)
                 ReplaceAllText(text, true);

@@ -296,8 +296,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
             }
             if (mainBar != null && ShowsMainMenu)
             {
-                var menu = PlaceStrip(mainBar);
-                m_form.MainMenuStrip = (MenuStrip)menu;
+                m_form.MainMenuStrip = (MenuStrip)PlaceStrip(mainBar);
             }
             OnPlaced();
         }
@@ -396,8 +395,7 @@ namespace Syncfusion.Windows.Forms.Tools.XPMenus
                 child = null;
             if (mainBar == null || mainBar.Strip == null || child == null || !EnableMenuMerge)
                 return;
-            var childManager = ChildFrameBarManager.Find(child);
-            var childBar = childManager?.MainMenuBar;
+            var childBar = ChildFrameBarManager.Find(child)?.MainMenuBar;
             if (childBar == null)
                 return;
 

@@ -84,12 +84,12 @@ namespace Syncfusion.Windows.Forms.Edit.Dialogs.Options
             button.Text = TypeDescriptor.GetConverter(typeof(Font)).ConvertToString(font);
         }
 
-        private void AddRow(string text, Control editor)
+        private void AddRow(string text, Control control)
         {
             if (text != null)
                 m_table.Controls.Add(new Label { Text = text, AutoSize = true, Anchor = AnchorStyles.Left });
-            m_table.Controls.Add(editor);
-            m_table.SetColumnSpan(editor, text == null ? 2 : 1);
+            m_table.Controls.Add(control);
+            m_table.SetColumnSpan(control, text == null ? 2 : 1);
             Height += 30;
         }
     }
