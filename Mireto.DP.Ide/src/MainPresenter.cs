@@ -173,8 +173,7 @@ namespace Mireto.DP.Ide
             string executableName = Path.GetFileNameWithoutExtension(Application.ExecutablePath);
             ProcessSwitcher switcher = new ProcessSwitcher(executableName);
             switcher.ProcessSwitched += ps_ProcessSwitched;
-            bool switched = switcher.SwitchToProcess();
-            return switched;
+            return switcher.SwitchToProcess();
         }
 
         private void InitializePrivileges()

@@ -378,9 +378,9 @@ namespace Mireto.DP.Controls.Controls
             // The first checked node is taken on each pass until CheckedNodes is empty.
             while (mctvTreeView.CheckedNodes.Count > 0)
             {
-                TreeNodeAdv selectedNode = mctvTreeView.CheckedNodes[0];
-                RemoveRecord(Convert.ToInt32(selectedNode[GetColumnIndexByValue(this.IDColumn)].Text));
-                selectedNode.Remove();
+                TreeNodeAdv checkedNode = mctvTreeView.CheckedNodes[0];
+                RemoveRecord(Convert.ToInt32(checkedNode[GetColumnIndexByValue(this.IDColumn)].Text));
+                checkedNode.Remove();
                 IsCheckedNodeRemoved = true;
             }
             // When checked nodes were deleted, the selected node is left alone.

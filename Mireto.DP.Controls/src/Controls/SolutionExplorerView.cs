@@ -493,18 +493,18 @@ namespace Mireto.DP.Controls.Controls {
         }
 
         private void AddCopyOfExistingProject_Click(object sender, EventArgs e) {
-            RaiseAddPrijectToSolution(ProjectAddingTasks.AddFromExisting);
+            RaiseAddProjectToSolution(ProjectAddingTasks.AddFromExisting);
         }
 
         private void AddNewProject_Click(object sender, EventArgs e) {
-            RaiseAddPrijectToSolution(ProjectAddingTasks.AddNew);
+            RaiseAddProjectToSolution(ProjectAddingTasks.AddNew);
         }
 
         private void AddExistingProject_Click(object sender, EventArgs e) {
-            RaiseAddPrijectToSolution(ProjectAddingTasks.AddExisting);
+            RaiseAddProjectToSolution(ProjectAddingTasks.AddExisting);
         }
 
-        private void RaiseAddPrijectToSolution(ProjectAddingTasks task) {
+        private void RaiseAddProjectToSolution(ProjectAddingTasks task) {
             if(SolutionFile.Instance == null || AddProjectToSolution == null) return;
             var args = new CustomEventArgs<SolutionFile, ProjectAddingTasks>(SolutionFile.Instance, task);
             AddProjectToSolution(this, args);
@@ -838,11 +838,11 @@ namespace Mireto.DP.Controls.Controls {
             if(node == null || node.Parent == null) return;
 
             var parentNode = node.Parent;
-            var nodeFileName = parentNode.GetTagObject().NodeType;
+            var folderType = parentNode.GetTagObject().NodeType;
             var currentProject = CurrentProject;
             var fileName = node.GetTagObject().FileName;
 
-            switch(nodeFileName) {
+            switch(folderType) {
                 case NodeType.ScriptFolder:
                     currentProject.ScriptFiles.Remove(fileName);
                     tvSolutionExplorer.SelectedNode.Remove();
@@ -1355,50 +1355,50 @@ namespace Mireto.DP.Controls.Controls {
         private string ChooseFile(TreeNodeAdv node, bool isSearching) {
             var projectFile = CurrentProject;
             var currentFileName = node.GetTagObject().FileName;
-            string seletectdFileName;
+            string selectedFileName;
             switch(node.Parent.GetTagObject().NodeType) {
                 case NodeType.LogFolder:
-                    seletectdFileName = saveFileDialog(FileTypes.LogFile, FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text));
-                    if(!string.IsNullOrEmpty(seletectdFileName)) {
-                        projectFile.LogFiles[projectFile.LogFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(seletectdFileName);
+                    selectedFileName = saveFileDialog(FileTypes.LogFile, FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text));
+                    if(!string.IsNullOrEmpty(selectedFileName)) {
+                        projectFile.LogFiles[projectFile.LogFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(selectedFileName);
                     }
                     break;
                 case NodeType.ScriptFolder:
-                    seletectdFileName = openFileDialog(FileTypes.Script, isSearching ? FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text) : null);
-                    if(!string.IsNullOrEmpty(seletectdFileName)) {
-                        projectFile.ScriptFiles[projectFile.ScriptFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(seletectdFileName);
+                    selectedFileName = openFileDialog(FileTypes.Script, isSearching ? FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text) : null);
+                    if(!string.IsNullOrEmpty(selectedFileName)) {
+                        projectFile.ScriptFiles[projectFile.ScriptFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(selectedFileName);
                     }
                     break;
                 case NodeType.InputFolder:
-                    seletectdFileName = saveFileDialog(FileTypes.Data, FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text));
-                    if(!string.IsNullOrEmpty(seletectdFileName)) {
-                        projectFile.InputFiles[projectFile.InputFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(seletectdFileName);
+                    selectedFileName = saveFileDialog(FileTypes.Data, FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text));
+                    if(!string.IsNullOrEmpty(selectedFileName)) {
+                        projectFile.InputFiles[projectFile.InputFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(selectedFileName);
                     }
                     break;
                 case NodeType.OutputFolder:
-                    seletectdFileName = saveFileDialog(FileTypes.Data, FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text));
-                    if(!string.IsNullOrEmpty(seletectdFileName)) {
-                        projectFile.OutputFiles[projectFile.OutputFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(seletectdFileName);
+                    selectedFileName = saveFileDialog(FileTypes.Data, FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text));
+                    if(!string.IsNullOrEmpty(selectedFileName)) {
+                        projectFile.OutputFiles[projectFile.OutputFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(selectedFileName);
                     }
                     break;
                 case NodeType.HelpFolder:
-                    seletectdFileName = openFileDialog(FileTypes.HelpFile, isSearching ? FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text) : null);
-                    if(!string.IsNullOrEmpty(seletectdFileName)) {
-                        projectFile.HelpFiles[projectFile.HelpFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(seletectdFileName);
+                    selectedFileName = openFileDialog(FileTypes.HelpFile, isSearching ? FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text) : null);
+                    if(!string.IsNullOrEmpty(selectedFileName)) {
+                        projectFile.HelpFiles[projectFile.HelpFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(selectedFileName);
                     }
                     break;
                 case NodeType.SupportFolder:
-                    seletectdFileName = saveFileDialog(FileTypes.SupportFile, FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text));
-                    if(!string.IsNullOrEmpty(seletectdFileName)) {
-                        projectFile.SupportFiles[projectFile.SupportFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(seletectdFileName);
+                    selectedFileName = saveFileDialog(FileTypes.SupportFile, FileSystemHelper.PathCombine(projectFile.ProjectDir, node.Text));
+                    if(!string.IsNullOrEmpty(selectedFileName)) {
+                        projectFile.SupportFiles[projectFile.SupportFiles.IndexOf(currentFileName)] = projectFile.GetCorrectFileName(selectedFileName);
                     }
                     break;
                 default:
-                    seletectdFileName = openFileDialog(FileTypes.Data, isSearching ? node.Text : null);
+                    selectedFileName = openFileDialog(FileTypes.Data, isSearching ? node.Text : null);
                     break;
             }
 
-            return seletectdFileName;
+            return selectedFileName;
         }
         #endregion //Open [and Select] File to MainForm
 

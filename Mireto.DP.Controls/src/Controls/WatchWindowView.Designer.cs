@@ -154,8 +154,7 @@ namespace Mireto.DP.Controls.Controls
         {
             foreach (DataGridViewRow r in this.dgvWatch.SelectedRows)
             {
-                Keys keyCode = e.KeyCode;
-                if (keyCode == Keys.Delete)
+                if (e.KeyCode == Keys.Delete)
                 {
                     e.Handled = true;
                     if (r.IsNewRow)
@@ -182,11 +181,11 @@ namespace Mireto.DP.Controls.Controls
             if (this.dgvWatch.Rows.Count > rowIndex)
             {
                 DataGridViewRow r = this.dgvWatch.Rows[rowIndex];
-                TValue value2 = Mireto.DP.Core.Infrastructure.ScriptUnits.Script.FindNamedVariable(Convert.ToString(r.Cells["colNAME"].Value));
-                if (value2 != null)
+                TValue variable = Mireto.DP.Core.Infrastructure.ScriptUnits.Script.FindNamedVariable(Convert.ToString(r.Cells["colNAME"].Value));
+                if (variable != null)
                 {
-                    r.Cells["colVALUE"].Value = value2.DataPtr;
-                    r.Cells["colIS_SPECIAL_VAR"].Value = value2.IsSpecialVar;
+                    r.Cells["colVALUE"].Value = variable.DataPtr;
+                    r.Cells["colIS_SPECIAL_VAR"].Value = variable.IsSpecialVar;
                 }
                 else
                 {

@@ -170,8 +170,7 @@ namespace Mireto.DP.Controls.Controls
                 // system or the hosting form.
                 if (DesignMode)
                     return;
-                string path = value;
-                cbaContent.TextBox.Text = path;
+                cbaContent.TextBox.Text = value;
                 cbaContent.TextBox.Refresh();
                 // The stored value may differ from what was assigned: it is resolved through
                 // Always.LocateFile or combined with DefaultDir, as described in

@@ -341,8 +341,8 @@ namespace Mireto.DP.Ide.EditControlAddings
                 return;
 
             // The find form's owner is expected to be a CodeEditorBase.
-            var DPEditControl = (sender as Form).Owner as CodeEditorBase;
-            var DPControl = DPEditControl.DPEditControl;
+            var codeEditor = (sender as Form).Owner as CodeEditorBase;
+            var editControl = codeEditor.DPEditControl;
 
             var sendType = sender.GetType();
             var fieldCombo = sendType.GetField("cmbFind", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -350,9 +350,9 @@ namespace Mireto.DP.Ide.EditControlAddings
             {
                 var combo = fieldCombo.GetValue(sender) as ComboBox;
                 if(combo != null)
-                    combo.Text = DPControl.FindControl.History.Count < 1
+                    combo.Text = editControl.FindControl.History.Count < 1
                                      ? CodeEditorBaseRes.Find_Watermark
-                                     : DPControl.FindControl.History[0].ToString();
+                                     : editControl.FindControl.History[0].ToString();
             }
         }
 
@@ -364,25 +364,25 @@ namespace Mireto.DP.Ide.EditControlAddings
             if (sender as Form != null && (sender as Form).Visible)
                 return;
 
-            var DPEditControl = (sender as Form).Owner as CodeEditorBase;
-            var DPControl = DPEditControl.DPEditControl;
+            var codeEditor = (sender as Form).Owner as CodeEditorBase;
+            var editControl = codeEditor.DPEditControl;
 
-            if (string.IsNullOrEmpty(DPControl.FileName))
+            if (string.IsNullOrEmpty(editControl.FileName))
                 return;
 
             if(m_findItems == null)
                 m_findItems = new FindHistoryItems();
 
-            var currentHistoryItem = m_findItems.GetFindHistoryItem(DPControl.FileName);
+            var currentHistoryItem = m_findItems.GetFindHistoryItem(editControl.FileName);
             if(currentHistoryItem == null)
             {
-                currentHistoryItem = new FindHistoryItem(DPControl.FileName);
+                currentHistoryItem = new FindHistoryItem(editControl.FileName);
                 m_findItems.Add(currentHistoryItem);
             }
 
             // Replaced whole so the stored list mirrors the control's history order.
             currentHistoryItem.FindItems.Clear();
-            foreach (string item in DPControl.FindControl.History)
+            foreach (string item in editControl.FindControl.History)
             {
                 currentHistoryItem.FindItems.Add(item);
             }

@@ -465,27 +465,27 @@ namespace Mireto.DP.Ide.Forms
                 // Entries 2, 3 and 4 of submenu 1 are replaced by position with Close, Save and
                 // Save As wired to this form. Text and shortcuts are copied, and each old item is
                 // disposed after the swap.
-                var itemsIndex = ((ParentBarItem)m.ParentBarItem.Items[1]).Items;
-                for (int i = 0; i < itemsIndex.Count; i++)
+                var submenuItems = ((ParentBarItem)m.ParentBarItem.Items[1]).Items;
+                for (int i = 0; i < submenuItems.Count; i++)
                 {
-                    BarItem item = itemsIndex[i];
+                    BarItem item = submenuItems[i];
                     switch (i)
                     {
                         case 2:
                             var closebarItem = new BarItem(item.Text, new EventHandler(CloseBarItem_Click));
-                            itemsIndex[i] = closebarItem;
+                            submenuItems[i] = closebarItem;
                             item.Dispose();
                             break;
                         case 3:
                             var savebarItem = new BarItem(item.Text, new EventHandler(SaveBarItem_Click));
                             savebarItem.Shortcut = item.Shortcut;
-                            itemsIndex[i] = savebarItem;
+                            submenuItems[i] = savebarItem;
                             item.Dispose();
                             break;
                         case 4:
-                            var saveAszBarItem = new BarItem(item.Text, new EventHandler(SaveAsBarItem_Click));
-                            saveAszBarItem.Shortcut = item.Shortcut;
-                            itemsIndex[i] = saveAszBarItem;
+                            var saveAsBarItem = new BarItem(item.Text, new EventHandler(SaveAsBarItem_Click));
+                            saveAsBarItem.Shortcut = item.Shortcut;
+                            submenuItems[i] = saveAsBarItem;
                             item.Dispose();
                             break;
                     }
@@ -666,22 +666,20 @@ namespace Mireto.DP.Ide.Forms
         void UpdateBreakpoints(BreakpointsData.BreakpointsDataTable data)
         {
             var breakpoints = data.Cast<BreakpointsData.BreakpointsRow>().Where(bp => bp.FILE_LOCATION == DPEditControl.FileName).ToList();
-            var enumerator = breakpoints;
             var count = 0;
             {
-                var enumeratorPos = breakpoints.Count;
-                for(int i = 0; i < enumeratorPos; i++)
+                var initialCount = breakpoints.Count;
+                for(int i = 0; i < initialCount; i++)
                 {
                     // The list shrinks as rows are dropped, so the read index is shifted back by
                     // the number already removed. For example, with three rows where the second is
                     // stale, the third row is read at index 1 once count is 1. The loop bound is
-                    // fixed at the starting count. Note that enumerator and breakpoints are the
-                    // same list, so the later Any check sees only the surviving rows.
-                    var row = enumerator[i - count];
+                    // fixed at the starting count.
+                    var row = breakpoints[i - count];
                     if (!DPEditControl.CustomBookmarks.Cast<ICustomBookmark>().Any(bp => row.LINE_NUMBER == bp.Line))
                     {
                         ++count;
-                        enumerator.Remove(row);
+                        breakpoints.Remove(row);
                         data.RemoveBreakpointsRow(row);
                     }
                 }
@@ -774,13 +772,13 @@ namespace Mireto.DP.Ide.Forms
             // the pattern to just before the next parenthesis or line end, and needs at least one
             // such character. For example, "foo" on "foo bar(x)" matches "foo bar". A pattern
             // sitting at the very end of a line does not match.
-            string highlightedLines = args.Regex + "[^(\r\n)]+";
+            string pattern = args.Regex + "[^(\r\n)]+";
 
             try
             {
                 DPEditControl.SuspendPainting();
                 FindResult result;
-                result = DPEditControl.FindRegex(1, 0, highlightedLines, true, false);
+                result = DPEditControl.FindRegex(1, 0, pattern, true, false);
 
                 while (result.Result.Success)
                 {
@@ -791,7 +789,7 @@ namespace Mireto.DP.Ide.Forms
                     }
                     // The search restarts at the line after the match, so each line is marked at
                     // most once. A match spanning several lines marks every line in its range.
-                    result = DPEditControl.FindRegex(result.EndPoint.Line + 1, 0, highlightedLines, true, false);
+                    result = DPEditControl.FindRegex(result.EndPoint.Line + 1, 0, pattern, true, false);
                 }
             }
             finally

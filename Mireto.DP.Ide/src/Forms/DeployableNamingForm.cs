@@ -34,10 +34,10 @@ namespace Mireto.DP.Ide.Forms {
 
         private void DeployableNamingForm_Validating(object sender, CancelEventArgs e)
         {
-            // The flag is true while the name is acceptable, despite its name; only the empty
+            // The flag is true while the name is acceptable; only the empty
             // string fails this first check.
-            bool cancel = (tbDepName.Text != string.Empty);
-            if (!cancel)
+            bool isValid = (tbDepName.Text != string.Empty);
+            if (!isValid)
             {
                 SetError(tbDepName, IdeResources.Deployable_name_must_be_non_empty);
             }
@@ -45,8 +45,8 @@ namespace Mireto.DP.Ide.Forms {
             {
                 // The name stays acceptable only if it holds no character that is invalid in a
                 // file name.
-                cancel = (tbDepName.Text.IndexOfAny(Path.GetInvalidFileNameChars()) < 0);
-                if (!cancel)
+                isValid = (tbDepName.Text.IndexOfAny(Path.GetInvalidFileNameChars()) < 0);
+                if (!isValid)
                 {
                     // The NUL character is removed from the listed characters so the message text
                     // carries no NUL.
@@ -56,7 +56,7 @@ namespace Mireto.DP.Ide.Forms {
                 }
             }
             // Cancelling the Validating event keeps an invalid name from being accepted.
-            e.Cancel = !cancel;
+            e.Cancel = !isValid;
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace Mireto.DP.Ide.Forms
             resources.ApplyResources(this.lbItems, "lbItems");
             this.lbItems.FormattingEnabled = true;
             this.lbItems.Name = "lbItems";
-            this.lbItems.SelectedIndexChanged += new System.EventHandler(this.lbProjects_SelectedIndexChanged);
+            this.lbItems.SelectedIndexChanged += new System.EventHandler(this.lbItems_SelectedIndexChanged);
             // 
             // baUp
             // 
@@ -83,7 +83,7 @@ namespace Mireto.DP.Ide.Forms
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ColorScheme = Syncfusion.Windows.Forms.Office2007Theme.Blue;
             this.Name = "FileOrderForm";
-            this.Load += new System.EventHandler(this.ProjectOrderForm_Load);
+            this.Load += new System.EventHandler(this.FileOrderForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();
             this.pnlContent.ResumeLayout(false);
             this.pnlList.ResumeLayout(false);

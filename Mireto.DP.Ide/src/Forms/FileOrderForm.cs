@@ -29,7 +29,7 @@ namespace Mireto.DP.Ide.Forms
                 m_tempFiles.Add(new KeyValuePair<string, string>(file.ToString(), Path.GetFileName(file.ToString())));
         }
 
-        private void lbProjects_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void lbItems_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             // With no selection the index is -1, so Down is enabled and Up is not.
             baDown.Enabled = lbItems.SelectedIndex < lbItems.Items.Count - 1;
@@ -44,7 +44,7 @@ namespace Mireto.DP.Ide.Forms
             toolTip.SetToolTip(lblFullFileName,lblFullFileName.Text);
         }
 
-        private void ProjectOrderForm_Load(object sender, System.EventArgs e)
+        private void FileOrderForm_Load(object sender, System.EventArgs e)
         {
             lbItems.DisplayMember = "Value";
             lbItems.ValueMember = "Key";
@@ -64,7 +64,7 @@ namespace Mireto.DP.Ide.Forms
             // Setting DataSource to null forces the list box to rebind, because a plain List does
             // not raise change notifications.
             lbItems.DataSource = null;
-            ProjectOrderForm_Load(null, null);
+            FileOrderForm_Load(null, null);
         }
 
         private void baDown_Click(object sender, System.EventArgs e)
@@ -75,7 +75,7 @@ namespace Mireto.DP.Ide.Forms
 
             lbItems.SelectedIndex = lbItems.SelectedIndex + 1;
             lbItems.DataSource = null;
-            ProjectOrderForm_Load(null, null);
+            FileOrderForm_Load(null, null);
         }
 
         /// <summary>

@@ -80,11 +80,11 @@ namespace Mireto.DP.Ide.Forms
         private DataRow RemoveBookmarksRow(BookmarksData.BookmarksRow row)
         {
             string fileLocation = row.FILE_LOCATION;
-            foreach (DataRow child in ((DataRow)row).Table.Select(string.Format("PARENT_ID = {0}", row.ID)))
+            foreach (DataRow child in row.Table.Select(string.Format("PARENT_ID = {0}", row.ID)))
             {
                 RemoveBookmarksRow(child as BookmarksData.BookmarksRow);
             }
-            ((DataRow)row).Delete();
+            row.Delete();
             if (string.IsNullOrEmpty(fileLocation))
                 return row;
             Form childFormPresentInChildWindow = CheckFormPresentInChildWindow(fileLocation);
@@ -99,14 +99,14 @@ namespace Mireto.DP.Ide.Forms
             var multiColumnTreeView = bookmarkWindowView.TreeView;
             if (multiColumnTreeView.SelectedNode == null || multiColumnTreeView.SelectedNode[bookmarkWindowView.GetColumnIndexByValue("TYPE")].Text == "G")
                 return;
-            string text = multiColumnTreeView.SelectedNode[bookmarkWindowView.GetColumnIndexByValue("FILE_LOCATION")].Text;
-            int num = Convert.ToInt32(multiColumnTreeView.SelectedNode[bookmarkWindowView.GetColumnIndexByValue("LINE_NUMBER")].Text);
-            Form mdiForm = openFileInCodeEditor(text);
+            string fileLocation = multiColumnTreeView.SelectedNode[bookmarkWindowView.GetColumnIndexByValue("FILE_LOCATION")].Text;
+            int lineNumber = Convert.ToInt32(multiColumnTreeView.SelectedNode[bookmarkWindowView.GetColumnIndexByValue("LINE_NUMBER")].Text);
+            Form mdiForm = openFileInCodeEditor(fileLocation);
             codeEditorForm = mdiForm as CodeEditorBase;
             if (codeEditorForm == null)
                 return;
             codeEditorForm.RestoreBookmarks(SolutionFile.Instance.BookmarksDS.Bookmarks);
-            codeEditorForm.DPEditControl.CurrentLine = num;
+            codeEditorForm.DPEditControl.CurrentLine = lineNumber;
         }
 
         private void SolutionFile_UpdateBookmarksWindow(object sender, CustomEventArgs<BookmarksData> e)

@@ -32,8 +32,7 @@ namespace Mireto.DP.PSCore.Helpers
                     // Reads the short company name from the entry assembly attribute instead of
                     // the full Application.CompanyName.
                     string shortCompany = entryAssembly.GetAttribute<AssemblyShortCompanyAttribute>().ShortCompany;
-                    string applicationInnerPath = string.Format("{0}\\{1}", shortCompany, Application.ProductName);
-                    return applicationInnerPath;
+                    return string.Format("{0}\\{1}", shortCompany, Application.ProductName);
                 }
 
                 // With no entry assembly, this falls back to the full company name, so data can

@@ -31,10 +31,10 @@ namespace Mireto.DP.PSCore.Common.BaseForms
             // handle exists, else no owner.
             if (form == null || !form.IsHandleCreated)
             {
-                var i = CoreMainForm.Instance;
-                if (i != null && i.IsHandleCreated)
+                var mainForm = CoreMainForm.Instance;
+                if (mainForm != null && mainForm.IsHandleCreated)
                 {
-                    Show(i);
+                    Show(mainForm);
                 }
                 else
                 {
