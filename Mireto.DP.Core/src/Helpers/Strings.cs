@@ -317,7 +317,7 @@ namespace Mireto.DP.Core.Helpers
         {
             // With cmd 'M', whole passes repeat until change_from no longer occurs. Any other cmd
             // makes a single pass.
-            bool cycle_again;
+            bool done;
             var do_again = cmd == 'M';
 
             var in_ = new myString(inSource);
@@ -364,9 +364,9 @@ namespace Mireto.DP.Core.Helpers
                     cfg_upper = in_.Length - cfg_length;
                 } // outer while
 
-                cycle_again = !do_again || !in_.Contains(change_from);
+                done = !do_again || !in_.Contains(change_from);
 
-            } while (!cycle_again); // multi-pass
+            } while (!done); // multi-pass
 
             // send result back
             inSource = in_.Str;

@@ -111,7 +111,6 @@ namespace Mireto.DP.Core.Infrastructure
             }
 			using (f)
 			{
-				string sXx;
 
 				// Error Details is written only when there is a non-empty message, so a report can
 				// begin with File Information.
@@ -141,8 +140,7 @@ namespace Mireto.DP.Core.Infrastructure
                     HandleStop_showdot("Error code", errKnownError.ErrorLevel.ToString(), f);
                     HandleStop_showdot("Processing step", ErrorStepFull, f);
                     // This is always written, because "On" and "Off" are never empty.
-                    sXx = Engine.TestMode ? "On" : "Off";
-                    HandleStop_showdot("Test mode", sXx, f);
+                    HandleStop_showdot("Test mode", Engine.TestMode ? "On" : "Off", f);
                 }
 
 				HandleStop_heading("Program Information", f);
@@ -150,7 +148,7 @@ namespace Mireto.DP.Core.Infrastructure
 				HandleStop_showdot("Serial Number", Engine.EngineInfo.PgmSerialNumber, f);
 				HandleStop_showdot("Program Version", Engine.EngineInfo.ProgramVersion, f);
 				HandleStop_showdot("Data Parse Engine", Engine.Version, f);
-				HandleStop_showdot("Engine Extensions", "1.10.00", f);
+				HandleStop_showdot("Engine Extensions", EnginePlus.Version, f);
 				HandleStop_showdot("Scripting Engine", ScriptVersion, f);
 				HandleStop_showdot("User Interface", string.Format("{0} ({1})", InterfaceVersion, InterfaceName),
 								   f);

@@ -97,9 +97,7 @@ namespace Mireto.DP.Core.Infrastructure
             string capt = (override_caption == "") ? default_caption : override_caption;
             Engine.TrimChar(ref capt, "A&");
 
-            string sss = Strings.Dotted(capt, value);
-
-            Engine.LogMsg(sss);
+            Engine.LogMsg(Strings.Dotted(capt, value));
 
         } // public static void TaskInit_show_option()
 

@@ -542,8 +542,7 @@ namespace Mireto.DP.Core.Helpers.AlwaysUnits
                         Array.Sort(f1a, StringComparer.OrdinalIgnoreCase);
                         foreach (var fn in f1a)
                         {
-                            string s = fn;
-                            f.SearchRec.Add(s);
+                            f.SearchRec.Add(fn);
                         }
                     }
                     else
@@ -560,8 +559,7 @@ namespace Mireto.DP.Core.Helpers.AlwaysUnits
                             Array.Sort(f2a, StringComparer.OrdinalIgnoreCase);
                             foreach (var fn in f2a)
                             {
-                                string s = fn;
-                                f.SearchRec.Add(s);
+                                f.SearchRec.Add(fn);
                             }
                         }
                 }

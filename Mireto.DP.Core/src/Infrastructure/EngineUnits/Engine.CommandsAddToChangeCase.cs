@@ -423,7 +423,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     CvtTypArray[i] = (byte)s[i];
                 else
                 {
-                    char_bytes = CurrentEncoding.GetBytes(((char)s[i]).ToString());
+                    char_bytes = CurrentEncoding.GetBytes(s[i].ToString());
                     CvtTypArray[i] = char_bytes[0];
                 }
             }
@@ -567,10 +567,10 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 
         public static string Calc(string first_number, string operation, string second_number)
         {
-            string result = string.Empty;
+            string oper = string.Empty;
             long i = 0,
                 j = 0;
-            string myOper = "0";
+            string answer = "0";
 
             ParseCmd = TParseCmd.pcmdCalc;
 
@@ -606,8 +606,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     Calc_calc_crash(EngineRes.OperationMayNotBeNull, first_number, operation, second_number);
                     break;
                 case 1:
-                    result = operation;
-                    if ("+-/*".IndexOf(result) == -1)
+                    oper = operation;
+                    if ("+-/*".IndexOf(oper) == -1)
                         Calc_calc_crash(string.Format(EngineRes.UnrecognizedOperation, operation), first_number, operation, second_number);
                     break;
                 case 2:
@@ -616,45 +616,45 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 default:
                     // Three or more characters are matched on their first three letters only.
                     // "HIGHEST" therefore works as HIG, and it maps to 'H' or 'L'.
-                    result = operation.Substring(0, 3).ToUpper();
-                    if (result == "HIG" || result == "LOW")
-                        result = result[0].ToString();
+                    oper = operation.Substring(0, 3).ToUpper();
+                    if (oper == "HIG" || oper == "LOW")
+                        oper = oper[0].ToString();
                     else
                         Calc_calc_crash(string.Format(EngineRes.UnrecognizedOperation, operation), first_number, operation, second_number);
                     break;
             }
-            switch (result[0])
+            switch (oper[0])
             {
                 case '+':
-                    myOper = (i + j).ToString();
+                    answer = (i + j).ToString();
                     break;
                 case '-':
-                    myOper = (i - j).ToString();
+                    answer = (i - j).ToString();
                     break;
                 case '*':
-                    myOper = (i * j).ToString();
+                    answer = (i * j).ToString();
                     break;
                 case '/':
                     if (j == 0)
                         Calc_calc_crash(EngineRes.DivisionByZero, first_number, operation, second_number);
                     // Long division truncates toward zero, for example 7 / 2 gives "3" and -7 / 2
                     // gives "-3". Overflow in + - * wraps without an error.
-                    myOper = (i / j).ToString();
+                    answer = (i / j).ToString();
                     break;
                 case 'H':
                     // HIG and LOW return the kept-digit input text, not the parsed value. On a
                     // tie, the second number is returned.
-                    myOper = i > j ? first_number : second_number;
+                    answer = i > j ? first_number : second_number;
                     break;
                 case 'L':
-                    myOper = i < j ? first_number : second_number;
+                    answer = i < j ? first_number : second_number;
                     break;
                 default:
-                    Crash(TEngineError.EE_Impossible, "PE-CALC-C-OPU", string.Format(EngineRes.Calc_Impossible_Details, result, operation));
+                    Crash(TEngineError.EE_Impossible, "PE-CALC-C-OPU", string.Format(EngineRes.Calc_Impossible_Details, oper, operation));
                     break;
             }
 
-            return myOper;
+            return answer;
         }
         #endregion
 
@@ -788,7 +788,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     s1.Items.Add(ch);
                 else
                 {
-                    byte[] char_bytes = CurrentEncoding.GetBytes(((char)ch).ToString());
+                    byte[] char_bytes = CurrentEncoding.GetBytes(ch.ToString());
                     s1.Items.Add((char)char_bytes[0]);
                 }
             }
@@ -800,7 +800,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     s2.Items.Add(ch);
                 else
                 {
-                    byte[] char_bytes = CurrentEncoding.GetBytes(((char)ch).ToString());
+                    byte[] char_bytes = CurrentEncoding.GetBytes(ch.ToString());
                     s2.Items.Add((char)char_bytes[0]);
                 }
             }
@@ -841,7 +841,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 
         public static string CalcReal(string first_number, string operation, string second_number, string decimal_places)
         {
-            string result = string.Empty;
+            string oper = string.Empty;
             double dfirst_number = 0.0,
                 dsecond_number = 0.0;
             int idecimal_places = 0;
@@ -898,8 +898,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     CalcReal_calc_crash(EngineRes.OperationMayNotBeNull, first_number, operation, second_number);
                     break;
                 case 1:
-                    result = operation;
-                    if ("+-/*^".IndexOf(result) == -1)
+                    oper = operation;
+                    if ("+-/*^".IndexOf(oper) == -1)
                     {
                         CalcReal_calc_crash(string.Format(EngineRes.UnrecognizedOperation, operation), first_number, operation, second_number);
                     }
@@ -908,42 +908,42 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     CalcReal_calc_crash(string.Format(EngineRes.UnrecognizedOperation, operation), first_number, operation, second_number);
                     break;
                 default:
-                    result = operation.Substring(0, 3).ToUpper();
-                    if (result == "HIG" || result == "LOW")
-                        result = result[0].ToString();
+                    oper = operation.Substring(0, 3).ToUpper();
+                    if (oper == "HIG" || oper == "LOW")
+                        oper = oper[0].ToString();
                     else
                         CalcReal_calc_crash(string.Format(EngineRes.UnrecognizedOperation, operation), first_number, operation, second_number);
                     break;
             }
 
-            double myOper = 0.0;
-            switch (result[0])
+            double number = 0.0;
+            switch (oper[0])
             {
                 case '+':
-                    myOper = dfirst_number + dsecond_number;
+                    number = dfirst_number + dsecond_number;
                     break;
                 case '-':
-                    myOper = dfirst_number - dsecond_number;
+                    number = dfirst_number - dsecond_number;
                     break;
                 case '*':
-                    myOper = dfirst_number * dsecond_number;
+                    number = dfirst_number * dsecond_number;
                     break;
                 case '^':
-                    myOper = Math.Pow(dfirst_number, dsecond_number);
+                    number = Math.Pow(dfirst_number, dsecond_number);
                     break;
                 case '/':
                     if (dsecond_number == 0)
                         CalcReal_calc_crash(EngineRes.DivisionByZero, first_number, operation, second_number);
-                    myOper = dfirst_number / dsecond_number;
+                    number = dfirst_number / dsecond_number;
                     break;
                 case 'H':
-                    myOper = dfirst_number > dsecond_number ? dfirst_number : dsecond_number;
+                    number = dfirst_number > dsecond_number ? dfirst_number : dsecond_number;
                     break;
                 case 'L':
-                    myOper = dfirst_number < dsecond_number ? dfirst_number : dsecond_number;
+                    number = dfirst_number < dsecond_number ? dfirst_number : dsecond_number;
                     break;
                 default:
-                    Crash(TEngineError.EE_Impossible, "PE-CR-C-OPU", string.Format(EngineRes.Calc_Impossible_Details, result, operation));
+                    Crash(TEngineError.EE_Impossible, "PE-CR-C-OPU", string.Format(EngineRes.Calc_Impossible_Details, oper, operation));
                     break;
             }
             // Round up/down at 5
@@ -956,18 +956,18 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 // truncation below then rounds. Example: 2.345 with 2 places becomes 2.350, which
                 // is cut to "2.35".
                 round = 5.0 / Math.Pow(10, idecimal_places + 1);
-                if (myOper < 0.0)
+                if (number < 0.0)
                 {
-                    myOper -= round;
+                    number -= round;
                 }
                 else
                 {
-                    myOper += round;
+                    number += round;
                 }
             }
 
             string myAnswer;
-            myAnswer = myOper.ToString("0.000000000000000000000");
+            myAnswer = number.ToString("0.000000000000000000000");
             myAnswer = myAnswer.Trim();
             int n = myAnswer.Length;
             int p;

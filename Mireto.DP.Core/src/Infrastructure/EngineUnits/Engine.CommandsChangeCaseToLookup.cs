@@ -422,7 +422,7 @@ public partial class Engine {
 		myString copy_string = new myString();
 		myString keepSpec = new myString(inkeepSpec);
 		int i;
-		myString source_string = new myString();
+		myString keep_item = new myString();
 		if (!InternalCalling)
 		{
 			ParseCmd = TParseCmd.pcmdKeepChar;
@@ -445,10 +445,10 @@ public partial class Engine {
 		// Every source position starts marked 'N'. Items mark the matching positions 'Y', and only
 		// those positions survive.
 		for (i = 1; i <= nSrcLen; i++) { copy_string[i] = 'N'; }
-		int nixus = 1;
-		while (nixus < nKsLen)
+		int item_start = 1;
+		while (item_start < nKsLen)
 		{
-			i = nixus;
+			i = item_start;
 			while (i < nKsLen)
 			{
 				i++;
@@ -456,22 +456,22 @@ public partial class Engine {
 				{
 					// The separator is excluded from the item text; at the end of the spec, the
 					// item runs to the last character.
-					source_string.Str = keepSpec.Str.Substring(nixus, i - nixus - 1);
+					keep_item.Str = keepSpec.Str.Substring(item_start, i - item_start - 1);
 					break;
 				}
 				if (i == nKsLen)
 				{
-					source_string.Str = keepSpec.Str.Substring(nixus, i - nixus);
+					keep_item.Str = keepSpec.Str.Substring(item_start, i - item_start);
 					break;
 				}
 			}
-			nixus = i;
-			int nKsLength = source_string.Length;
+			item_start = i;
+			int nKsLength = keep_item.Length;
 			if (nKsLength != 0)
 			{
 				if (nKsLength == 1)
 				{
-					char ksChar = source_string[1];
+					char ksChar = keep_item[1];
 					for (i = 1; i <= nSrcLen; i++)
 					{
 						if (source[i - 1] == ksChar)
@@ -485,19 +485,19 @@ public partial class Engine {
 					// Items longer than two characters are rejected.
 					if (nKsLength > 2)
 					{
-						CmdCrash(TEngineError.EE_BadParm, String.Format(EngineRes.TheKeepSpecificationIsNotValid, source_string.Str, "\r\n"),
+						CmdCrash(TEngineError.EE_BadParm, String.Format(EngineRes.TheKeepSpecificationIsNotValid, keep_item.Str, "\r\n"),
 							A_Variable, keepSpec.Str);
 					}
 					char d_start, d_end;
-					if (source_string[1] <= source_string[2])
+					if (keep_item[1] <= keep_item[2])
 					{
-						d_start = source_string[1];
-						d_end = source_string[2];
+						d_start = keep_item[1];
+						d_end = keep_item[2];
 					}
 					else
 					{
-						d_start = source_string[2];
-						d_end = source_string[1];
+						d_start = keep_item[2];
+						d_end = keep_item[1];
 					}
 					for (i = 1; i <= nSrcLen; i++)
 					{
@@ -508,7 +508,7 @@ public partial class Engine {
 					}
 				}
 			}
-			if (nixus == nKsLen) break;
+			if (item_start == nKsLen) break;
 		}
 		KeepChar_copy_good(ref source, ref copy_string, nSrcLen);
 	}

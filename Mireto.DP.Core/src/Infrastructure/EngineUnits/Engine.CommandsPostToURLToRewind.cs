@@ -430,8 +430,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
         {
             TCompare compRef = TCompare.Cmp_CO;
             int compLong = 0;
-            int real1Ret = 0;
-            int long1Ret = 0;
+            int long1 = 0;
+            int long2 = 0;
             string checkPattern;
             double real1 = 0;
             double real2 = 0;
@@ -453,7 +453,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             string comp = comparison.Replace(" ", "").ToUpper();
             // index starts at -1 and is incremented before use, so entries 0 through 31 of
             // Comparisons are searched; the table must hold at least 32 entries.
-            for (index = -1; keepGoing && index < 31; )
+            for (index = -1; keepGoing && index < NumComparisons - 1; )
             {
                 index++;
                 if (comp != Comparisons[index].CompType) continue;
@@ -504,7 +504,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             case TCompare.Cmp_NLE:
                 // The numeric comparison may rewrite empty operands to zero through the ref
                 // parameters.
-                result = Que_num_comp(ref compare1, comparison, ref compare2, ref compLong, ref real1, ref real2, ref real1Ret, ref long1Ret, ref compRef);
+                result = Que_num_comp(ref compare1, comparison, ref compare2, ref compLong, ref real1, ref real2, ref long1, ref long2, ref compRef);
                 break;
 
             case TCompare.Cmp_IN:
@@ -961,8 +961,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             int delimLength = delim.Length;
             // delimIndex is the 1-based position of the next delimiter character expected.
             int delimIndex = 1;
-            // hasDelim turns false once the full delimiter has been matched.
-            bool hasDelim = true;
+            // delimPending turns false once the full delimiter has been matched.
+            bool delimPending = true;
             int currCharaPtr = 0;
             ReadString = new char[0];
 
@@ -1025,7 +1025,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                         delimIndex++;
                         if (delimIndex > delimLength)
                         {
-                            hasDelim = false;
+                            delimPending = false;
                             break;
                         }
                     }
@@ -1039,7 +1039,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 }
                 // Exclude mode removes the matched delimiter from the end. Reading "x;;" with
                 // delimiter ";;" returns "x". Without a match nothing is trimmed.
-                if (readMode.IndexOf('I') == -1 && !hasDelim)
+                if (readMode.IndexOf('I') == -1 && !delimPending)
                 {
                     ReDim(ref ReadString, currCharaPtr - delimLength);
                 }

@@ -158,8 +158,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
         public static bool ScanPosn(ref string from_posn, ref string to_posn, string source, string InScan_list, string control)
         {
             myString Scan_list = new myString(InScan_list);
-            myString Unrecognized = new myString("AFLGMR");
-            myString Recognized = new myString("Any First Last IgnoreCase MatchCase RegExp");
+            myString OptionLetters = new myString("AFLGMR");
+            myString OptionWords = new myString("Any First Last IgnoreCase MatchCase RegExp");
             myString ScanString = new myString();
             myString NewControl = new myString();
             bool result;
@@ -181,7 +181,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 
             to_posn = "0";
 
-            NewControl.Str = Engine.Tersify(control, Unrecognized.Str, Recognized.Str);
+            NewControl.Str = Engine.Tersify(control, OptionLetters.Str, OptionWords.Str);
             int Control_AFLlen, Control_GMlen;
             System.Collections.ArrayList AFLList, GMList;
             char Check;
@@ -196,7 +196,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     Check = NewControl[Idx];
                     // The myString IndexOf used here returns 0 when a character is absent, so this
                     // finds option letters outside the recognized set.
-                    if (Unrecognized.IndexOf(Check) == 0)
+                    if (OptionLetters.IndexOf(Check) == 0)
                     {
                         Engine.CmdCrash(TEngineError.EE_BadParm, string.Format(EngineRes.Unrecognized_control_option, control), Engine.A_Variable, Engine.A_Variable, source, Scan_list.Str, control);
                     }

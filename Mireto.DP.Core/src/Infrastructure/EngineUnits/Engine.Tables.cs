@@ -23,9 +23,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 		public static string ActualIFN = string.Empty;
 		public static string ActualOFN = string.Empty;
 		/// <summary>
-		/// This buffer holds 16385 chars, one more than 16384.
+		/// This buffer holds BuffSize + 1 chars.
 		/// </summary>
-		public static char[] Buff = new char[16385];
+		public static char[] Buff = new char[BuffSize + 1];
 		public static string BytesOutCount = "0";
 		/// <summary>
 		/// The first and last entries are start and end markers around the operators, so real

@@ -522,12 +522,10 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
         {
             Abend = true;
             EngineError = errorlevel;
-            string invalidErrorType = explanation + "\r\n\r\n" + details;
-            var e = new EParse(invalidErrorType)
+            throw new EParse(explanation + "\r\n\r\n" + details)
             {
                 MatchRegex = matchRegex
             };
-            throw e;
         }
 
         public static void CmdCrash(TEngineError errorlevel, string msg, params object[] parms)

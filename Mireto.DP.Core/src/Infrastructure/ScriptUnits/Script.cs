@@ -512,7 +512,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 					return true;
 				}
 			}
-			for (int i2 = 0; i2 <= 31; i2++)
+			for (int i2 = 0; i2 < Engine.NumComparisons; i2++)
 			{
 				if (neu == Engine.Comparisons[i2].CompType)
 				{
@@ -832,7 +832,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 				{
 					if (BlockLevel == Script.MaxBlockLevel)
 					{
-						CompileLine_cc(string.Format(ScriptRes.Nesting_of_blocks_exceeds_maximum_of_levels_deep, 50));
+						CompileLine_cc(string.Format(ScriptRes.Nesting_of_blocks_exceeds_maximum_of_levels_deep, MaxBlockLevel));
 					}
 					BlockLevel++;
 					Blocks[BlockLevel].BeginLine = ts;
@@ -1489,7 +1489,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 		{
 			string result;
 			int j;
-			int dummyint = 0;
+			int parsed_value = 0;
 			TParm this_parm = myParam;
 			if (parm_index != 0)
 			{
@@ -1529,7 +1529,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 				if (ret == "") ret = "0";
 				try
 				{
-					dummyint = int.Parse(ret);
+					parsed_value = int.Parse(ret);
 					Always.ValRetCode = 0;
 				} catch
 				{
@@ -1540,7 +1540,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 					Engine.Crash(TEngineError.EE_NumericExpected, string.Format(ScriptRes.Cannot_increment_variable_it_is_not_numeric, this_parm.Value.Name), ret);
 				} else
 				{
-					ret = (dummyint + this_parm.Increment).ToString();
+					ret = (parsed_value + this_parm.Increment).ToString();
 				}
 			}
 			result = trimspaces ? ret.Trim() : ret;
@@ -1708,12 +1708,12 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 
 		public static void ExecuteScript_do_end_check_config()
 		{
-			int dummy = 0;
+			int rec_len = 0;
 			if (Engine.EngineInfo.InpFileType.ToUpper() != "BINARY") return;
 			if (Cfg.RecLen == "" || !Engine.Numeric(Cfg.RecLen)) ExecuteScript_ec(string.Format(ScriptRes.Var_must_be_an_integer_value, "$CfgRecLen"));
-			if (!Strings.ConvertToInteger(Cfg.RecLen, ref dummy, false)) ExecuteScript_ec(string.Format(ScriptRes.Var_must_be_a_positive_integer_value, "$CfgRecLen"));
-			if (dummy == 0 && !Engine.EngineInfo.AllowManualRead) ExecuteScript_ec(string.Format(ScriptRes.Manual_Read_Mode_is_not_supported_by, "$CfgRecLen", Engine.EngineInfo.ParsingProject));
-			Engine.EngineInfo.RecLen = dummy;
+			if (!Strings.ConvertToInteger(Cfg.RecLen, ref rec_len, false)) ExecuteScript_ec(string.Format(ScriptRes.Var_must_be_a_positive_integer_value, "$CfgRecLen"));
+			if (rec_len == 0 && !Engine.EngineInfo.AllowManualRead) ExecuteScript_ec(string.Format(ScriptRes.Manual_Read_Mode_is_not_supported_by, "$CfgRecLen", Engine.EngineInfo.ParsingProject));
+			Engine.EngineInfo.RecLen = rec_len;
 		}
 
 		public static void ExecuteScript_do_end(ref TScriptLine section_end, TParseCmd curr_section)
@@ -2747,8 +2747,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 						}
 						case TParseCmd.pcmdOutEnd:
 						{
-							string temp_out = ExecuteScript_accum_parms(parm);
-							Engine.OutEnd(temp_out);
+							Engine.OutEnd(ExecuteScript_accum_parms(parm));
 							break;
 						}
 						case TParseCmd.pcmdOutFile:
@@ -2763,14 +2762,12 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 						}
 						case TParseCmd.pcmdOutput:
 						{
-							string temp_out = ExecuteScript_accum_parms(parm);
-							Engine.Output(temp_out);
+							Engine.Output(ExecuteScript_accum_parms(parm));
 							break;
 						}
 						case TParseCmd.pcmdOutruler:
 						{
-							string temp_ruler = ExecuteScript_accum_parms(parm);
-							Engine.OutRuler(temp_ruler);
+							Engine.OutRuler(ExecuteScript_accum_parms(parm));
 							break;
 						}
 						case TParseCmd.pcmdOverlay:
@@ -2870,8 +2867,7 @@ namespace Mireto.DP.Core.Infrastructure.ScriptUnits
 						}
 						case TParseCmd.pcmdShowNote:
 						{
-							string temp_msg = ExecuteScript_accum_parms(parm);
-							Engine.ShowNote(temp_msg);
+							Engine.ShowNote(ExecuteScript_accum_parms(parm));
 							break;
 						}
 						case TParseCmd.pcmdSplitCSV:
