@@ -541,8 +541,7 @@ namespace Mireto.DP.Core.Helpers {
 			if (yy > 99) {
 				yy = yy - 1900;
 			}
-			int YYMMDDToDayt_tidy_year = yy;
-			return YYMMDDToDayt_tidy_year;
+			return yy;
 		}
 		/// <summary>
 		/// Counts days from the start of base year 88. Years 66..87 before the base all return 1.

@@ -160,9 +160,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 {
                     // luf_idx stays at the index of the matching table. It is used below to look
                     // up holidays.
-                    foreach (TLuKeys idx in LuFiles)
+                    foreach (TLuKeys table in LuFiles)
                     {
-                        if (idx.Name == lookup_name)
+                        if (table.Name == lookup_name)
                         {
                             foundit = true;
                             break;

@@ -748,7 +748,7 @@ public partial class Engine {
 		{
 			ParseCmd = TParseCmd.pcmdLookup;
 		}
-		TLuData data_index;
+		TLuData lkup_item;
 		int key_index;
 		char lkup_type = TersifyChar(control, "GM", "IgnoreCase MatchCase");
 		TLuKeys lkup_entry;
@@ -794,8 +794,8 @@ public partial class Engine {
 		if (num_luitems == 0) return false;
 		for (key_index = 0; key_index < num_luitems; key_index++)
 		{
-			data_index = lkup_entry.Keys[key_index];
-			if (data_index.Name == look_for)
+			lkup_item = lkup_entry.Keys[key_index];
+			if (lkup_item.Name == look_for)
 			{
 				found = lkup_entry.Keys[key_index].Data;
 				return true;

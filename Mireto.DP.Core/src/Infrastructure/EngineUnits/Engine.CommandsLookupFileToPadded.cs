@@ -33,13 +33,13 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             myString tmpx = new myString();
             string tmp_d = string.Empty;
             string tmp_id = string.Empty;
-            bool dlluk;
+            bool decoding;
             string s;
             char decode_control;
             TLuKeys lup_cur = null;
             int dat_key_low;
             int j;
-            int tmp_x;
+            int num_datalines;
             int tmp_n;
 
             // Decide prepare scope
@@ -77,7 +77,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             }
 
             decode_control = TersifyChar(control, "DN", "Decode NoDecode");
-            dlluk = decode_control != 'N';
+            decoding = decode_control != 'N';
 
             // Add or update master list.
             if (LuFiles == null)
@@ -114,7 +114,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 
             // Index of the higher field number. build a lookup table for future use
             dat_key_low = data_field > key_field ? data_field : key_field;
-            tmp_x = 0;
+            num_datalines = 0;
             tmp_n = 0;
 
             // Peek returns -1 at end of file, so reading stops there.
@@ -142,7 +142,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 
                 for (j = 1; j <= dat_key_low; j++)
                 {
-                    LookupFile_get_field(ref tmpx, ref s, ref tmp_n, ref u, ref name, ref filename, ref key_field, ref data_field, dat_key_low, dlluk);
+                    LookupFile_get_field(ref tmpx, ref s, ref tmp_n, ref u, ref name, ref filename, ref key_field, ref data_field, dat_key_low, decoding);
 
 
                     if (j == key_field) tmp_id = tmpx.ToString();
@@ -150,15 +150,15 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 
                 }
 
-                // The add-key helper takes tmp_x by reference; a zero afterwards means no data
-                // line was accepted, which the check below reports.
-                LookupFile_add_key(ref tmp_x, ref lup_new, name, filename, key_field, data_field, tmp_id, tmp_d);
+                // The add-key helper takes num_datalines by reference; a zero afterwards means no
+                // data line was accepted, which the check below reports.
+                LookupFile_add_key(ref num_datalines, ref lup_new, name, filename, key_field, data_field, tmp_id, tmp_d);
             }
 
             // Data all in memory. Close the lookup file
             trLuF.Close();
 
-            if (tmp_x == 0)
+            if (num_datalines == 0)
             {
                 LookupFile_luf_crash(TEngineError.EE_LookupFileData, EngineRes.No_usable_data_lines_found_in_lookup_file, name, filename, key_field, data_field);
             }
