@@ -303,8 +303,8 @@ namespace Mireto.DP.Controls.Controls {
 
             SolutionExplorerTagObject tagObject = node.GetTagObject();
             // For a file node, this is the type of its folder. For nodes just below the root, such
-            // as project nodes, it falls back to the script folder. Clicking the root itself makes
-            // node.Parent null here.
+            // as project nodes, it falls back to the script folder. The solution node's Parent is
+            // the tree's hidden Root, whose own Parent is null.
             NodeType type = node.Parent.Parent != null ? node.Parent.GetTagObject().NodeType : NodeType.ScriptFolder;
 
             switch(tagObject.NodeType) {

@@ -828,8 +828,8 @@ namespace Mireto.DP.Ide.Forms
                     Enabled = false;
                 }
 
-                // The handler is attached on every call, so a reused form runs each earlier
-                // handler, each holding its own e and pfile.
+                // The handler is attached on every call; each add replaces the earlier one (see
+                // ProjectViewForm.ProjectFormClosed), so a reused form runs only this call's.
                 m_projectViewForm.ProjectFormClosed +=
                     (sender, args) =>
                     {
