@@ -161,10 +161,11 @@ namespace Mireto.DP.Ide
                 settings.VersionLastUsed = EngineInfo.ProgramVersion;
                 settings.ShowSplashScreen = true;
                 settings.LoadCommunityTab = true;
+                // Cleared on a version change only, so the update notice can appear again for the
+                // next version.
+                settings.UpdateMentioned = false;
             }
 
-            // Cleared on every call, so the update notice can appear again on a later start.
-            settings.UpdateMentioned = false;
             settings.Save();
         }
 

@@ -88,13 +88,17 @@ namespace DefinePaths
 			Always.PutINIStringList("MySearchPath", ref Always.MySearchPath);
 
 			// The combo text is saved in slashed form, while FormShow displays it unslashed; the
-			// two SlashedDir calls must stay in step.
-			Engine.EngineInfo.DefaultOutDir = Always.SlashedDir(cboDefaultOutDir.Text, true);
+			// two SlashedDir calls must stay in step. A switched-off folder shows Engine.NotUsed,
+			// which is not saved.
+			if (Engine.EngineInfo.UseDefOutDir)
+			{
+				Engine.EngineInfo.DefaultOutDir = Always.SlashedDir(cboDefaultOutDir.Text, true);
 
-			Always.PutINIComboBox(cboDefaultOutDir);
-			// Written after PutINIComboBox so this explicit key holds the slashed value that is
-			// also stored in EngineInfo.
-			Always.PutINI("cboDefaultOutDir.Text", Engine.EngineInfo.DefaultOutDir);
+				Always.PutINIComboBox(cboDefaultOutDir);
+				// Written after PutINIComboBox so this explicit key holds the slashed value that is
+				// also stored in EngineInfo.
+				Always.PutINI("cboDefaultOutDir.Text", Engine.EngineInfo.DefaultOutDir);
+			}
 			DialogResult = DialogResult.OK;
 		}
 

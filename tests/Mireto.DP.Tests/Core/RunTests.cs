@@ -89,6 +89,10 @@ namespace Mireto.DP.Tests.Core
         private const string Language =
             "; blocks, loops, procedures, text, numbers, dates, binary and reading control\r\n" +
             "TaskInit\r\n" +
+            "o = $ActualOFN\r\n" +
+            "OutFile '*.txt'\r\n" +
+            "OutEnd 'kept'\r\n" +
+            "OutFile o\r\n" +
             "n = '0'\r\n" +
             "i = '0'\r\n" +
             "Begin\r\n" +
@@ -141,6 +145,24 @@ namespace Mireto.DP.Tests.Core
             "Output x\r\n" +
             "x = YesNo 'Y' 'yes' 'no'\r\n" +
             "OutEnd x\r\n" +
+            "v = SetFromFile 'big.txt'\r\n" +
+            "l = Len v\r\n" +
+            "Output l\r\n" +
+            "v = SetFromFile 'bin.dat' 'Binary'\r\n" +
+            "h = BinaryToText v 'HEX'\r\n" +
+            "Output h\r\n" +
+            "b = TextToBinary '4' 'R6S'\r\n" +
+            "h = BinaryToText b 'HEX'\r\n" +
+            "OutEnd h\r\n" +
+            "LookupFile 'mc' 'mc.csv'\r\n" +
+            "s = 'abc A.C'\r\n" +
+            "MassChange s 'mc' 'IgnoreCase'\r\n" +
+            "OutEnd s\r\n" +
+            "OutCSV '' 'Init'\r\n" +
+            "OutCSV 'Sep ;' 'Control'\r\n" +
+            "OutCSV 'p' 'Unquoted'\r\n" +
+            "OutCSV 'q' 'Unquoted'\r\n" +
+            "OutCSV '' 'Done'\r\n" +
             "End\r\n" +
             "Inc n\r\n" +
             "first = $Data\r\n" +
@@ -168,13 +190,20 @@ namespace Mireto.DP.Tests.Core
                 string dir = TestFiles.NewFolder();
                 MakeProject(dir, Language).OutputAppend = false;
                 File.WriteAllText(Path.Combine(dir, "hol.csv"), "\"2023 12 25\",Christmas\r\n");
+                File.WriteAllText(Path.Combine(dir, "big.txt"), new string('a', 40000));
+                File.WriteAllBytes(Path.Combine(dir, "bin.dat"), new byte[] { 0x41, 0xFF, 0x00, 0x80 });
+                File.WriteAllText(Path.Combine(dir, "mc.csv"), "a.c,X\r\n");
+                // A multi-byte character, in an input whose byte order mark selects UTF-8.
+                File.WriteAllText(Path.Combine(dir, "in2.txt"), "gamma\u20ac,3\r\n", new System.Text.UTF8Encoding(true));
                 SolutionFile.Instance.Save();
 
                 Run();
 
                 Assert.Equal("134\r\n42\r\n20240201\r\na+b+c\r\nb+c class ABC25\r\npad\r\n02 01\r\n887yes\r\n" +
-                             "BETA,2\r\nfirst is alpha\r\n001\r\nno more\r\ngamma,3\r\n002\r\n",
+                             "4000041 FF 00 8083 00 00 00 00 00\r\nabc X\r\np;q\r\n" +
+                             "BETA,2\r\nfirst is alpha\r\n001\r\nno more\r\ngamma\u20ac,3\r\n002\r\n",
                              File.ReadAllText(Path.Combine(dir, "out.txt")));
+                Assert.Equal("kept\r\n", File.ReadAllText(Always.PathOrMyDir(Engine.FallbackOutfile)));
             });
         }
 

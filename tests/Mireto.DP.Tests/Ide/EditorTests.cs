@@ -7,6 +7,7 @@ using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Windows.Forms;
 using Mireto.DP.Core.Helpers.AlwaysUnits;
+using Mireto.DP.Core.Infrastructure.EngineUnits;
 using Mireto.DP.Ide;
 using Mireto.DP.Ide.Forms;
 using Mireto.DP.Ide.Localization;
@@ -316,6 +317,9 @@ namespace Mireto.DP.Tests.Ide
                 string dir = TestFiles.NewFolder();
                 WithMainForm(form =>
                 {
+                    // A switched-off default output folder shows Engine.NotUsed, which OK keeps out.
+                    Engine.EngineInfo.UseDefOutDir = false;
+                    string outDir = Engine.EngineInfo.DefaultOutDir;
                     Answering(() => Click(form, "biPaths"), dialog =>
                     {
                         var paths = (DefinePaths.TfrmDefinePaths)dialog;
@@ -325,6 +329,7 @@ namespace Mireto.DP.Tests.Ide
                     var searchPath = new List<string>();
                     Always.GetINIStringList("MySearchPath", ref searchPath);
                     Assert.Equal(dir + "\\", searchPath[0]);
+                    Assert.Equal(outDir, Engine.EngineInfo.DefaultOutDir);
 
                     searchPath.RemoveAt(0);
                     Always.PutINIStringList("MySearchPath", ref searchPath);

@@ -86,6 +86,8 @@ namespace Mireto.DP.Tests.Net
                     string notice = string.Format(IdeResources.New_Version_Available, "9.1.0.0");
 
                     Assert.Equal(new[] { notice }, CloseMessageBoxes(() => ViewHost.Raise(new MainPresenter(), "SettingsOperations")));
+                    // Reported once: the next start stays quiet.
+                    Assert.Empty(CloseMessageBoxes(() => ViewHost.Raise(new MainPresenter(), "SettingsOperations")));
 
                     var item = ViewHost.Field<BarItem>(MainForm.Instance, "biCheckForNewVersion");
                     Assert.Equal(new[] { notice }, CloseMessageBoxes(item.PerformClick));

@@ -233,10 +233,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 {
                     case 'G':
                         {
-                            // In IgnoreCase mode each key is used as a regular expression pattern,
-                            // not as literal text, so characters such as '.' or '(' in a key act
-                            // as pattern syntax.
-                            source = Regex.Replace(source, old_key_text, new_key_text, RegexOptions.IgnoreCase);
+                            // In IgnoreCase mode each key and its replacement are taken as literal
+                            // text, as in MatchCase mode.
+                            source = Regex.Replace(source, Regex.Escape(old_key_text), new_key_text.Replace("$", "$$"), RegexOptions.IgnoreCase);
                             break;
                         }
 
@@ -438,9 +437,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 
         public static void OutCSV_handle_control_do_separator(string s)
         {
-            // Takes everything after the first ten characters of the raw control string; this
-            // assumes the option word and its space are written out exactly as "Separator ".
-            OutCSVSepChar = s.Substring(10);
+            // s is the value that follows the option word.
+            OutCSVSepChar = s;
             OutCSVStdSeparator = ResolveSeparator(OutCSVSepChar);
         }
 
@@ -533,7 +531,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             switch (TersifyChar(bc, ",ANQS", "Separator MaxWidth MinWidth QuoteChar SetWidth"))
             {
                 case ',':
-                    OutCSV_handle_control_do_separator(s);
+                    OutCSV_handle_control_do_separator(te);
                     break;
 
                 case 'A':
@@ -858,9 +856,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 {
                     swOutF = fi.AppendText();
 
-                    // After AppendText the position is at the end, so for a file that has content
-                    // this is true and the file is kept; only an empty file reaches the delete.
-                    if (swOutF.BaseStream.Position < swOutF.BaseStream.Length)
+                    // A file that has content is kept; only an empty file reaches the delete.
+                    if (swOutF.BaseStream.Length > 0)
                     {
                         swOutF.Close();
                     }
@@ -923,13 +920,12 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 for (int i = 0; i < s.Length; i++)
                 {
                     // Characters below 256 are written as one byte each. Other characters are
-                    // encoded with the current encoding, and only the first byte of the result is
-                    // written.
+                    // encoded with the current encoding, and all bytes of the result are written.
                     if (s[i] < 256) swOutF.BaseStream.WriteByte((byte)s[i]);
                     else
                     {
                         byte[] rb = CurrentEncoding.GetBytes(s[i].ToString());
-                        swOutF.BaseStream.WriteByte(rb[0]);
+                        swOutF.BaseStream.Write(rb, 0, rb.Length);
                     }
                 }
 

@@ -186,9 +186,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     {
                         foreach (var cookie in ((HttpWebResponse)response).Cookies)
                         {
-                            // New cookies are appended to the caller's string, so it grows across
-                            // calls.
-                            cookieContainer += cookie.ToString();
+                            // New cookies are appended to the caller's string, comma-separated as
+                            // SetCookies reads them, so it grows across calls.
+                            cookieContainer += (cookieContainer.Length > 0 ? "," : string.Empty) + cookie;
                         }
                     } 
                 }
@@ -207,6 +207,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     handledExcCode = ((int)(((HttpWebResponse)we.Response).StatusCode)).ToString();
                 else
                     handledExcCode = "400";
+                // An error response holds its connection until it is closed.
+                if (we.Response != null) we.Response.Close();
             }
             catch (ThreadAbortException)
             {

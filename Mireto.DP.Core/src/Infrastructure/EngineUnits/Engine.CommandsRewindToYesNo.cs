@@ -417,7 +417,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 
             try
             {
-                InF = GetFile.OpenText();
+                // Binary reads one char per byte, as the engine's binary commands and output take
+                // them; text is read as UTF-8.
+                InF = NewControl.IndexOf('B') != -1 ? new System.IO.StreamReader(fname, System.Text.Encoding.GetEncoding(28591), false) : GetFile.OpenText();
             }
             catch
             {
@@ -428,8 +430,8 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
             do
             {
                 // ReDim allocates one more than asked, so the buffer holds 32768 chars while reads
-                // fill at most 32767. After a read it is sized to StrmRead+1, so the string built
-                // from it also carries one trailing extra char.
+                // fill at most 32767. After a read it is sized to StrmRead+1; only the StrmRead
+                // chars read are appended.
                 Engine.ReDim(ref Engine.SFFVar, 32767);
                 StrmRead = InF.Read(Engine.SFFVar, 0, 32767);
                 if (StrmRead == 0)
@@ -439,7 +441,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     continue;
                 }
                 Engine.ReDim(ref Engine.SFFVar, StrmRead);
-                setvar += CharArray2Str(ref SFFVar);
+                setvar += new string(SFFVar, 0, StrmRead);
             }
             while (StrmRead != 0);
 

@@ -741,13 +741,13 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
 						if (m_downloadProgressChanged != null) 
 							m_downloadProgressChanged.Invoke(client, new DownloadProgressEventArgs(srcUri, 0, 0));
 						
+						// The handle is reset before the download starts and set by
+						// client_DownloadFileCompleted.
+						waitDownloadHandle.Reset();
 						// The Disposed handler cancels a download that is still running once the
 						// client leaves the using block.
 						client.DownloadFileAsync(srcUri, actualFilename);
 						client.Disposed += new EventHandler(client_Disposed);
-						// The handle is reset before the wait and set by
-						// client_DownloadFileCompleted.
-						waitDownloadHandle.Reset();
 						waitDownloadHandle.WaitOne();
 					}
 					if (m_downloadException != null) 

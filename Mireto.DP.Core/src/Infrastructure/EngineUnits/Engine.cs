@@ -297,8 +297,9 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 }
             }
             // The double's sign bit goes to bit 47, its fraction bits from 13 upward go to bits
-            // 8-46, and its exponent bits from 55 upward go to byte 0. The six resulting bytes
-            // then overwrite the start of CvtTypArray.
+            // 8-46, and the low 8 bits of its exponent go to byte 0, rebiased from 1023 to 129
+            // (zero keeps exponent 0). The six resulting bytes then overwrite the start of
+            // CvtTypArray.
             set
             {
                 byte[] byteArray = BitConverter.GetBytes(value);
@@ -315,7 +316,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                     ++i1;
                     ++k1;
                 }
-                i1 = 55;
+                i1 = 52;
                 int k2 = 0;
                 while (k2 < 8)
                 {
@@ -325,7 +326,7 @@ namespace Mireto.DP.Core.Infrastructure.EngineUnits
                 }
                 bitArray2[47] = bitArray1[63];
                 byte[] tempByte = BitArrayToByteArray(bitArray2);
-                tempByte[0] += 2;
+                tempByte[0] = value == 0 ? (byte)0 : (byte)(tempByte[0] + 129 - 1023);
                 for (var i = 0; i <= tempByte.Length - 1; i++)
                     CvtTypArray[i] = tempByte[i];
             }
